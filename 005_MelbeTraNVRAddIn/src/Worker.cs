@@ -1,0 +1,5 @@
+namespace MelbeTra.NVR.AddIn
+{
+    // Thread Worker.
+    internal delegate void Worker();
+}

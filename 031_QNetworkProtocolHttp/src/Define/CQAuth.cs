@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Security.Cryptography;
+namespace QNetwork.Protocol.Http.Define
+{
+    /// <summary>
+    /// 验证类
+    /// </summary>
+    public class CQAuth
+    {
+        #region property
+        /// <summary>
+        /// 账号
+        /// </summary>
+        public string UserName { get; set; }
+        /// <summary>
+        /// 身分性
+        /// </summary>
+        public string Password { get; set; }
+        public string Uri { get; set; }
+        public string Nonce { get; set; }
+        public string Realm { get; set; }
+        public string Response { get; set; }
+        /// <summary>
+        /// 方法
+        /// </summary>
+        public string Method { get; set; }
+        /// <summary>
+        /// 验证类型
+        /// </summary>
+        public AuthTypes Auth_Type { get; set; }
+        #endregion
+        #region Method
+        public string BuildResponse()
+        {
+            MD5 md5Hash = MD5.Create();
+            string S = UserName+ ":" + Realm + ":" + Password;
+            string buf0 = Convert.ToBase64String(md5Hash.ComputeHash(Encoding.ASCII.GetBytes(S)));
+            string t0 = CreateMD5Hash(S);
+
+            MD5 md5Hash2 = MD5.Create();
+            S = Method + ":" + Uri;
+            string buf1 = Convert.ToBase64String(md5Hash2.ComputeHash(Encoding.ASCII.GetBytes(S)));
+            string t1 = CreateMD5Hash(S);
+
+            MD5 md5Hash3 = MD5.Create();
+            S = buf0 + ":" + Nonce + ":" + buf1;
+            md5Hash3.ComputeHash(Encoding.ASCII.GetBytes(S));
+
+            S = t0 + ":" + Nonce + ":" + t1;
+            string returnValue = CreateMD5Hash(S);
+            return returnValue;
+        }
+        public string CreateMD5Hash(string input)
+        {
+            // Use input string to calculate MD5 hash
+            MD5 md5 = System.Security.Cryptography.MD5.Create();
+            byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
+            byte[] hashBytes = md5.ComputeHash(inputBytes);
+
+            // Convert the byte array to hexadecimal string
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < hashBytes.Length; i++)
+            {
+                sb.Append(hashBytes[i].ToString("x2"));
+            }
+            return sb.ToString();
+        }
+        public AuthTypes PreCheck(string data)
+        {
+            AuthTypes returnValue = AuthTypes.Anonymous;
+            string[] parames = data.Split(new string[] { " " }, StringSplitOptions.None);
+
+            if (parames.Length >= 2)
+            {
+                switch (parames[0])
+                {
+                    default:
+                        break;
+                    case "Basic":
+                        returnValue = AuthTypes.Basic;
+                        break;
+                    case "Digest":
+                        returnValue = AuthTypes.Digest;
+                        break;
+                }
+            }
+            return returnValue;
+        }
+        #endregion
+    }
+}

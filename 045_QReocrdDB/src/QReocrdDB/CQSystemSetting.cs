@@ -1,0 +1,11 @@
+using QReocrdDB.Setting;
+
+namespace QReocrdDB
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class CQSystemSetting
+    {
+    }
+}
