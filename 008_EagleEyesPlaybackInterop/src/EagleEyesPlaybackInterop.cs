@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
-using QEagleEyesPlaybackCommon;
 
 
 namespace EagleEyesPlayback_Interop

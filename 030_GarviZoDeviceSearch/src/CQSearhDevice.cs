@@ -64,6 +64,21 @@ namespace GarviZoDeviceSearch
 
         public string SearchIP { get; set; }
 
+        /// <summary>
+        /// Where a command goes: the whole network, or with a search IP only the broadcast address of
+        /// that IP's subnet (x.y.z.255).
+        /// </summary>
+        private static IPEndPoint BroadcastEndPoint(string searchIP)
+        {
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 0x1e61);
+            if (!string.IsNullOrEmpty(searchIP))
+            {
+                string[] strArray = searchIP.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+                remoteEP = new IPEndPoint(IPAddress.Parse(string.Format("{0}.{1}.{2}.255", strArray[0], strArray[1], strArray[2])), 0x1e61);
+            }
+            return remoteEP;
+        }
+
         private byte[] BuildSendData()
         {
             byte[] buffer = null;
@@ -160,12 +175,7 @@ namespace GarviZoDeviceSearch
 
                 byte[] buffer = this.BuildSendData();
 
-                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 0x1e61);
-                if (!string.IsNullOrEmpty(this.SearchIP))
-                {
-                    string[] strArray = this.SearchIP.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
-                    remoteEP = new IPEndPoint(IPAddress.Parse(string.Format("{0}.{1}.{2}.255", strArray[0], strArray[1], strArray[2])), 0x1e61);
-                }
+                IPEndPoint remoteEP = BroadcastEndPoint(this.SearchIP);
 
                 this.m_Socket_Send.SendTo(buffer, remoteEP);
                 byte[] data = new byte[0x200];
@@ -217,7 +227,7 @@ namespace GarviZoDeviceSearch
             return flag;
         }
 
-        public static bool SetIP(CQIPScanResultData data, string account, string password, string mac)
+        public static bool SetIP(CQIPScanResultData data, string account, string password, string mac, string searchIP = null)
         {
             bool flag = true;
             Socket socket = null;
@@ -250,7 +260,7 @@ namespace GarviZoDeviceSearch
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.EnableBroadcast = true;
                 socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 7777);
+                IPEndPoint remoteEP = BroadcastEndPoint(searchIP);
                 socket.SendTo(properties.ToArray(), remoteEP);
                 Thread.Sleep(100);
             }
@@ -271,7 +281,7 @@ namespace GarviZoDeviceSearch
             return flag;
         }
 
-        public static bool Reset(string account, string password, string mac)
+        public static bool Reset(string account, string password, string mac, string searchIP = null)
         {
             bool flag = true;
             Socket socket = null;
@@ -295,7 +305,7 @@ namespace GarviZoDeviceSearch
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.EnableBroadcast = true;
                 socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 7777);
+                IPEndPoint remoteEP = BroadcastEndPoint(searchIP);
                 socket.SendTo(properties.ToArray(), remoteEP);
                 Thread.Sleep(100);
             }
@@ -316,7 +326,7 @@ namespace GarviZoDeviceSearch
             return flag;
         }
 
-        public static bool Reboot(string account, string password, string mac)
+        public static bool Reboot(string account, string password, string mac, string searchIP = null)
         {
             bool flag = true;
             Socket socket = null;
@@ -340,7 +350,7 @@ namespace GarviZoDeviceSearch
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.EnableBroadcast = true;
                 socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
-                IPEndPoint remoteEP = new IPEndPoint(IPAddress.Broadcast, 0x1e61);
+                IPEndPoint remoteEP = BroadcastEndPoint(searchIP);
                 socket.SendTo(properties.ToArray(), remoteEP);
                 Thread.Sleep(100);
             }
@@ -427,13 +437,19 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
                 {
                     if (this.m_Socket_Recv != null)
                     {
-                        this.m_Socket_Recv.Shutdown(SocketShutdown.Both);
+                        if (this.m_Socket_Recv.Connected)
+                        {
+                            this.m_Socket_Recv.Shutdown(SocketShutdown.Both);
+                        }
                         this.m_Socket_Recv.Close();
                         this.m_Socket_Recv = null;
                     }
                     if (this.m_Socket_Send != null)
                     {
-                        this.m_Socket_Send.Shutdown(SocketShutdown.Both);
+                        if (this.m_Socket_Send.Connected)
+                        {
+                            this.m_Socket_Send.Shutdown(SocketShutdown.Both);
+                        }
                         this.m_Socket_Send.Close();
                         this.m_Socket_Send = null;
                     }

@@ -4,10 +4,6 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Web.Script.Serialization;
 using System.Data;
-using SICMS;
-using OVReady;
-using OVReadySDK;
-using OVReadySDK.Enumeration;
 using Newtonsoft.Json;
 
 

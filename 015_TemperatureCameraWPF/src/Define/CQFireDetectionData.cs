@@ -55,6 +55,14 @@ namespace TemperatureCamera_WPF.Define
                 {
                     isEquals = false;
                 }
+                else if (IsAbsolute != fireData.IsAbsolute)
+                {
+                    isEquals = false;
+                }
+                else if (ROI != fireData.ROI)
+                {
+                    isEquals = false;
+                }
             }
             else
             {

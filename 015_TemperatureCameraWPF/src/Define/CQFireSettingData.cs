@@ -72,6 +72,10 @@ namespace TemperatureCamera_WPF.Define
                 {
                     isEquals = false;
                 }
+                else if (Temperature != fireData.Temperature)
+                {
+                    isEquals = false;
+                }
 
                 if (isEquals)
                 {
