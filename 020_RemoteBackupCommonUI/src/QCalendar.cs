@@ -547,8 +547,8 @@ namespace RemoteBackupCommon.UI
         }
 
         /// <summary>
-        /// Same as AddCell_Day, but it inserts at a given position and does not mark today. Leading
-        /// days belong to the previous month and are never today when that is in the current month.
+        /// Same as AddCell_Day, but it inserts at a given position: the leading days of the
+        /// previous month, which are marked as today like any other cell.
         /// </summary>
         private void InsertCell_Day(int index, DateTime date)
         {
@@ -564,6 +564,11 @@ namespace RemoteBackupCommon.UI
             {
                 item.IsSelected = true;
                 m_SelectedList.Add(item);
+            }
+
+            if (IsShowToday && date == DateTime.Now.Date)
+            {
+                item.IsToday = true;
             }
         }
 
@@ -732,13 +737,13 @@ namespace RemoteBackupCommon.UI
 
         private void UpdateCurrentDate_Month()
         {
-            // Keeps CurrentDate.Day so that choosing a month keeps the day; AddMonths clamps it to
-            // the month's length (31 becomes 30 in April, 28 or 29 in February), and the clamped
-            // value stays for the months after that.
+            // Keeps CurrentDate.Day so that choosing a month keeps the day; each cell is counted
+            // from January, so AddMonths clamps it to that month's length only (31 becomes 30 in
+            // April, 28 or 29 in February) and March is the 31st again.
             DateTime idate = new DateTime(CurrentDate.Year, 1, CurrentDate.Day);
             // Loops until the year rolls over, which gives exactly twelve cells, January to
             // December, each an item bound to a date in that month.
-            for (int i = idate.Year + 1; idate.Year < i; idate = idate.AddMonths(1))
+            for (int i = idate.Year + 1; idate.Year < i; idate = new DateTime(i - 1, 1, CurrentDate.Day).AddMonths(idate.Month))
             {
                 DependencyObject content = ItemTemplaye_Month.LoadContent();
                 QCalendarItem item = new QCalendarItem();

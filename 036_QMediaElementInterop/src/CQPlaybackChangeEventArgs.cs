@@ -1,5 +1,7 @@
 using System;
 using System.Windows;
+using EagleEyesPlayback_Interop;
+using PlayStates = EagleEyesPlayback_Interop.PlayModes;
 
 namespace QMediaElement_Interop
 {

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace QRecordUIDB
 {
-    public class CQDB_System: QSQLite.CQSQLite
+    public class CQDB_System: global::QSQLite.CQSQLite
     {
         public override bool Open(string filename)
         {

@@ -73,6 +73,9 @@ namespace QRecordUIDB
                     // Synchronous writes are turned off for speed, so a power loss can lose recent
                     // commits.
                     str.SyncMode = SynchronizationModes.Off;
+                    // Pooled, Close resets the statements of readers left undisposed (GetURL,
+                    // IsSupportModel), so their read lock does not block the next write.
+                    str.Pooling = true;
 
                     m_DB = new SQLiteConnection(str.ToString());
                 }
@@ -197,7 +200,7 @@ namespace QRecordUIDB
                     //添加
                     using (SQLiteCommand cmd = new SQLiteCommand(m_DB))
                     {
-                        cmd.CommandText = "insert into UrlList(ProductID,Model,Record,Live) values(" + BuidFleid(sinfo.ModelName) + "," + BuidFleid(sinfo.ModelName) + "," + BuidFleid(sinfo.Record) + "," + BuidFleid(sinfo.Record) + ")";
+                        cmd.CommandText = "insert into UrlList(ProductID,Model,Record,Live) values(" + BuidFleid(sinfo.ProductID) + "," + BuidFleid(sinfo.ModelName) + "," + BuidFleid(sinfo.Record) + "," + BuidFleid(sinfo.Live) + ")";
                         cmd.ExecuteNonQuery();
                     }
                 }

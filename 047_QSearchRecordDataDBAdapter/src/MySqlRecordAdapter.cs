@@ -30,23 +30,23 @@ namespace QSearch_RecordData.DB.Adapter
         }
         public DataSet GetRemoteInfoData(string sql, string ip, string port)
         {
-            return m_DB.GetRemoteInfoData(sql, IP, Port);
+            return m_DB.GetRemoteInfoData(sql, ip, port);
         }
         public DataSet GetRemoteInfoData(string sql, string ip)
         {
-            return m_DB.GetRemoteInfoData(sql, IP);
+            return m_DB.GetRemoteInfoData(sql, ip);
         }
         public int AddRemoteInfoData(string sql, string ip)
         {
-            return m_DB.AddRemoteInfoData(sql, IP);
+            return m_DB.AddRemoteInfoData(sql, ip);
         }
         public int AddRemoteInfoData(string sql, string ip, string port)
         {
-            return m_DB.AddRemoteInfoData(sql, IP, Port);
+            return m_DB.AddRemoteInfoData(sql, ip, port);
         }
         public bool UpdateRemoteInfoData(string sql, string ip, string port)
         {
-            return m_DB.UpdateRemoteInfoData(sql, IP, Port);
+            return m_DB.UpdateRemoteInfoData(sql, ip, port);
         }
     }
 }

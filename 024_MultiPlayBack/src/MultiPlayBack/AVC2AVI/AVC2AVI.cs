@@ -14,8 +14,8 @@ namespace MultiPlayBack.AVC2AVI
             m_DstIndex = dstindex;
             m_ExportData = exportdata;
 
-            // AVC to AVI
-            string dstfile = m_ExportData.DeviceList[srcindex].DownloadFile.Replace(".avc", ".avi");
+            // AVC to AVI: only the extension changes, whatever its case.
+            string dstfile = System.IO.Path.ChangeExtension(m_ExportData.DeviceList[srcindex].DownloadFile, ".avi");
             // The delegate is kept in a field so it stays referenced while native code calls it
             // back during TransformFile.
             m_Filter = new AVC2AVI_Interop.AVC2AVI.Filter(OnFilter);

@@ -47,11 +47,10 @@ namespace MultiPlayBack.UI
 
 		private void button_setdatetime_Click(object sender, RoutedEventArgs e)
 		{
-			// Date parts come from the calendar and time parts from the time selector;
-			// milliseconds are dropped, so a CurrentDateTime with milliseconds always counts as
-			// changed.
+			// Date parts come from the calendar and time parts, milliseconds included, from the time
+			// selector, so confirming without edits gives back CurrentDateTime unchanged.
 			DateTime dt = new DateTime(calendar_date.CurrentDate.Year, calendar_date.CurrentDate.Month, calendar_date.CurrentDate.Day
-				, timeselect_time.CurrentTime.Hour, timeselect_time.CurrentTime.Minute, timeselect_time.CurrentTime.Second);
+				, timeselect_time.CurrentTime.Hour, timeselect_time.CurrentTime.Minute, timeselect_time.CurrentTime.Second, timeselect_time.CurrentTime.Millisecond);
 
             // 如果與原本的時間不一樣，更新時間，設定為已改變
 			if (dt != this.CurrentDateTime)

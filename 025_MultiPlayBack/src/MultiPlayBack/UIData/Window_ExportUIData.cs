@@ -1,5 +1,5 @@
 using MultiPlayBackCommon;
-using MultiPlayBackCommon.Define.ExportData;
+using static MultiPlayBackCommon.Define.ExportData;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -15,7 +15,9 @@ namespace MultiPlayBackCommon.Define
             Camera = 0,
             StorageCamera,//儲存型
             DVR,
-            NVR
+            NVR,
+            ServerStorage,
+            Unknow
         }
         /// <summary>
         /// This and the other auto-properties raise no change notice, so a bound screen does not

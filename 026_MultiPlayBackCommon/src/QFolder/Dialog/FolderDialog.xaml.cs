@@ -422,9 +422,21 @@ namespace QFolder.Dialog
         /// </summary>
         public ObservableCollection<FolderData> SubList { get; set; }
         /// <summary>名稱
-        /// 
+        /// Setting it also points m_Info at the path, so a renamed folder is queried at its new place.
         /// </summary>
-        public string FullName { get; set; }
+        public string FullName
+        {
+            get
+            {
+                return m_FullName;
+            }
+            set
+            {
+                m_FullName = value;
+                m_Info = new System.IO.DirectoryInfo(value);
+            }
+        }
+        private string m_FullName;
         /// <summary>指示查詢
         /// 
         /// </summary>

@@ -45,8 +45,25 @@ namespace QSystemLog.DB
             {
                 Internal_Open(true);
 
+                using (SQLiteTransaction t_tran = m_DB.BeginTransaction())
                 using (SQLiteCommand t_cmd = new SQLiteCommand(m_DB))
                 {
+                    t_cmd.CommandText = "insert into SystemLog values(@Level, @Time, @Name, @Channel, @Url, @OperatorIP, @DeviceKey, @StreamKey, @Info)";
+                    foreach (CQSystemLogData t_data in data)
+                    {
+                        t_cmd.Parameters.Clear();
+                        t_cmd.Parameters.AddWithValue("@Level", (int)t_data.Level);
+                        t_cmd.Parameters.AddWithValue("@Time", t_data.Time);
+                        t_cmd.Parameters.AddWithValue("@Name", t_data.Name);
+                        t_cmd.Parameters.AddWithValue("@Channel", t_data.Channel);
+                        t_cmd.Parameters.AddWithValue("@Url", t_data.Url);
+                        t_cmd.Parameters.AddWithValue("@OperatorIP", t_data.OperatorIP);
+                        t_cmd.Parameters.AddWithValue("@DeviceKey", t_data.DeviceKey);
+                        t_cmd.Parameters.AddWithValue("@StreamKey", t_data.StreamKey);
+                        t_cmd.Parameters.AddWithValue("@Info", t_data.Info);
+                        t_cmd.ExecuteNonQuery();
+                    }
+                    t_tran.Commit();
                 }
             }
             catch (Exception e)
@@ -78,19 +95,48 @@ namespace QSystemLog.DB
 
                 using (SQLiteCommand t_cmd = new SQLiteCommand(m_DB))
                 {
-
+                    t_cmd.CommandText = "select * from SystemLog order by Time";
+                    using (SQLiteDataReader t_reader = t_cmd.ExecuteReader())
+                    {
+                        while (t_reader.Read())
+                        {
+                            data.Add(new CQSystemLogData
+                            {
+                                Level = (CQSystemLogData.Levels)Convert.ToInt32(t_reader["Level"]),
+                                Time = Convert.ToDateTime(t_reader["Time"]),
+                                Name = t_reader["Name"] as string,
+                                Channel = Convert.ToInt32(t_reader["Channel"]),
+                                Url = t_reader["Url"] as string,
+                                OperatorIP = t_reader["OperatorIP"] as string,
+                                DeviceKey = Convert.ToInt32(t_reader["DeviceKey"]),
+                                StreamKey = Convert.ToInt32(t_reader["StreamKey"]),
+                                Info = t_reader["Info"] as string
+                            });
+                        }
+                    }
                 }
             }
             catch (Exception e)
             {
                 t_res = false;
-                ErrorLog.WriteErrorLog(e, "CQSystemLog-AddLog");
+                data.Clear();
+                ErrorLog.WriteErrorLog(e, "CQSystemLog-GetLog");
             }
             finally
             {
                 Internal_Close(true);
             }
 
+            return t_res;
+        }
+
+        /// <summary>
+        /// The entries whose Time lies between begin and end (both included), oldest first.
+        /// </summary>
+        public bool GetLog(DateTime begin, DateTime end, out List<CQSystemLogData> data)
+        {
+            bool t_res = GetLog(out data);
+            data = data.FindAll(t => t.Time >= begin && t.Time <= end);
             return t_res;
         }
     }
