@@ -131,9 +131,9 @@ namespace DeviceAlertSound
                 var floorName = dr["floor_name"] != DBNull.Value ? dr["floor_name"].ToString() : "-";
                 var areaName = dr["area_name"] != DBNull.Value ? dr["area_name"].ToString() : "-";
 
-                // SourceCh is parsed after its first three characters, so '/ch12' gives 12. Every
-                // field converted here without a DBNull check must be filled for every row, or
-                // Convert.ToInt32 or int.Parse throws and the whole load stops.
+                // SourceCh is parsed after its first three characters, so '/ch12' gives 12. Alarm
+                // out, enforce status, schedule and rights come from LEFT JOINs and count as 0 or
+                // false when a row has none.
                 CMSDataModel.Device device = new CMSDataModel.Device(deviceID, Convert.ToInt32(dr["mapping_ch_id"]),
                      deviceName, dr["SourceIp"].ToString(), int.Parse(strPort),
                      int.Parse(dr["SourceCh"].ToString().Substring(3)),
@@ -142,17 +142,17 @@ namespace DeviceAlertSound
                      isNVR, isDVR, false, false, Convert.ToInt32(dr["is_osdmenu"]),
                      int.Parse(dr["device_channels"].ToString()),
                      dr["device_args"].ToString(),
-                     Convert.ToInt32(dr["alarm_out"]) == 1, false, true,
+                     dr["alarm_out"] != DBNull.Value && Convert.ToInt32(dr["alarm_out"]) == 1, false, true,
                      isWorking,
                      0, 0, 0, "",
                      "", "", (CMSDataModel.Group)null, dr["StreamingState"].ToString() == "MULTICAST",
-                     Convert.ToInt32(dr["schedule_id"]), dr["schedule_name"].ToString(),
-                     Convert.ToInt32(dr["live"]) == 1,
-                     Convert.ToInt32(dr["playback"]) == 1,
-                     Convert.ToInt32(dr["backup"]) == 1,
-                     Convert.ToInt32(dr["record"]) == 1,
+                     dr["schedule_id"] != DBNull.Value ? Convert.ToInt32(dr["schedule_id"]) : 0, dr["schedule_name"].ToString(),
+                     dr["live"] != DBNull.Value && Convert.ToInt32(dr["live"]) == 1,
+                     dr["playback"] != DBNull.Value && Convert.ToInt32(dr["playback"]) == 1,
+                     dr["backup"] != DBNull.Value && Convert.ToInt32(dr["backup"]) == 1,
+                     dr["record"] != DBNull.Value && Convert.ToInt32(dr["record"]) == 1,
                      Convert.ToInt32(dr["health_check"]) == 1,
-                     Convert.ToInt32(dr["enforce_status"]) == 1, false, (CMSDataModel.IOGroup)null,
+                     dr["enforce_status"] != DBNull.Value && Convert.ToInt32(dr["enforce_status"]) == 1, false, (CMSDataModel.IOGroup)null,
                      "");
 
                 // Both null and empty customsound count as the default sound.

@@ -76,16 +76,16 @@ namespace DeviceAlertSound
                 var dependencyObject = (DependencyObject)e.OriginalSource;
                 // Walks up from the clicked element to its row. Clicks on headers or group headers
                 // find no row and are left to the grid.
-                while (dependencyObject != null && !(dependencyObject is Microsoft.Windows.Controls.DataGridRow))
+                while (dependencyObject != null && !(dependencyObject is DataGridRow))
                 {
                     dependencyObject = VisualTreeHelper.GetParent(dependencyObject);
                 }
 
                 if (dependencyObject == null) return;
 
-                if (dependencyObject is Microsoft.Windows.Controls.DataGridRow)
+                if (dependencyObject is DataGridRow)
                 {
-                    var row = dependencyObject as Microsoft.Windows.Controls.DataGridRow;
+                    var row = dependencyObject as DataGridRow;
                     row.IsSelected = !row.IsSelected;
                     e.Handled = true;
                 }

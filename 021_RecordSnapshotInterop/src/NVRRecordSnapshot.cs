@@ -50,6 +50,7 @@ namespace RecordSnapshot_Interop
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine(ex.Message);
+                ret = false;
             }
             return ret;
         }

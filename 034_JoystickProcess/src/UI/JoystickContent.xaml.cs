@@ -4,7 +4,6 @@ using System.Windows.Media.Animation;
 
 
 using JoystickProcess.UIData;
-using QCGICommand;
 
 using JoystickProcess.UI;
 namespace JoystickProcess.UI

@@ -1,0 +1,9 @@
+namespace CMSDataModel
+{
+    /// <summary>
+    /// Device group a Device can belong to; the callers pass none, so it holds no fields yet.
+    /// </summary>
+    public class Group
+    {
+    }
+}
