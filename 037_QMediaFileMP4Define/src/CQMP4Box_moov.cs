@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using QNetwork.Define;
-using QNetwork.Helper;
 
 using QMediaFile.MP4.Define.Fragment;
 

@@ -1,6 +1,4 @@
 using System;
-using QNetwork.Define;
-using QNetwork.Helper;
 
 
 namespace QMediaFile.MP4.Define

@@ -1,5 +1,3 @@
-using QNetwork.Define;
-using QNetwork.Helper;
 
 
 namespace QMediaFile.MP4.Define

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QNetwork.Define;
-using QNetwork.Helper;
 
 
 namespace QMediaFile.MP4.Define
 {
+#if QMEDIAFILE_037_REPEATS // repeats of 048 (MP4/Define, Spec/QMediaFile.cs), which are built
     /// <summary>
     /// avc1 sample entry. Its size is a fixed 78-byte visual header plus the avcC child.
     /// </summary>
@@ -222,6 +221,7 @@ namespace QMediaFile.MP4.Define
             base.CalculateSizeCore(ull_Data);
         }
     }
+#endif
 
 
 

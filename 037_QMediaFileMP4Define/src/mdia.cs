@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using QNetwork.Define;
-using QNetwork.Helper;
 
 
 namespace QMediaFile.MP4.Define
 {
+#if QMEDIAFILE_037_REPEATS // repeats of 048 (MP4/Define, Spec/QMediaFile.cs), which are built
     /// <summary>
     /// mdia box. The default constructor assumes a video handler.
     /// </summary>
@@ -78,6 +77,7 @@ namespace QMediaFile.MP4.Define
         }
 
     }
+#endif
 
     /// <summary>
     /// hdlr box. Only the three known handler types get a default name.
@@ -141,6 +141,7 @@ namespace QMediaFile.MP4.Define
 
     }
 
+#if QMEDIAFILE_037_REPEATS // repeats of 048 (MP4/Define, Spec/QMediaFile.cs), which are built
     /// <summary>
     /// vmhd box. Flags = 1 is set by default for video media headers.
     /// </summary>
@@ -168,8 +169,7 @@ namespace QMediaFile.MP4.Define
     }
 
     /// <summary>
-    /// smhd box. Its size adds nothing beyond the full-box header, even though Balance and Reserved
-    /// are declared.
+    /// smhd box. Its size adds Balance and Reserved, 2 bytes each.
     /// </summary>
     public class CQMP4Box_smhd : CQMP4BoxFull
     {
@@ -186,7 +186,7 @@ namespace QMediaFile.MP4.Define
 
         protected override void CalculateSizeCore(ulong data)
         {
-            ulong ull_Data = data;
+            ulong ull_Data = data + 4;
 
             base.CalculateSizeCore(ull_Data);
         }
@@ -503,6 +503,7 @@ namespace QMediaFile.MP4.Define
             base.CalculateSizeCore(ull_Data);
         }
     }
+#endif
 
 
 

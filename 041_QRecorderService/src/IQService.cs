@@ -4,6 +4,8 @@ namespace QRecorderService
     using System.Collections.Generic;
     using System.ServiceModel;
     using QRecordUIDB;
+    using QRecordUIDB.Define;
+    using QRecordService.Define;
 
     /// <summary>
     /// Callbacks need a duplex binding; every client must supply an IProgressCallbacks handler.

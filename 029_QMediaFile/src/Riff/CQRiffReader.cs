@@ -72,10 +72,9 @@ namespace QMediaFile.Riff
                         break;
                     }
 
-                    // Chunk sizes are used as read; odd sizes get no pad byte added before the
-                    // next header.
+                    // An odd-sized chunk is followed by a pad byte before the next header.
                     map.Add(new CQParseRiffData(hdr.Name, m_Reader.BaseStream.Position, hdr.Size));
-                    m_Reader.BaseStream.Position += hdr.Size;
+                    m_Reader.BaseStream.Position += hdr.Size + (hdr.Size & 1);
                 }
             }
             return bret;
@@ -85,6 +84,7 @@ namespace QMediaFile.Riff
         protected List<CQParseRiffData> m_TotalMap;
     }
 
+#if QMEDIAFILE_029_REPEATS // repeat of 048's Riff/CQParseRiffData.cs, which is built
     public class CQParseRiffData
     {
         public CQParseRiffData(string tag, long pos, long size)
@@ -103,4 +103,5 @@ namespace QMediaFile.Riff
         }
 
     }
+#endif
 }

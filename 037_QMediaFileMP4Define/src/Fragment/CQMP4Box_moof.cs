@@ -92,13 +92,12 @@ namespace QMediaFile.MP4.Define.Fragment
     }
 
     /// <summary>
-    /// Built with the box type "turn"; this is the string written for the box, not the "trun"
-    /// spelling.
+    /// Built with the box type "trun", the track fragment run.
     /// </summary>
     public class CQMP4Box_turn : CQMP4BoxFull
     {
         public CQMP4Box_turn()
-            : base("turn")
+            : base("trun")
         {
             Table = new List<TableData>();
         }

@@ -205,11 +205,11 @@ namespace QMediaFile.MP4.Define
             // added to the payload length passed in.
             ulong size = data + 8;
             // A total that no longer fits the 32-bit size field switches to the large form. Size
-            // is set to 1 and Largesize holds the real total, which includes the extra header
-            // bytes added only on this path.
+            // is set to 1 and Largesize holds the real total, which includes the 8-byte largesize
+            // field added only on this path.
             if (size > UInt32.MaxValue)
             {
-                size += sizeof(ulong) + sizeof(uint);
+                size += sizeof(ulong);
                 Size = 1;
                 Largesize = size;
             }
@@ -320,6 +320,17 @@ namespace QMediaFile.MP4.Define.Fragment
 
         public TimeSpan AbsoluteTimestamp { get; set; }
         public TimeSpan Duration          { get; set; }
+
+        /// <summary>
+        /// The 16-byte extended type follows the header, then the absolute time and duration:
+        /// 8 bytes each in version 1, 4 bytes each in version 0.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            ulong size = data + 16 + (Version == 1 ? 16UL : 8UL);
+
+            base.CalculateSizeCore(size);
+        }
     }
 
     /// <summary>
@@ -344,6 +355,17 @@ namespace QMediaFile.MP4.Define.Fragment
 
         public CQMP4Box_mfhd mfhd { get; set; }
         public CQMP4Box_traf traf { get; set; }
+
+        /// <summary>
+        /// mfhd and traf are sized first and summed. Both must be set.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            mfhd.CalculateSize();
+            traf.CalculateSize();
+
+            base.CalculateSizeCore(data + mfhd.RealSize + traf.RealSize);
+        }
     }
 
     public class CQMP4Box_mfhd : CQMP4BoxFull
@@ -361,6 +383,14 @@ namespace QMediaFile.MP4.Define.Fragment
         }
 
         public uint SequenceNumber { get; set; }
+
+        /// <summary>
+        /// The 4-byte sequence number.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            base.CalculateSizeCore(data + sizeof(uint));
+        }
     }
 
     /// <summary>
@@ -387,6 +417,24 @@ namespace QMediaFile.MP4.Define.Fragment
         public CQMP4Box_tfhd tfhd { get; set; }
         public CQMP4Box_turn turn { get; set; }
         public CQMP4Box_tfxd uuid { get; set; }
+
+        /// <summary>
+        /// tfhd and the sample run are always counted, the uuid (tfxd) box when it is set.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            tfhd.CalculateSize();
+            turn.CalculateSize();
+
+            ulong size = data + tfhd.RealSize + turn.RealSize;
+            if (uuid != null)
+            {
+                uuid.CalculateSize();
+                size += uuid.RealSize;
+            }
+
+            base.CalculateSizeCore(size);
+        }
     }
 
     public class CQMP4Box_tfhd : CQMP4BoxFull
@@ -409,6 +457,23 @@ namespace QMediaFile.MP4.Define.Fragment
         public uint DefaultSampleDuration    { get; set; }
         public uint DefaultSampleSize        { get; set; }
         public uint DefaultSampleFlags       { get; set; }
+
+        /// <summary>
+        /// The 4-byte track ID, then only the fields whose flag is set: base data offset (0x01)
+        /// 8 bytes; sample description index (0x02), default duration (0x08), size (0x10) and
+        /// flags (0x20) 4 bytes each.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            ulong size = data + sizeof(uint);
+            if ((Flags & 0x01) != 0) size += sizeof(ulong);
+            if ((Flags & 0x02) != 0) size += sizeof(uint);
+            if ((Flags & 0x08) != 0) size += sizeof(uint);
+            if ((Flags & 0x10) != 0) size += sizeof(uint);
+            if ((Flags & 0x20) != 0) size += sizeof(uint);
+
+            base.CalculateSizeCore(size);
+        }
     }
 
     public class CQMP4Box_mfra : CQMP4Box
@@ -441,7 +506,7 @@ namespace QMediaFile.MP4.Define.Fragment
 
         public CQMP4Box_turn()
             :
-            base("turn")
+            base("trun")
         {
             Table = new List<TableData>();
         }
@@ -460,6 +525,27 @@ namespace QMediaFile.MP4.Define.Fragment
         public uint DataOffset      { get; set; }
         public uint FirstSampleFlags{ get; set; }
         public List<TableData> Table { get; set; }
+
+        /// <summary>
+        /// The 4-byte sample count, the data offset (flag 0x01) and first sample flags (0x04) when
+        /// set, then per Table row 4 bytes for each of duration (0x100), size (0x200), flags
+        /// (0x400) and composition time offset (0x800) that is flagged.
+        /// </summary>
+        protected override void CalculateSizeCore(ulong data)
+        {
+            ulong size = data + sizeof(uint);
+            if ((Flags & 0x01) != 0) size += sizeof(uint);
+            if ((Flags & 0x04) != 0) size += sizeof(uint);
+
+            ulong row = 0;
+            for (int flag = 0x100; flag <= 0x800; flag <<= 1)
+            {
+                if ((Flags & flag) != 0) row += sizeof(uint);
+            }
+            size += row * (ulong)Table.Count;
+
+            base.CalculateSizeCore(size);
+        }
     }
 }
 
@@ -467,6 +553,11 @@ namespace QMediaFile.MP4.hvcC
 {
     public class CQMP4Box_hvcC_VPS
     {
+        public CQMP4Box_hvcC_VPS()
+        {
+            hrd_parameters = new List<HrdParameters>();
+        }
+
         public byte vps_video_parameter_set_id { get; set; }
         public byte vps_max_layers_minus1 { get; set; }
         public byte vps_max_sub_layers_minus1 { get; set; }

@@ -11,7 +11,7 @@ namespace QMediaFile.MP4.hvcC
     /// </summary>
     public class CQMP4Box_HvcCInfo
     {
-        public CQHEVC_VPS VPS { get; set; }
+        public CQMP4Box_hvcC_VPS VPS { get; set; }
         public CQHEVC_SPS SPS { get; set; }
 
         public CQMP4Box_HvcCInfo()
@@ -45,7 +45,7 @@ namespace QMediaFile.MP4.hvcC
             switch (nal)
             {
                 case NALUnitType.NAL_VPS:
-                    VPS = new CQHEVC_VPS();
+                    VPS = new CQMP4Box_hvcC_VPS();
                     ParseVPS(bs);
                     break;
                 case NALUnitType.NAL_SPS:
@@ -74,7 +74,6 @@ namespace QMediaFile.MP4.hvcC
             SPS.profile_tier_level = Parse_ProfileTierLevel(SPS.sps_max_sub_layers_minus1, bs);
 
             SPS.sps_seq_parameter_set_id = bs.getGolombU();
-            SPS.sps_seq_parameter_set_id = 0;
 
             SPS.chroma_format_idc = bs.getGolombU();
             // The separate colour plane bit is present only for 4:4:4 chroma, chroma_format_idc 3.
@@ -508,7 +507,7 @@ namespace QMediaFile.MP4.hvcC
                 throw new Exception("VPS: vps_num_layer_sets_minus1 > 1023");
             }
             VPS.layer_id_included_flag = new byte[(int)VPS.vps_num_layer_sets_minus1 + 1][];
-            for (int i = 0; i <= VPS.vps_num_layer_sets_minus1; i++)
+            for (int i = 1; i <= VPS.vps_num_layer_sets_minus1; i++)
             {
                 // Each layer set holds vps_max_layer_id + 1 flags, so at most 64, since the id is
                 // a 6-bit field.
@@ -750,6 +749,9 @@ namespace QMediaFile.MP4.hvcC
                     profileTierLevel.sub_layer_interlaced_source_flag[i] = (byte)bs.getBits(1);
                     profileTierLevel.sub_layer_non_packed_constraint_flag[i] = (byte)bs.getBits(1);
                     profileTierLevel.sub_layer_frame_only_constraint_flag[i] = (byte)bs.getBits(1);
+                    // The 44 reserved bits are consumed as 32 + 12 bits, as in the general part.
+                    bs.getBits(32);
+                    bs.getBits(12);
                 }
 
                 if (profileTierLevel.sub_layer_level_present_flag[i] > 0)

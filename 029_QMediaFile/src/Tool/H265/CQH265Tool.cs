@@ -124,7 +124,7 @@ namespace QMediaFile.Tool.H265
   {
 
     /// <summary>
-    /// Parses an H.265 SPS payload that still starts with its 2-byte NAL header. Returns false on
+    /// Parses an H.265 SPS payload, the bytes after its 2-byte NAL header. Returns false on
     /// invalid fields, but width and height keep their 720x480 defaults or any values already
     /// parsed.
     /// </summary>
@@ -145,7 +145,7 @@ namespace QMediaFile.Tool.H265
       }
 
       NALBitstream bs = new NALBitstream(data, data.Length);
-      // Skips 16 header bits together with the 4-bit sps_video_parameter_set_id.
+      // Skips the 4-bit sps_video_parameter_set_id.
       uint temp = bs.GetWord(4);
 
       int max_sub_layers_minus1 = (int)bs.GetWord(3);

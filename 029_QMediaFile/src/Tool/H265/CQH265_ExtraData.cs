@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using QMediaFile.MP4.hvcC;
 
 namespace QMediaFile.Tool.H265
 {
@@ -29,7 +30,7 @@ namespace QMediaFile.Tool.H265
 
         public List<CQNalData> NALs { get; set; }
         public CQHEVC_SPS SPS { get; set; }
-        public CQHEVC_VPS VPS { get; set; }
+        public CQMP4Box_hvcC_VPS VPS { get; set; }
 
         public byte configurationVersion { get; set; }
         public int general_profile_space { get; set; }
@@ -72,25 +73,19 @@ namespace QMediaFile.Tool.H265
             Writer.Write(CQTool.ToBytes(general_profile_compatibility_flags));
 
             var cff = general_constraint_indicator_flags;
-            // These four flags fill the top four bits of the 48-bit constraint field. For example,
-            // 0x800000000000 is bit 47.
-            if (frame_only_constraint_flag) cff |= 0x800000000000;
-            if (non_packed_constraint_flag) cff |= 0x400000000000;
-            if (interlaced_source_flag) cff |= 0x200000000000;
-            if (progressive_source_flag) cff |= 0x100000000000;
+            // These four flags fill the top four bits of the 48-bit constraint field in the order
+            // of profile_tier_level. For example, the progressive source flag is bit 47.
+            if (progressive_source_flag) cff |= 0x800000000000;
+            if (interlaced_source_flag) cff |= 0x400000000000;
+            if (non_packed_constraint_flag) cff |= 0x200000000000;
+            if (frame_only_constraint_flag) cff |= 0x100000000000;
 
             var b = CQTool.ToBytes(cff);
 
 
-            // The 48-bit constraint indicator field is written here as six bytes.
-            for (int i = 0; i < 6; i++)
-            {
-                if (i == 0)
-                    Writer.Write((byte)0xB0);
-                else
-                    Writer.Write((byte)0x00);
-            }
-            Writer.Write((byte)0x99);
+            // The 48-bit constraint indicator field is the low six bytes of b, then the level.
+            Writer.Write(b, 2, 6);
+            Writer.Write(general_level_idc);
             // Four all-ones reserved bits sit above a 12-bit value. For example, an idc of 0 is
             // written as 0xF000. The idc must stay below 4096 to keep the reserved bits intact.
             Writer.Write(CQTool.ToBytes((ushort)((reserved1 << 12) + min_spatial_segmentation_idc)));
@@ -159,7 +154,7 @@ namespace QMediaFile.Tool.H265
             {
                 case NALUnitType.NAL_VPS:
                     {
-                        VPS = new CQHEVC_VPS();
+                        VPS = new CQMP4Box_hvcC_VPS();
                         var nalData = new CQNalData { nal_unit_type = (byte)NALUnitType.NAL_VPS };
                         nalData.nalUnits.Add(data);
                         NALs.Add(nalData);
@@ -179,7 +174,6 @@ namespace QMediaFile.Tool.H265
                     break;
                 case NALUnitType.NAL_PPS:
                     {
-                        SPS = new CQHEVC_SPS();
                         var nalData = new CQNalData { nal_unit_type = (byte)NALUnitType.NAL_PPS };
                         nalData.nalUnits.Add(data);
                         NALs.Add(nalData);
@@ -197,7 +191,6 @@ namespace QMediaFile.Tool.H265
             SPS.sps_temporal_id_nesting_flag = (byte)bs.getBits(1);
             SPS.profile_tier_level = Parse_ProfileTierLevel(SPS.sps_max_sub_layers_minus1, bs);
             SPS.sps_seq_parameter_set_id = bs.getGolombU();
-            SPS.sps_seq_parameter_set_id = 0;
             SPS.chroma_format_idc = bs.getGolombU();
             // The separate colour plane flag is present only for 4:4:4 content (chroma_format_idc
             // 3). For every other format it is taken as 0.
@@ -582,7 +575,7 @@ namespace QMediaFile.Tool.H265
                 throw new Exception("VPS: vps_num_layer_sets_minus1 > 1023");
             }
             VPS.layer_id_included_flag = new byte[VPS.vps_num_layer_sets_minus1 + 1][];
-            for (int i = 0; i <= VPS.vps_num_layer_sets_minus1; i++)
+            for (int i = 1; i <= VPS.vps_num_layer_sets_minus1; i++)
             {
                 // Each layer set holds vps_max_layer_id + 1 flags, one per layer id from 0 up to
                 // the maximum.
@@ -600,7 +593,7 @@ namespace QMediaFile.Tool.H265
                 VPS.vps_poc_proportional_to_timing_flag = (byte)bs.getBits(1);
                 if (VPS.vps_poc_proportional_to_timing_flag > 0)
                 {
-                    VPS.vps_num_ticks_poc_diff_one_minus1 = bs.getBits(1);
+                    VPS.vps_num_ticks_poc_diff_one_minus1 = bs.getGolombU();
                 }
                 VPS.vps_num_hrd_parameters = bs.getGolombU();
                 // Each HRD entry belongs to a layer set, so there can be no more entries than
@@ -629,11 +622,13 @@ namespace QMediaFile.Tool.H265
             }
             VPS.vps_extension_flag = (byte)bs.getBits(1);
 
-            // Profile space, tier, compatibility flags, source flags and profile idc are copied
-            // only from the VPS. The SPS profile_tier_level does not feed the record.
+            // Profile space, tier, level, compatibility flags, source flags and profile idc are
+            // copied only from the VPS. The SPS profile_tier_level does not feed the record.
             general_profile_space = VPS.profile_tier_level.general_profile_space;
             general_tier_flag = VPS.profile_tier_level.general_tier_flag > 0;
+            general_level_idc = VPS.profile_tier_level.general_level_idc;
 
+            general_profile_compatibility_flags = 0;
             for (int i = 0; i < VPS.profile_tier_level.general_profile_compatibility_flag.Length; i++)
             {
                 if (VPS.profile_tier_level.general_profile_compatibility_flag[i] > 0)
@@ -833,6 +828,9 @@ namespace QMediaFile.Tool.H265
                     profile_tier_level.sub_layer_interlaced_source_flag[i] = (byte)bs.getBits(1);
                     profile_tier_level.sub_layer_non_packed_constraint_flag[i] = (byte)bs.getBits(1);
                     profile_tier_level.sub_layer_frame_only_constraint_flag[i] = (byte)bs.getBits(1);
+                    // The 43 reserved bits and the 1-bit flag after them, as in the general part.
+                    bs.getBits(32);
+                    bs.getBits(12);
                 }
                 if (profile_tier_level.sub_layer_level_present_flag[i] > 0)
                 {

@@ -23,7 +23,7 @@ namespace QMediaFile.MP4.Define
         }
 
         /// <summary>
-        /// Only vmhd is added when it is present. An smhd that is set is not counted in this size.
+        /// vmhd (video) or smhd (sound) is added when it is present.
         /// </summary>
         protected override void CalculateSizeCore(ulong data)
         {
@@ -33,6 +33,12 @@ namespace QMediaFile.MP4.Define
             {
                 vmhd.CalculateSize();
                 newData += vmhd.RealSize;
+            }
+
+            if (smhd != null)
+            {
+                smhd.CalculateSize();
+                newData += smhd.RealSize;
             }
 
             dinf.CalculateSize();

@@ -15,7 +15,7 @@ namespace QMediaFile.MP4.Define
         }
 
         /// <summary>
-        /// The 2-byte Balance and 2-byte Reserved fields are not added to the size below.
+        /// The size adds the 2-byte Balance and the 2-byte Reserved field.
         /// </summary>
         public CQMP4Box_smhd() : base("smhd")
         {
@@ -25,7 +25,7 @@ namespace QMediaFile.MP4.Define
 
         protected override void CalculateSizeCore(ulong data)
         {
-            ulong newData = data;
+            ulong newData = data + sizeof(UInt16) * 2;
             base.CalculateSizeCore(newData);
         }
     }
