@@ -16,7 +16,9 @@ CREATE TABLE avmediaserver (
     StreamingState VARCHAR(32) NOT NULL DEFAULT '',
     mapping_ch_id INT NOT NULL DEFAULT 0,
     health_check INT NOT NULL DEFAULT 0,
-    FlagEnabled INT NOT NULL DEFAULT 1
+    FlagEnabled INT NOT NULL DEFAULT 1,
+    MjpegResolution VARCHAR(32) NOT NULL DEFAULT '',
+    IsProfileCamera INT NOT NULL DEFAULT 0
 );
 
 DROP TABLE IF EXISTS privilege_device;
@@ -221,7 +223,8 @@ CREATE TABLE record_info (
 DROP TABLE IF EXISTS selections;
 CREATE TABLE selections (
     rowid INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-    ptz VARCHAR(8) NOT NULL DEFAULT '0'
+    ptz VARCHAR(8) NOT NULL DEFAULT '0',
+    event_rowid INT NOT NULL DEFAULT 0
 );
 
 DROP TABLE IF EXISTS trigger_type;
@@ -256,4 +259,35 @@ DROP TABLE IF EXISTS cms_client;
 CREATE TABLE cms_client (
     rowid INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     client_ip VARCHAR(64) NOT NULL DEFAULT ''
+);
+
+-- Event monitor (009/010): its settings, and per device whether an event opens the live view and
+-- on which 15-minute slots of a weekday (schedule: comma-separated 0/1 flags; day 0 is Sunday).
+DROP TABLE IF EXISTS event_monitor_setting;
+CREATE TABLE event_monitor_setting (
+    setting_name VARCHAR(64) NOT NULL PRIMARY KEY,
+    setting_value VARCHAR(255) NOT NULL DEFAULT ''
+);
+INSERT INTO event_monitor_setting (setting_name, setting_value) VALUES
+    ('MaxShowEventDuration', '10'), ('EventLimit', '0'), ('SnapShotFolder', '');
+
+DROP TABLE IF EXISTS event_live_device;
+CREATE TABLE event_live_device (
+    device_id INT NOT NULL PRIMARY KEY,
+    is_show INT NOT NULL DEFAULT 1
+);
+
+DROP TABLE IF EXISTS event_live_schedule;
+CREATE TABLE event_live_schedule (
+    device_id INT NOT NULL,
+    day_of_week INT NOT NULL,
+    schedule TEXT NULL,
+    PRIMARY KEY (device_id, day_of_week)
+);
+
+-- Folders of the quick-playback control (049): setting_name SnapshotPath or BackupPath.
+DROP TABLE IF EXISTS quickplay_setting;
+CREATE TABLE quickplay_setting (
+    setting_name VARCHAR(64) NOT NULL PRIMARY KEY,
+    setting_value VARCHAR(255) NOT NULL DEFAULT ''
 );

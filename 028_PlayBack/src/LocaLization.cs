@@ -30,11 +30,13 @@ namespace PlayBack
                 {
                     XDocument xml = XDocument.Load(fileName);
                     // Only page elements directly under a languageSetting root are read, and of
-                    // those only ones whose id is "Playback". Casting a missing attribute gives
-                    // null, so a page without an id is skipped rather than throwing.
+                    // those only ones whose id is "Playback"; their child entries are the texts.
+                    // Casting a missing attribute gives null, so a page without an id is skipped
+                    // rather than throwing.
                     var LanguageSetting = from el in xml.Elements("languageSetting").Elements("page")
                                           where (string)el.Attribute("id") == "Playback"
-                                          select el;
+                                          from entry in el.Elements()
+                                          select entry;
 
                     using (MemoryStream outputStream = new MemoryStream())
                     {
@@ -52,9 +54,10 @@ namespace PlayBack
                             writer.WriteStartElement("LocaLization");
                             foreach (var item in LanguageSetting)
                             {
-                                // Each selected page becomes one element named by its id and
-                                // holding its value attribute. A missing value writes an empty
-                                // element, which deserializes to an empty text.
+                                // Each entry of the page becomes one element named by its id
+                                // (the property name) and holding its value attribute. A missing
+                                // value writes an empty element, which deserializes to an empty
+                                // text.
                                 writer.WriteElementString((string)item.Attribute("id"), (string)item.Attribute("value"));
                             }
                             writer.WriteEndElement();

@@ -49,12 +49,18 @@ namespace PlayBack
 
         void m_ThreadDownload_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var downloadfile = e.Result as SolmelioRecordData1;
+            // A download that threw has no Result: the progress ends and the error window reports it.
+            var downloadfile = e.Error == null ? e.Result as SolmelioRecordData1 : null;
             if (downloadfile != null)
             {
                 ui_zoomplayer.SetFile(downloadfile.DownloadFile, 0, true);
             }
             childwindow_download.Close();
+            if (e.Error != null)
+            {
+                Trace.WriteLine("Playback download " + e.Error.Message);
+                childwindow_error.Show();
+            }
         }
 
         void m_ThreadDownload_DoWork(object sender, DoWorkEventArgs e)
@@ -96,7 +102,7 @@ namespace PlayBack
         void m_ThreadSearch_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             m_MelvarelDownloadbackupUIData.IsBusy = false;
-            var value = (bool)e.Result;
+            var value = e.Error == null && (bool)e.Result;
             if (value)
             {
                 m_MelvarelDownloadbackupUIData.RecordList.Clear();

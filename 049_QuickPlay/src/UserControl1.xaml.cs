@@ -14,14 +14,16 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Windows.Forms.Integration;
 using System.Windows.Input;
-using AVI;
+using AVC2AVI_Interop;
 using System.Windows.Threading;
 using System.Globalization;
 using QuickPlay.DB;
 using PlaybackSkin.Data;
 using QuickPlay.Define;
 using QuickPlay.UIData;
-using AVI.AVC2AVI;
+using static AVC2AVI_Interop.AVC2AVI;
+using PlayBack;
+using PlayBack.DB;
 using ZoomPlayer;
 namespace QuickPlay
 {
@@ -420,9 +422,9 @@ namespace QuickPlay
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             try {
-                // Clears a folder relative to the current directory at each load. A missing folder
-                // only produces a trace.
-                System.IO.Directory.Delete("QuickPlayFolder", true);
+                // Clears the download folder under the program folder at each load. A missing
+                // folder only produces a trace.
+                System.IO.Directory.Delete(QuickPlaycontent.Savepath, true);
             }
             catch (Exception ex)
             {
@@ -722,9 +724,10 @@ namespace QuickPlay
 
                 case QuickPlayUI.EnumMode.Downlaod:
                     String[] array2 = e.info.Split(';');
-                    String[] array3 = array2[1].Split(new char[] { '=', '%' });
+                    String[] array3 = array2.Length >= 2 ? array2[1].Split(new char[] { '=', '%' }) : new String[0];
 
-                    if (array3.Length >= 1)
+                    // A message without a "name=value" second field is ignored.
+                    if (array3.Length >= 2)
                     {
                         // This is an exact string match. Any other text goes to the numeric
                         // branch.
@@ -931,10 +934,8 @@ namespace QuickPlay
                     var filelist = System.IO.Directory.GetFiles(path).ToList();
                     foreach (var item in filelist)
                     {
-                        // Files are keyed by the last five characters of their path, so
-                        // "...\3.jpg" gives "3.jpg". A repeated key throws, and the catch stops
-                        // loading any further snapshots.
-                        DictSnap.Add(item.Remove(0, item.Length - 5), item);
+                        // Files are keyed by their name, so "...\12.jpg" gives "12.jpg".
+                        DictSnap.Add(Path.GetFileName(item), item);
                     }
 
                 }

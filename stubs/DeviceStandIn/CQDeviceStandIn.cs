@@ -15,17 +15,21 @@ namespace DeviceStandIn
 
     /// <summary>
     /// Marks a method of CQDeviceStandIn as the handler of one CGI path (e.g. "/cgi-bin/guest/Login.cgi").
-    /// The method takes (CQStandInRequest, Stream) and writes the whole response.
+    /// The method takes (CQStandInRequest, Stream) and writes the whole response. A path that parts
+    /// call in different forms can have handlers for requests that carry a given parameter (when);
+    /// the handler without one takes the rest.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public class CgiAttribute : Attribute
     {
-        public CgiAttribute(string path)
+        public CgiAttribute(string path, string when = null)
         {
             Path = path;
+            When = when;
         }
 
         public string Path { get; private set; }
+        public string When { get; private set; }
     }
 
     /// <summary>
@@ -65,7 +69,7 @@ namespace DeviceStandIn
             {
                 foreach (CgiAttribute cgi in method.GetCustomAttributes(typeof(CgiAttribute), false))
                 {
-                    m_Handlers[cgi.Path] = method;
+                    m_Handlers[cgi.When == null ? cgi.Path : cgi.Path + "?" + cgi.When] = method;
                 }
             }
         }
@@ -133,8 +137,15 @@ namespace DeviceStandIn
                         WriteResponse(stream, "401 Unauthorized", "text/plain", "Unauthorized", "WWW-Authenticate: Basic realm=\"device\"\r\n");
                         return;
                     }
-                    MethodInfo handler;
-                    if (!m_Handlers.TryGetValue(request.Path, out handler))
+                    MethodInfo handler = null;
+                    foreach (string name in request.Params.Keys)
+                    {
+                        if (m_Handlers.TryGetValue(request.Path + "?" + name, out handler))
+                        {
+                            break;
+                        }
+                    }
+                    if (handler == null && !m_Handlers.TryGetValue(request.Path, out handler))
                     {
                         WriteResponse(stream, "404 Not Found", "text/plain", "Not Found");
                         return;
@@ -261,6 +272,11 @@ namespace DeviceStandIn
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
             CQDeviceStandIn device = new CQDeviceStandIn(port, args.Length > 1 ? args[1] : "admin", args.Length > 2 ? args[2] : "admin");
+            // Further arguments "Name=value" set State entries, e.g. HTTP-PUSH=YES.
+            foreach (string arg in args.Skip(3).Where(a => a.Contains("=")))
+            {
+                device.State[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
+            }
             device.Start();
             Console.WriteLine("Device stand-in listening on 127.0.0.1:" + device.Port);
             Thread.Sleep(Timeout.Infinite);

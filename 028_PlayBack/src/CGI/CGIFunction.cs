@@ -404,9 +404,10 @@ namespace PlayBack.CGI
 
             try//開始跑 while 向前查詢
             {
-                // eventid is never updated inside this loop. The loop ends only when
-                // QueryList_Backward returns something other than OK: an error, a page shorter
-                // than 20 entries, or a response identical to the previous one.
+                // Each pass goes back from the id of the previous page's last (oldest) entry, the
+                // first field of its line. The loop ends only when QueryList_Backward returns
+                // something other than OK: an error, a page shorter than 20 entries, or a response
+                // identical to the previous one.
                 while (true)
                 {
                     result = QueryList_Backward(ref list, eventid, date , isnvr);
@@ -415,6 +416,7 @@ namespace PlayBack.CGI
                     {
                         break;
                     }
+                    eventid = m_LastResult.TrimEnd('\n').Split('\n').Last().Split(' ')[0];
 
                     if (list.Count <= 0)
                     {

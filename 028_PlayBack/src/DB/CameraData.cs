@@ -68,7 +68,11 @@ namespace PlayBack.DB
         public int Device_id { get; set; }
         public bool CanPlayBack { get; set; }
         public bool CanBackup { get; set; }
-        public ImageSource PreviewImage { get; set; }
+        /// <summary>
+        /// The camera's preview (an ImageSource), typed object so the camera also loads where WPF
+        /// does not (the database code runs without it).
+        /// </summary>
+        public object PreviewImage { get; set; }
     }
     public class CameraData1
     {

@@ -1,4 +1,3 @@
-using PLSystem;
 using System;
 using System.Linq;
 using System.Text;

@@ -1,4 +1,3 @@
-using PLSystem;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,3 @@
-using PLSystem;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;

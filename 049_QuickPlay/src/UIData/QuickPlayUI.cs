@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using QuickPlay.DB;
+using PlayBack.DB;
 using System.Collections.ObjectModel;
 
 namespace QuickPlay.UIData
@@ -29,7 +29,8 @@ namespace QuickPlay.UIData
             Downlaod,
             Playback,
             OnlyDownloadPlayback,
-            OnlyDownloadPlaybackWaitReplay
+            OnlyDownloadPlaybackWaitReplay,
+            None
         }
         public EnumMode Mode
         {
