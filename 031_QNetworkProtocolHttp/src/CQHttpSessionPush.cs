@@ -114,6 +114,7 @@ namespace QNetwork.Protocol.Http
             bool checkResult = false;
             try
             {
+                SpinWait.SpinUntil(() => !m_IsSendPacket, 1000); // 等上一个应答送完 (m_SendArgs 一次一个)
                 if (HttpAuthorization == null)
                 {
                     checkResult = isAuthChecked = true;
@@ -180,7 +181,10 @@ namespace QNetwork.Protocol.Http
                         Set_200();
                     }
                 }
-                m_Socket.ReceiveAsync(m_RecvArgs);
+                if (!m_Socket.ReceiveAsync(m_RecvArgs))
+                {
+                    m_RecvArgs_Completed(m_Socket, m_RecvArgs); // 已同步完成
+                }
             }
             catch (Exception ex)
             {
@@ -200,10 +204,10 @@ namespace QNetwork.Protocol.Http
             int size = Encoding.UTF8.GetBytes(buf, 0, buf.Length, m_SendBuf, 0);
 
             m_SendArgs.SetBuffer(0, size);
+            m_IsSendPacket = true; // 标头发送中, AddPacket 排队
             if (!m_Socket.SendAsync(m_SendArgs))
             {
-                System.Diagnostics.Trace.WriteLine("QLPRRecv Send " + m_SendArgs.SocketError.ToString());
-                m_IsEnd = true;
+                m_SendArgs_Completed(m_Socket, m_SendArgs); // 已同步完成
             }
         }
         /// <summary>
@@ -250,10 +254,10 @@ namespace QNetwork.Protocol.Http
             int size = Encoding.UTF8.GetBytes(buf, 0, buf.Length, m_SendBuf, 0);
 
             m_SendArgs.SetBuffer(0, size);
+            m_IsSendPacket = true; // 应答发送中
             if (!m_Socket.SendAsync(m_SendArgs))
             {
-                System.Diagnostics.Trace.WriteLine("Send " + m_SendArgs.SocketError.ToString());
-                m_IsEnd = true;
+                m_SendArgs_Completed(m_Socket, m_SendArgs); // 已同步完成
             }
         }
         /// <summary>
@@ -268,12 +272,10 @@ namespace QNetwork.Protocol.Http
                 m_IsEnd = true;
                 return;
             }
-            if (!m_ThreadProcess.IsBusy)
-            {
-                string result = Encoding.UTF8.GetString(m_RecvBuf, 0, e.BytesTransferred);
-                Request.Parse(result);
-                m_ThreadProcess.RunWorkerAsync();
-            }
+            // 在此处理: the worker that posted this receive may still count as busy
+            string result = Encoding.UTF8.GetString(m_RecvBuf, 0, e.BytesTransferred);
+            Request.Parse(result);
+            Process();
         }
         /// <summary>
         /// 送出的动作
@@ -291,9 +293,7 @@ namespace QNetwork.Protocol.Http
                     m_SendArgs.SetBuffer(0, size);
                     if (!m_Socket.SendAsync(m_SendArgs))
                     {
-                        System.Diagnostics.Trace.WriteLine("QLPRRecv ProcessSend " + m_SendArgs.SocketError.ToString());
-                        m_IsEnd = true;
-                        return;
+                        m_SendArgs_Completed(sender, e); // 已同步完成
                     }
                 }
                 else
@@ -375,7 +375,7 @@ namespace QNetwork.Protocol.Http
             m_SendArgs.SetBuffer(0, size);
             if (!m_Socket.SendAsync(m_SendArgs))
             {
-                m_IsEnd = true;
+                m_SendArgs_Completed(m_Socket, m_SendArgs); // 已同步完成
             }
         }
         /// <summary>

@@ -49,7 +49,7 @@ namespace QNetwork.Protocol.Http.Define
             }
             if (!string.IsNullOrEmpty(returnValue))
             {
-                returnValue += Environment.NewLine;
+                returnValue += "\r\n";
             }
             return returnValue;
         }

@@ -25,8 +25,8 @@ namespace QNetwork.Protocol.Http.Define
                         break;
                     case "Basic":
                         Auth_Type = AuthTypes.Basic;
-                        string[] buf = System.Text.Encoding.Default.GetString(Convert.FromBase64String(parames[1])).Split(new string[] { ":" }, StringSplitOptions.None);
-                        if (parames.Length == 2)
+                        string[] buf = System.Text.Encoding.Default.GetString(Convert.FromBase64String(parames[1])).Split(new string[] { ":" }, 2, StringSplitOptions.None);
+                        if (buf.Length == 2)
                         {
                             UserName = buf[0];
                             Password = buf[1];
@@ -46,7 +46,7 @@ namespace QNetwork.Protocol.Http.Define
                                 UserName = temp.Substring("username=".Length);
                                 UserName = UserName.Replace("\"", "");
                             }
-                            else if (temp.Contains("nonce"))
+                            else if (temp.StartsWith("nonce="))
                             {
                                 Nonce = temp.Substring("nonce=".Length);
                                 Nonce = Nonce.Replace("\"", "");

@@ -65,7 +65,7 @@ namespace QNetwork.Protocol.Http.Define
                     string[] buf = parames[i].Split(new char[] { '=' });
                     if (buf.Length == 2)
                     {
-                        if (buf[0] == "boundary")
+                        if (buf[0].Trim() == "boundary")
                         {
                             Multipart = buf[1].Replace("\"", "");
                         }

@@ -11,7 +11,7 @@ namespace QNetwork.Protocol.Http
         /// 支持的方法
         /// </summary>
         /// <returns></returns>
-        bool IsSupportMethod(string method, out QNetwork.Protocol.Http.Define.CQHttpMethodData data, object argument);
+        bool IsSupportMethod(string method, out CQHttpMethodData data, object argument);
         /// <summary>
         /// 获得一次性数据
         /// </summary>

@@ -23,17 +23,17 @@ namespace QNetwork.Protocol.RTCP
         {
             bool bOK = true;
             // The base header must be written first, since the SSRC follows it in the stream.
+            Count = RRs.Count;
+            Length = 1 + 6 * RRs.Count;
             base.Build(data);
             CQBinaryWriter bw = new CQBinaryWriter(data);
             //SSRC
             bw.Write(SSRC);
-            // Five zero words pad the packet after the SSRC; the RRs list is never written here.
-            byte[] zero = BitConverter.GetBytes((UInt32)0);
-            bw.Write(zero);
-            bw.Write(zero);
-            bw.Write(zero);
-            bw.Write(zero);
-            bw.Write(zero);
+            // The report blocks follow the SSRC, six words each.
+            foreach (CQRTCP_RepotBlock block in RRs)
+            {
+                block.Build(bw);
+            }
             return bOK;
         }
 

@@ -53,14 +53,14 @@ namespace QNetwork.Protocol.SDP
 
     public class CQMediaData
     {
-        public CQrtpmap_data RTPmap { get; set; }
+        public rtpmap_data RTPmap { get; set; }
 
         /// <summary>
         /// RTPmap starts non-null, so readers need not check it before use.
         /// </summary>
         public CQMediaData()
         {
-            this.RTPmap = new CQrtpmap_data();
+            this.RTPmap = new rtpmap_data();
         }
     }
 }

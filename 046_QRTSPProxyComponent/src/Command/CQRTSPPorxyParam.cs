@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using QNetwork;
 using QNetwork.Protocol;
 using QNetwork.Protocol.RTSP;
+using Define = QNetwork.Protocol.RTSP.Define;
 using QNetwork.Protocol.SDP;
 using QNetwork.Protocol.RTP;
 
