@@ -172,7 +172,7 @@ namespace EventMonitor
                      // Inserted at the front so the new camera is raised before the previous
                      // camera's lowering, which was appended to the end.
                      m_MJPEGCGList.Insert(0, new EventMonitor.MJPEGCGI(m_CurrentCGI, true, data.Live.IsProfileCamera, data.Live.Resolution));
-                     _mjpeg.ParseStream(new Uri(url), "admin", "admin");
+                     _mjpeg.ParseStream(new Uri(url), data.Live.Account, data.Live.Password);
                      // Holds the URL including any resolution query, because that is the URL
                      // frames are compared against.
                      m_LastURL = url;

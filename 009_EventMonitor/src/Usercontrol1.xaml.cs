@@ -408,7 +408,7 @@ namespace EventMonitor
                     Action tt = null;
                     List<EventMonitorCommon.Define.EventData> tempall = new List<EventMonitorCommon.Define.EventData>(
                         from oo in EventMonitorui.EventList
-                        where oo.DBTime < DateTime.Now.AddMinutes(-time.Minutes)
+                        where oo.DBTime < DateTime.Now.AddMinutes(-time.TotalMinutes)
                         select oo);
 
                     while (tempall.Count > 0)
@@ -589,7 +589,7 @@ namespace EventMonitor
                 {
                     List<EventMonitorCommon.Define.EventData> tempall = new List<EventMonitorCommon.Define.EventData>(
                         from oo in all
-                        where oo.DBTime <= DateTime.Now.AddMinutes(-m_MaxShowEventDuration.Minutes)
+                        where oo.DBTime <= DateTime.Now.AddMinutes(-m_MaxShowEventDuration.TotalMinutes)
                         select oo);
                     while (tempall.Count > 0)
                     {
@@ -720,22 +720,22 @@ namespace EventMonitor
                 switch (dioindex)
                 {
 
-                    case 1: m_PTZ.Control(PTZControl.PTZControls.PST_1); break;
-                    case 2: m_PTZ.Control(PTZControl.PTZControls.PST_2); break;
-                    case 3: m_PTZ.Control(PTZControl.PTZControls.PST_3); break;
-                    case 4: m_PTZ.Control(PTZControl.PTZControls.PST_4); break;
-                    case 5: m_PTZ.Control(PTZControl.PTZControls.PST_5); break;
-                    case 6: m_PTZ.Control(PTZControl.PTZControls.PST_6); break;
-                    case 7: m_PTZ.Control(PTZControl.PTZControls.PST_7); break;
-                    case 8: m_PTZ.Control(PTZControl.PTZControls.PST_8); break;
-                    case 9: m_PTZ.Control(PTZControl.PTZControls.PST_9); break;
-                    case 10: m_PTZ.Control(PTZControl.PTZControls.PST_10); break;
-                    case 11: m_PTZ.Control(PTZControl.PTZControls.PST_11); break;
-                    case 12: m_PTZ.Control(PTZControl.PTZControls.PST_12); break;
-                    case 13: m_PTZ.Control(PTZControl.PTZControls.PST_13); break;
-                    case 14: m_PTZ.Control(PTZControl.PTZControls.PST_14); break;
-                    case 15: m_PTZ.Control(PTZControl.PTZControls.PST_15); break;
-                    case 16: m_PTZ.Control(PTZControl.PTZControls.PST_16); break;
+                    case 1: m_PTZ.Control(PTZControl.PTZControls.GotoPreset1); break;
+                    case 2: m_PTZ.Control(PTZControl.PTZControls.GotoPreset2); break;
+                    case 3: m_PTZ.Control(PTZControl.PTZControls.GotoPreset3); break;
+                    case 4: m_PTZ.Control(PTZControl.PTZControls.GotoPreset4); break;
+                    case 5: m_PTZ.Control(PTZControl.PTZControls.GotoPreset5); break;
+                    case 6: m_PTZ.Control(PTZControl.PTZControls.GotoPreset6); break;
+                    case 7: m_PTZ.Control(PTZControl.PTZControls.GotoPreset7); break;
+                    case 8: m_PTZ.Control(PTZControl.PTZControls.GotoPreset8); break;
+                    case 9: m_PTZ.Control(PTZControl.PTZControls.GotoPreset9); break;
+                    case 10: m_PTZ.Control(PTZControl.PTZControls.GotoPreset10); break;
+                    case 11: m_PTZ.Control(PTZControl.PTZControls.GotoPreset11); break;
+                    case 12: m_PTZ.Control(PTZControl.PTZControls.GotoPreset12); break;
+                    case 13: m_PTZ.Control(PTZControl.PTZControls.GotoPreset13); break;
+                    case 14: m_PTZ.Control(PTZControl.PTZControls.GotoPreset14); break;
+                    case 15: m_PTZ.Control(PTZControl.PTZControls.GotoPreset15); break;
+                    case 16: m_PTZ.Control(PTZControl.PTZControls.GotoPreset16); break;
                 }
             }
         }

@@ -494,13 +494,12 @@ namespace ValteNex
 		public extern virtual int get_SetAVHChannel([In] int uid, [In] int AVHChannel);
 
 		/// <summary>
-		/// The first argument is a device kind, not a uid, so this applies to the control as a
-		/// whole rather than to one session.
+		/// Takes the uid first, then the device kind, as IAMCCtrl (019's copy) declares it.
 		/// </summary>
 		[DispId(97)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[SpecialName]
-		public extern virtual int get_SetIPPort([In] int devicekind, [In] [MarshalAs(UnmanagedType.BStr)] string ip, [In] int port);
+		public extern virtual int get_SetIPPort([In] int uid, [In] int devicekind, [In] [MarshalAs(UnmanagedType.BStr)] string ip, [In] int port);
 
 		[SpecialName]
 		[DispId(98)]
@@ -519,7 +518,7 @@ namespace ValteNex
 		public extern virtual int get_ProxyOff([In] int uid);
 
 		/// <summary>
-		/// This takes both a uid and a device kind. The order is uid first, unlike SetIPPort, and
+		/// This takes both a uid and a device kind. The order is uid first, like SetIPPort, and
 		/// swapping the two compiles without error because both are ints.
 		/// </summary>
 		[DispId(101)]
@@ -655,5 +654,116 @@ namespace ValteNex
 		[DispId(122)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual int get_SetSwitchResolutionFlag([In] int uid, [In] int flag);
+
+		/// <summary>
+		/// Members 123 to 140 of IAMCCtrl (019's copy), in the same form as above.
+		/// </summary>
+		[DispId(123)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetRecordChannel([In] int uid, [In] int channel);
+
+		[DispId(124)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetPushNotify([In] int uid, [In, MarshalAs(UnmanagedType.BStr)] string ip, [In] int port, [In, MarshalAs(UnmanagedType.BStr)] string uuid, [In, MarshalAs(UnmanagedType.BStr)] string deskey, [In, MarshalAs(UnmanagedType.BStr)] string Username, [In, MarshalAs(UnmanagedType.BStr)] string Password, [In, MarshalAs(UnmanagedType.BStr)] string message);
+
+		[DispId(125)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetTimeout([In] int uid, [In] int type, [In] int timeout);
+
+		[DispId(126)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetDownloadPBMode([In] int uid, [In] int mode, [In] int channel);
+
+		[DispId(127)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetDPTZCmd([In] int uid, [In] int cmd, [In] int pos);
+
+		[DispId(128)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SingleLiveOpen([In] int uid, [In, MarshalAs(UnmanagedType.BStr)] string ip, [In] int port, [In, MarshalAs(UnmanagedType.BStr)] string uname, [In, MarshalAs(UnmanagedType.BStr)] string upassword);
+
+		[DispId(129)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetPushNotifyURL([In] int uid, [In, MarshalAs(UnmanagedType.BStr)] string ip, [In] int port, [In, MarshalAs(UnmanagedType.BStr)] string uuid, [In, MarshalAs(UnmanagedType.BStr)] string deskey, [In, MarshalAs(UnmanagedType.BStr)] string Username, [In, MarshalAs(UnmanagedType.BStr)] string Password, [In, MarshalAs(UnmanagedType.BStr)] string message, [In, MarshalAs(UnmanagedType.BStr)] string url);
+
+		[DispId(130)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetRtspPath([In] int uid, [In, MarshalAs(UnmanagedType.BStr)] string rtsppath);
+
+		[DispId(131)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetReceiveBufferSize([In] int uid, [In] int type, [In] int recvbufsize);
+
+		[DispId(132)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetDownloadPBConfig([In] int uid, [In] int lParam1, [In] int lParam2, [In] int lParam3, [In] int lParam4);
+
+		[DispId(133)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetCacheTime([In] int uid, [In] int cachetime);
+
+		[DispId(134)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetFilePathName([In] int uid, [In] int type, [In, MarshalAs(UnmanagedType.BStr)] string filepath, [In, MarshalAs(UnmanagedType.BStr)] string filename);
+
+		[DispId(135)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetProperties([In] int uid, [In] int lParam1, [In] int lParam2, [In] int lParam3, [In] int lParam4);
+
+		[DispId(136)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetFocusChannel([In] int focuschannel);
+
+		[DispId(137)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetObjectDetection([In] int theUid, [In] int theCmd, [In] int theSubChannel, [In] int theRectId, [In] int thePointCount, [In, MarshalAs(UnmanagedType.BStr)] string theXInfo, [In, MarshalAs(UnmanagedType.BStr)] string theYInfo, [In] int theRColor, [In] int theGColor, [In] int theBColor);
+
+		[DispId(138)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_SetLiveConfig([In] int theUid, [In] int theParam1, [In] int theParam2, [In] int theParam3, [In] int theParam4);
+
+		[DispId(139)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_PlaybackGetThumbnail([In] int theUid, [In] int theEnable, [In, MarshalAs(UnmanagedType.BStr)] string theAVCFile, [In] int theTargetSubChannel, [In, MarshalAs(UnmanagedType.BStr)] string theStartTime, [In, MarshalAs(UnmanagedType.BStr)] string theEndTime, [In, MarshalAs(UnmanagedType.BStr)] string theOutFilePath, [In] int theInterval, [In] int theWidth, [In] int theHeight, [In] int theKeepAspectRatio, [In, MarshalAs(UnmanagedType.BStr)] string theFileTag);
+
+		[DispId(140)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[SpecialName]
+		public extern virtual int get_PlaybackGetThumbnailClose([In] int theUid);
+
+		/// <summary>
+		/// The events of _IAMCCtrlEvents_Event; the runtime connects them through _IAMCCtrlEvents_EventProvider.
+		/// </summary>
+		public extern virtual event _IAMCCtrlEvents_OnLiveInfoEventHandler OnLiveInfo;
+		public extern virtual event _IAMCCtrlEvents_OnDownloadInfoEventHandler OnDownloadInfo;
+		public extern virtual event _IAMCCtrlEvents_OnPlaybackInfoEventHandler OnPlaybackInfo;
+		public extern virtual event _IAMCCtrlEvents_OnMouseMoveEventHandler OnMouseMove;
+		public extern virtual event _IAMCCtrlEvents_OnLButtonDownEventHandler OnLButtonDown;
+		public extern virtual event _IAMCCtrlEvents_OnLButtonDblClkEventHandler OnLButtonDblClk;
+		public extern virtual event _IAMCCtrlEvents_OnLButtonUpEventHandler OnLButtonUp;
+		public extern virtual event _IAMCCtrlEvents_OnOcxReadyEventHandler OnOcxReady;
+		public extern virtual event _IAMCCtrlEvents_OnEventInfoEventHandler OnEventInfo;
+		public extern virtual event _IAMCCtrlEvents_OnDevEventInfoEventHandler OnDevEventInfo;
+		public extern virtual event _IAMCCtrlEvents_OnRButtonDownEventHandler OnRButtonDown;
+		public extern virtual event _IAMCCtrlEvents_OnRButtonDblClkEventHandler OnRButtonDblClk;
+		public extern virtual event _IAMCCtrlEvents_OnRButtonUpEventHandler OnRButtonUp;
+		public extern virtual event _IAMCCtrlEvents_OnMouseHoverEventHandler OnMouseHover;
 	}
 }

@@ -745,7 +745,7 @@ namespace ValteNex
         {
             // Runs the finalizer's teardown directly. SuppressFinalize afterwards keeps it from
             // running a second time on the finalizer thread.
-            Finalize();
+            Teardown();
             GC.SuppressFinalize(this);
         }
     }

@@ -600,5 +600,18 @@ namespace VideoDecoderLib
             [In][MarshalAs(UnmanagedType.BStr)] string theUsername,
             [In][MarshalAs(UnmanagedType.BStr)] string thePassword,
             [In][MarshalAs(UnmanagedType.BStr)] string theUrl);
+
+        /// <summary>
+        /// The events of _IVideoDecoderObjEvents_Event; the runtime connects them through
+        /// _IVideoDecoderObjEvents_EventProvider.
+        /// </summary>
+        public virtual extern event _IVideoDecoderObjEvents_OnLiveInfoEventHandler OnLiveInfo;
+        public virtual extern event _IVideoDecoderObjEvents_OnLButtonDownEventHandler OnLButtonDown;
+        public virtual extern event _IVideoDecoderObjEvents_OnLButtonDblClkEventHandler OnLButtonDblClk;
+        public virtual extern event _IVideoDecoderObjEvents_OnLButtonUpEventHandler OnLButtonUp;
+        public virtual extern event _IVideoDecoderObjEvents_OnMouseMoveEventHandler OnMouseMove;
+        public virtual extern event _IVideoDecoderObjEvents_OnRButtonDownEventHandler OnRButtonDown;
+        public virtual extern event _IVideoDecoderObjEvents_OnRButtonDblClkEventHandler OnRButtonDblClk;
+        public virtual extern event _IVideoDecoderObjEvents_OnRButtonUpEventHandler OnRButtonUp;
     }
 }

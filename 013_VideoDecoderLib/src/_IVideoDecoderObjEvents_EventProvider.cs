@@ -639,7 +639,7 @@ namespace VideoDecoderLib {
 		{
 			// Runs the finalizer's cleanup now. SuppressFinalize then stops the runtime from
 			// running it a second time.
-			this.Finalize();
+			this.Teardown();
 			System.GC.SuppressFinalize(this);
 		}
 	}

@@ -7,7 +7,7 @@ namespace EventMonitorCommon.CGI
     /// Drives a camera's pan, tilt, zoom, focus and presets by posting forms to its CGI pages at IP
     /// and Port.
     /// </summary>
-    public class PTZControl : CGI
+    public class PTZControl : PlayBack.CGI.CGI
     {
         #region Common CGIs   
         

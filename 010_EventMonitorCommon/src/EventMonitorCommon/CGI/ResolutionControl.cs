@@ -5,7 +5,7 @@ namespace EventMonitorCommon.CGI
     /// <summary>
     /// Changes the camera's stream resolution and frame rate through Config.cgi.
     /// </summary>
-    public class ResolutionControl : CGI
+    public class ResolutionControl : PlayBack.CGI.CGI
     {
         #region Constructor
         public ResolutionControl() : base() {  }

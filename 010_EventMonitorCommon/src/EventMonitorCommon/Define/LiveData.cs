@@ -61,3 +61,22 @@ namespace EventMonitorCommon.Define
     }
 
 }
+
+namespace EventMonitorCommon.Define
+{
+    /// <summary>
+    /// How to reach the live view of an event's camera: its address and account, the channel
+    /// (added to the port for the MJPEG stream), the MJPEG resolution, and whether the camera takes
+    /// media profiles instead of a resolution name.
+    /// </summary>
+    public class LiveData
+    {
+        public string IP { get; set; }
+        public int Port { get; set; }
+        public string Account { get; set; }
+        public string Password { get; set; }
+        public int Channel { get; set; }
+        public string Resolution { get; set; }
+        public bool IsProfileCamera { get; set; }
+    }
+}
