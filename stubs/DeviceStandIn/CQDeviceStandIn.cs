@@ -84,6 +84,24 @@ namespace DeviceStandIn
         /// <summary>Values the CGIs were told to set, by name; later reads answer them.</summary>
         public Dictionary<string, string> State { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>A value of State, or the fallback; the CGIs run on their own threads.</summary>
+        public string GetState(string name, string fallback)
+        {
+            lock (State)
+            {
+                string value;
+                return State.TryGetValue(name, out value) ? value : fallback;
+            }
+        }
+
+        public void SetState(string name, string value)
+        {
+            lock (State)
+            {
+                State[name] = value;
+            }
+        }
+
         public void Start()
         {
             m_Listener = new TcpListener(IPAddress.Loopback, Port);
