@@ -11,14 +11,7 @@ namespace Tests.EventMonitorCommon
     /// </summary>
     public class CameraCGITests
     {
-        public CameraCGITests()
-        {
-            // PlayBack.CGI.CGI.HTTP_Post leaves each response open, and Mono keeps its connection
-            // until then: a camera needs more than the default two.
-            ServicePointManager.DefaultConnectionLimit = Math.Max(ServicePointManager.DefaultConnectionLimit, 64);
-        }
-
-        private static T Camera<T>(CQDeviceStandIn device, string password = "admin") where T : PlayBack.CGI.CGI, new()
+        private static T Camera<T>(CQDeviceStandIn device, string password = "admin") where T : global::PlayBack.CGI.CGI, new()
         {
             return new T { IP = "127.0.0.1", Port = device.Port, Account = "admin", Password = password, TimeOut = 5000 };
         }

@@ -94,6 +94,7 @@ namespace PlayBack.CGI
                     reader = new StreamReader(wr.GetResponseStream());
 
                     returncontent = reader.ReadToEnd().Trim();
+                    wr.Close();
                     if (CheckCGIResultIsOK(returncontent) == false)
                     {
                         Error = new Exception(returncontent);
