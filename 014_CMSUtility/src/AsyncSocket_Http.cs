@@ -131,7 +131,6 @@ namespace CMS.Utility
             {
                 result = true;
             }
-            result = true;
             return result;
         }
 
@@ -142,10 +141,8 @@ namespace CMS.Utility
 
         void m_RecvArgs_Completed(object sender, SocketAsyncEventArgs e)
         {
-            if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
-            {
-                ProcessRecv();
-            }
+            // Failures and zero-byte completions go to ProcessRecv as well, which sets Error.
+            ProcessRecv();
         }
 
         void m_ConnectArgs_Completed(object sender, SocketAsyncEventArgs e)

@@ -188,25 +188,29 @@ namespace CMS.Utility
 
                             using (Stream file = File.Create(strPath))
                             {
-                                byte[] buffer = new byte[8192];
-                                int bytesRead;
+                                MemoryStream msReply = new MemoryStream();
+                                CopyStream(stream, msReply);
+                                byte[] buffer = msReply.ToArray();
+                                bool bBody = false;
 
                                 // SendRequest has already read the status line, so this loop
-                                // starts at the next header bytes.
-                                while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
+                                // starts at the next header line.
+                                for (int iStart = 0, iEnd; iStart < buffer.Length; iStart = iEnd)
                                 {
-                                    // The test looks only at the start of each read, not at each
-                                    // line. A read that starts with a listed prefix is dropped
-                                    // whole, and any other read is written whole.
-                                    string readStr = DefaultEncoding.GetString(buffer);
+                                    // Each line, with its terminator, is kept or dropped by its
+                                    // own start; blank lines before the first kept line (the end
+                                    // of the headers) are dropped too.
+                                    iEnd = Array.IndexOf(buffer, (byte)'\n', iStart) + 1;
+                                    if (iEnd == 0) iEnd = buffer.Length;
+                                    string readStr = DefaultEncoding.GetString(buffer, iStart, iEnd - iStart);
                                     if (!readStr.StartsWith("./mnt/") && !readStr.StartsWith("./tmp/") && !readStr.StartsWith("/mnt/")
                                         && !readStr.StartsWith("HTTP/1.") && !readStr.StartsWith("Expires:") && !readStr.StartsWith("Pragma:")
                                         && !readStr.StartsWith("Cache-Control:") && !readStr.StartsWith("Content-Type:") && !readStr.StartsWith("Content-Disposition:")
-                                        && !readStr.StartsWith("Content-Length:"))
+                                        && !readStr.StartsWith("Content-Length:") && (bBody || readStr.Trim().Length > 0))
                                     {
-                                        file.Write(buffer, 0, bytesRead);
+                                        file.Write(buffer, iStart, iEnd - iStart);
+                                        bBody = true;
                                     }
-
                                 }
                             }
                             return "true";

@@ -134,8 +134,8 @@ namespace CMS.Utility
             string EZAddressBook = "";
             try
             {
-                string cgiURL = string.Format("http://payment.ezaccount.example/cgi-bin/addressbook.cgi?action=sync&account_id={0}&password={1}&sync_type=pc&last_sync_time=0",username,password);
-                string logURL = string.Format("http://payment.ezaccount.example/cgi-bin/addressbook.cgi?action=sync&account_id={0}&password=***&sync_type=pc&last_sync_time=0", username);
+                string cgiURL = string.Format("{2}/cgi-bin/addressbook.cgi?action=sync&account_id={0}&password={1}&sync_type=pc&last_sync_time=0",username,password,System.Configuration.ConfigurationManager.AppSettings["EZAccountServer"]);
+                string logURL = string.Format("{1}/cgi-bin/addressbook.cgi?action=sync&account_id={0}&password=***&sync_type=pc&last_sync_time=0", username, System.Configuration.ConfigurationManager.AppSettings["EZAccountServer"]);
                 System.Diagnostics.Debug.WriteLine(string.Format("EZ CGIUrl:{0}", logURL)); //輸出偵錯資訊
                 //建立http請求
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(cgiURL);

@@ -70,7 +70,7 @@ namespace CMS.Utility
         /// Each received line is compared whole against these two strings.
         /// </summary>
         private static string strStatusStartMsg = "HttpPushVideo=Start";
-        private static string strStatusKeepLiveMsg = "HttpPushMessageo=Alive";
+        private static string strStatusKeepLiveMsg = "HttpPushVideo=Alive";
         private bool bIsChecking = false;
         #endregion
 
@@ -414,7 +414,7 @@ namespace CMS.Utility
                 if (strCGIAction != "")
                     strCGIAll = String.Format("?action={0}&{1}", strCGIAction, strCGIArgs);
 
-                HttpWebRequest request = (HttpWebRequest) WebRequest.Create(String.Format("http://{0}:{1}@{2}:{3}/{4}?{5}", strUserId, strUserPw, strIp, strPort, strCGICategory, strCGIAll));
+                HttpWebRequest request = (HttpWebRequest) WebRequest.Create(String.Format("http://{0}:{1}@{2}:{3}{4}{5}", strUserId, strUserPw, strIp, strPort, strCGICategory, strCGIAll));
                 request.Method = "GET";
                 request.Credentials = new NetworkCredential(strUserId, strUserPw);
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
@@ -1032,7 +1032,6 @@ namespace CMS.Utility
                     sp.bStart = false;
                         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, 0);
                         DateTime dtNow = dt.AddSeconds(Convert.ToDouble(sp.htStatusContent["data.fire_time"].ToString()));
-                        dtNow = DateTime.Now;
                         // Events skip the repeat check, so each one adds a row.
                         AddPushStatusIntoDB(drNew["DeviceId"].ToString(), strStatus, dtNow, false, strUserName);
                 }

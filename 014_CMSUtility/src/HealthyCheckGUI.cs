@@ -281,21 +281,21 @@ namespace CMS.Utility
                 int iError = 0;
                 for(int iIndex = 0 ; iIndex < m_list.Count ; iIndex++)
                 {
-                    // Status strings are compared with underscores removed, so Video_Recover
-                    // matches "VideoRecover". A status that matches none of these branches is not
-                    // counted in any total.
+                    // Status strings are compared with underscores as spaces, so Video_Recover
+                    // matches "Video Recover" as stored. A status that matches none of these
+                    // branches is not counted in any total.
                     if (m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Online.ToString() ||
-                        m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Video_Recover.ToString().Replace("_","") )
+                        m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Video_Recover.ToString().Replace("_", " ") )
                         iSucc++;
                     else if ( m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Offline.ToString() ||
-                        m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Video_Loss.ToString().Replace("_", ""))
+                        m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Video_Loss.ToString().Replace("_", " "))
                         iFail++;
                     else if (m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.Error.ToString() ||
-                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.HDD_Issue.ToString().Replace("_", "") ||
-                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.LAN_Port_Loss.ToString().Replace("_", "") ||
-                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.WAN_Port_Loss.ToString().Replace("_", "") )
+                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.HDD_Issue.ToString().Replace("_", " ") ||
+                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.LAN_Port_Loss.ToString().Replace("_", " ") ||
+                             m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.WAN_Port_Loss.ToString().Replace("_", " ") )
                         iError++;
-                    else if (m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.HDD_Full.ToString() )
+                    else if (m_list[iIndex].strStatus == HealthyCheck.eDeviceStatus.HDD_Full.ToString().Replace("_", " ") )
                         iWarn++;
                 }
                 // Items are gathered here and removed after the loop. Removing inside the index

@@ -77,12 +77,12 @@ namespace CMS.Utility
                     m_Socket.Connect(new IPEndPoint(IPAddress.Parse(Url.Host), Url.Port));
 
                     m_Socket.Send(Encoding.UTF8.GetBytes(sb.ToString()));
+                    headers.Clear();
+                    // After a 401 the credentialed reply is read here; otherwise the first
+                    // response's headers are kept.
+                    size = m_Socket.Receive(buf);
+                    ParseHeader(Encoding.UTF8.GetString(buf, 0, size), headers, out Http_Response_Code);
                 }
-                headers.Clear();
-                // Both paths read the next response here: the credentialed reply after a 401, or
-                // otherwise the next chunk of the first connection.
-                size = m_Socket.Receive(buf);
-                ParseHeader(Encoding.UTF8.GetString(buf, 0, size), headers, out Http_Response_Code);
 
                 // For example, "multipart/x-mixed-replace;boundary=jpgboundary_14" leaves
                 // m_MultiPart as "jpgboundary_14".

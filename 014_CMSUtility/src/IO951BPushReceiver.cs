@@ -42,10 +42,11 @@ namespace CMS.Utility
         //variables
         private List<SuppportPushDevice> lstCurrentIOPushDevice;
         private System.Timers.Timer tSocketMonitor;
-        private int[] statusInPort = new int[4] { 1, 1, 1, 1 };
-        private int[] statusOutPort = new int[4] { 0, 0, 0, 0 };
+        // Port states per controller (device_id -> int[4]), so controllers do not share them.
+        private Hashtable htStatusInPort = new Hashtable();
+        private Hashtable htStatusOutPort = new Hashtable();
         public bool bIsReady = false;
-        private bool isBankProject = false;
+        private bool isBankProject = System.Configuration.ConfigurationManager.AppSettings["IO951BBankProject"] == "true";
         private object objSyncIOMsg = new object();
         private string strTriggeredPortColor = "";
         private int iCheckRebootStatus = 0;
@@ -247,6 +248,8 @@ namespace CMS.Utility
                                     while (true)
                                     {                                        
                                         string strMsg = ReadLine(ns);
+                                        if (strMsg == null)
+                                            throw new IOException("The controller closed the connection.");
                                         try
                                         {
                                             if (isBankProject)
@@ -290,6 +293,8 @@ namespace CMS.Utility
         { 
             lock (objSyncIOMsg)
             {
+                int[] statusInPort = GetPortStatus(htStatusInPort, sp.strDeviceId, 1);
+                int[] statusOutPort = GetPortStatus(htStatusOutPort, sp.strDeviceId, 0);
                 if (strMessage.Trim() != "")
                 {
                     UpdateSupportDeviceInList(pDr["device_id"].ToString(), DateTime.Now);
@@ -336,7 +341,7 @@ namespace CMS.Utility
                                             }
                                         }
                                         strTriggeredPortColor = strColor;
-                                        tadoLib.DoTriggerIO951BMultipleDigitalOut(pDr["username"].ToString(), pDr["password"].ToString(), pDr["ip_address"].ToString(), strOut[0], strOut[1], strOut[2], strOut[3]);
+                                        tadoLib.DoTriggerIO951BMultipleDigitalOut(pDr["username"].ToString(), pDr["password"].ToString(), pDr["ip_address"].ToString() + ":" + pDr["port"].ToString(), strOut[0], strOut[1], strOut[2], strOut[3]);
                                     }
                                 }
                             }
@@ -377,7 +382,7 @@ namespace CMS.Utility
                                         strOut[i] = "off";
                                     }
                                 }
-                                tadoLib.DoTriggerIO951BMultipleDigitalOut(pDr["username"].ToString(), pDr["password"].ToString(), pDr["ip_address"].ToString(), strOut[0], strOut[1], strOut[2], strOut[3]);
+                                tadoLib.DoTriggerIO951BMultipleDigitalOut(pDr["username"].ToString(), pDr["password"].ToString(), pDr["ip_address"].ToString() + ":" + pDr["port"].ToString(), strOut[0], strOut[1], strOut[2], strOut[3]);
                             }
 
                             string strOutPort = string.Join(",", Array.ConvertAll(statusOutPort, new Converter<int, string>(delegate(int x) { return x.ToString(); })));
@@ -404,6 +409,8 @@ namespace CMS.Utility
         {           
            lock(objSyncIOMsg)           
            {
+                int[] statusInPort = GetPortStatus(htStatusInPort, sp.strDeviceId, 1);
+                int[] statusOutPort = GetPortStatus(htStatusOutPort, sp.strDeviceId, 0);
                 if (!String.IsNullOrEmpty(strMessage))
                 {
                     System.Diagnostics.Debug.WriteLine(string.Format("951IOMessage {0}: {1}", pDr["device_name"].ToString(), strMessage));
@@ -459,6 +466,16 @@ namespace CMS.Utility
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The four port states of one controller, created with every port at iInitial.
+        /// </summary>
+        private static int[] GetPortStatus(Hashtable htStatus, string strDeviceId, int iInitial)
+        {
+            if (!htStatus.ContainsKey(strDeviceId))
+                htStatus[strDeviceId] = new int[4] { iInitial, iInitial, iInitial, iInitial };
+            return (int[])htStatus[strDeviceId];
         }
 
         private static void SendRequest(Stream stream, IEnumerable<string> request)

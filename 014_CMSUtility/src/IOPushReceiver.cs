@@ -521,7 +521,7 @@ namespace CMS.Utility
             {
                 DataRow dr = dt.Rows[0];
 
-                AddIOPushIntoDB(dr["DeviceId"].ToString(), strStatus, dtEventTime, "", "", "");
+                AddIOPushIntoDB(dr["target_device_id"].ToString(), strStatus, dtEventTime, "", "", "");
             }
         }
 
@@ -704,7 +704,7 @@ namespace CMS.Utility
                     if ((DateTime.Now.Subtract(lstCurrentIOPushDevice[i].dtSocketTime)).TotalSeconds > 60)
                     {
                         // Update control UI
-                        UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Disconnected.ToString(), DateTime.Now);
+                        UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Disconnected.ToString(), DateTime.Now);
 
                         bIsOnline = false;
                         iMaxDevice--;
@@ -722,7 +722,7 @@ namespace CMS.Utility
                             {
                                 // Case2 -- Local Window (DORSAZA - Remote)
                                 bIsOnline = false;
-                                UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Error.ToString(), DateTime.Now);
+                                UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Error.ToString(), DateTime.Now);
                                 Debug.WriteLine(string.Format("90X Offline Status ===== Device Id -> {0}, Socket Close Error", dr["DeviceId"].ToString()));
                                 iError++;
                                 iOffline--;
@@ -747,7 +747,7 @@ namespace CMS.Utility
                     else
                     {
                         // Update control UI
-                        UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Idle.ToString(), DateTime.Now);
+                        UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Idle.ToString(), DateTime.Now);
                     }
 
                     if (!bIsOnline)
@@ -1118,6 +1118,9 @@ namespace CMS.Utility
 
                                 Debug.WriteLine(string.Format("===== Snapshot 90X push Msg Start : IP -> {0}, Port -> {1}, Time -> {2} =====", dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff")));
                                 strSnap = sl.GetSnapshotDataFromConfigCGI(drTarget, DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff"));
+                                // A mapped preset (preset_id 0 is none) turns the camera to it.
+                                if (strPresetId != "0")
+                                    DoTriggerPTZPreset(drTarget, strPresetId);
                                 Debug.WriteLine(string.Format("===== Snapshot 90X push Msg End : IP -> {0}, Port -> {1}, Time -> {2} =====", dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff")));
                                 Debug.WriteLine(string.Format("===== Start 90X push Msg Save to DB : IP -> {0}, Port -> {1}, Channel -> {2} Time-> {3} =====", dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), strCh, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff")));
                                 

@@ -16,8 +16,8 @@ namespace CMS.Utility
     public class OCXLiveInfo
     {
         /// <summary>
-        /// A device's state, named after the event type passed to SaveMsgToDB. Alarm is stored when
-        /// only Motion Trigger is 1, and Motion when only Alarm Trigger is 1.
+        /// A device's state. The names are crossed with the triggers: the state is Alarm while only
+        /// Motion Trigger is 1, and Motion while only Alarm Trigger is 1.
         /// </summary>
         private enum eEventStatus
         {
@@ -109,36 +109,36 @@ namespace CMS.Utility
                     if (strMotion == "1" && strAlarm == "1")
                     {
                         if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion)
-                            SaveMsgToDB(drDevice, "1", "0", strEventTime);
-                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Alarm)
                             SaveMsgToDB(drDevice, "0", "1", strEventTime);
+                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Alarm)
+                            SaveMsgToDB(drDevice, "1", "0", strEventTime);
 
                         htDeviceStatus[strDeviceId] = eEventStatus.Motion_Alarm;
                     }
                     else if (strMotion == "1" && strAlarm == "0")
                     {
                         if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion_Alarm)
-                            UpdateMsgToDB(drDevice, "0", "1", strEventTime);
+                            UpdateMsgToDB(drDevice, "1", "0", strEventTime);
                         else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.None)
-                            SaveMsgToDB(drDevice, "1", "0", strEventTime);
+                            SaveMsgToDB(drDevice, "0", "1", strEventTime);
 
                         htDeviceStatus[strDeviceId] = eEventStatus.Alarm;
                     }
                     else if (strMotion == "0" && strAlarm == "1")
                     {
                         if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion_Alarm)
-                            UpdateMsgToDB(drDevice, "1", "0", strEventTime);
+                            UpdateMsgToDB(drDevice, "0", "1", strEventTime);
                         else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.None)
-                            SaveMsgToDB(drDevice, "0", "1", strEventTime);
+                            SaveMsgToDB(drDevice, "1", "0", strEventTime);
 
                         htDeviceStatus[strDeviceId] = eEventStatus.Motion;
                     }
                     else if (strMotion == "0" && strAlarm == "0")
                     {
                         if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Alarm)
-                            UpdateMsgToDB(drDevice, "1", "0", strEventTime);
-                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion)
                             UpdateMsgToDB(drDevice, "0", "1", strEventTime);
+                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion)
+                            UpdateMsgToDB(drDevice, "1", "0", strEventTime);
 
                         htDeviceStatus[strDeviceId] = eEventStatus.None;
                     }

@@ -18,6 +18,14 @@ namespace CMS.Utility
     public class OVLib
     {
         private Hashtable htCameraChannelsTable = new Hashtable();
+        /// <summary>
+        /// OV channel id (the camera's mapping_ch_id) to its DeviceId.
+        /// </summary>
+        private Hashtable htCameraDeviceTable = new Hashtable();
+        /// <summary>
+        /// Receives the live-info string of each rule event, which logs the alarm.
+        /// </summary>
+        public OCXLiveInfo ocxLiveInfo = new OCXLiveInfo();
 
         /// <summary>
         /// A message must contain this declaration exactly, with double quotes and lowercase utf-8.
@@ -39,6 +47,7 @@ namespace CMS.Utility
         public void PrepareOVServiceListener()
         {
             Thread t = new Thread(new ThreadStart(OnStartListening));
+            t.IsBackground = true;
             t.Start();
         }
 
@@ -53,7 +62,12 @@ namespace CMS.Utility
 
             try
             {
-
+                // The row needs DeviceId, SourceIp, SourcePort and mapping_ch_id, plus what
+                // OCXLiveInfo logs (device_name, device_group_info, is_nvr).
+                htCameraChannelsTable[drCameraInfo["mapping_ch_id"].ToString()] = drCameraInfo["SourceIp"].ToString();
+                htCameraDeviceTable[drCameraInfo["mapping_ch_id"].ToString()] = drCameraInfo["DeviceId"].ToString();
+                ocxLiveInfo.RemoveCameraFromList(drCameraInfo["DeviceId"].ToString());
+                ocxLiveInfo.AddCameraToList(drCameraInfo["DeviceId"].ToString(), drCameraInfo["SourceIp"].ToString(), drCameraInfo["SourcePort"].ToString(), drCameraInfo);
             }
             catch (Exception ex)
             {
@@ -74,7 +88,7 @@ namespace CMS.Utility
 
             try
             {
-
+                AddCameraToOVReceiver(drCameraInfo);
             }
             catch (Exception ex)
             {
@@ -95,7 +109,9 @@ namespace CMS.Utility
 
             try
             {
-
+                htCameraChannelsTable.Remove(drCameraInfo["mapping_ch_id"].ToString());
+                htCameraDeviceTable.Remove(drCameraInfo["mapping_ch_id"].ToString());
+                ocxLiveInfo.RemoveCameraFromList(drCameraInfo["DeviceId"].ToString());
             }
             catch (Exception ex)
             {
@@ -114,6 +130,7 @@ namespace CMS.Utility
             //  Handshake Message
             string strFormat = String.Format(@"Status=normal; IP Address={0}; Alarm Trigger={1}; Motion Trigger={2}; Server Time={3}; CH=0",
                                             htCameraChannelsTable[strChannelId].ToString(), "1", "0", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"));
+            ocxLiveInfo.DoProcessLiveInfo(strFormat, htCameraDeviceTable[strChannelId].ToString());
 
         }
 
@@ -232,6 +249,10 @@ namespace CMS.Utility
                         }
 
                     }
+
+                    // An event of a camera in the table raises its alarm.
+                    if (htCameraChannelsTable.ContainsKey(channelId))
+                        OVEvneTrigger(channelId);
                 }
             }
         }

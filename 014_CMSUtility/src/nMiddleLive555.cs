@@ -14,6 +14,7 @@ using System.Collections.ObjectModel;
 using System.AddIn;
 
 using MelbeTra.nlive555.DORSAZA;
+using DORSAZA.HostAddInViews;
 
 namespace CMS.Utility
 {
@@ -237,10 +238,10 @@ namespace CMS.Utility
             {
                 sw.WriteLine(string.Format("{0} -> Shutdown process, addInsCount -> {1}",
                                DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo), iAddInsCount.ToString()));
-                if (lstnLive555AddIns.Count > 0)
+                if (lstnLive555Client.Count > 0)
                 {
-                    sw.WriteLine(string.Format("Do client closed, LiveClinetCount -> {0}", lstnLive555AddIns.Count.ToString()));
-                    for (int i = 0; i < lstnLive555AddIns.Count; i++)
+                    sw.WriteLine(string.Format("Do client closed, LiveClinetCount -> {0}", lstnLive555Client.Count.ToString()));
+                    for (int i = 0; i < lstnLive555Client.Count; i++)
                     {
                         try
                         {
@@ -307,10 +308,9 @@ namespace CMS.Utility
 
                         htCurrentListenDevice.Add(string.Format("{0}:{1}", drTriggerInfo["SourceIp"].ToString(), drTriggerInfo["SourcePort"].ToString()), drTriggerInfo);
 
-                        // The count already includes the new camera, so counts 1 to 31 give
-                        // process 0 and count 32 gives process 1; the first process therefore
-                        // takes 31 cameras.
-                        int iAddInIndex = (htCurrentListenDevice.Count) / MaxConnPerAddIn;
+                        // The count already includes the new camera, so counts 1 to 32 give
+                        // process 0 and count 33 gives process 1.
+                        int iAddInIndex = (htCurrentListenDevice.Count - 1) / MaxConnPerAddIn;
 
                         // Activate an abstract handle, which can be used
                         // after the AddIn has been isolated in its own
