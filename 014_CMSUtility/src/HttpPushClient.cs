@@ -35,7 +35,7 @@ namespace CMS.Utility
 
         /// <summary>
         /// Runs on the background worker. The read loop has no exit of its own: any socket, parse
-        /// or handler exception ends it, and bIsAlive turns false.
+        /// or handler exception, or the server closing the connection, ends it, and bIsAlive turns false.
         /// </summary>
         void m_Thread_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -102,6 +102,11 @@ namespace CMS.Utility
                 while (true)
                 {
                     size = m_Socket.Receive(buf);
+                    if (size == 0)
+                    {
+                        // The server closed the connection: end the reader like any other failure.
+                        throw new SocketException((int)SocketError.ConnectionReset);
+                    }
                     headers.Clear();
                     MemoryStream ms = new MemoryStream();
                     // Each read is taken to start with a part header. Headers are recorded only if

@@ -73,8 +73,8 @@ namespace Tests.CMSUtility
             Assert.StartsWith("HttpPushVideo=Start\r\ndata.title=SGVsbG8_\r\ndata.msg_body=SGVsbG8_\r\ndata.channel=2\r\ndata.fire_time=100\r\ndata.trigger_type=DI\r\ndata.registerid=", parts[0]);
             Assert.Equal(2, m_Device.Requests.Count(r => r.Contains("PushMessageOn")));
             Assert.True(client.bIsAlive);
-            // Open again closes the connection, which ends the reader.
-            client.Open();
+            // The device closing the connection ends the reader.
+            m_Device.Dispose();
             Assert.True(CQTestDevices.WaitFor(() => !client.bIsAlive, 5000));
         }
 
