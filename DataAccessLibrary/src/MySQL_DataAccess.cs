@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Diagnostics;
+using System.Data.Common;
 using MySql.Data.MySqlClient;
 
 namespace DataAccessLibrary
@@ -13,7 +13,7 @@ namespace DataAccessLibrary
     /// database on another server for the Remote forms. Failures are traced and reported as an
     /// empty table, -1 or false, never thrown.
     /// </summary>
-    public class MySQL_DataAccess
+    public class MySQL_DataAccess : DataAccess
     {
         #region property
         private string m_Server;
@@ -21,9 +21,6 @@ namespace DataAccessLibrary
         private string m_User;
         private string m_Password;
         private string m_Database;
-
-        /// <summary>The last failure, or null.</summary>
-        public Exception Error { get; set; }
         #endregion
 
         #region construct
@@ -96,7 +93,7 @@ namespace DataAccessLibrary
             return setting ?? value;
         }
 
-        private MySqlConnection Connect(string ip, string port)
+        protected override DbConnection Connect(string ip, string port)
         {
             MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder();
             builder.Server = ip;
@@ -111,75 +108,9 @@ namespace DataAccessLibrary
             return connection;
         }
 
-        private DataSet Get(string sql, string ip, string port)
+        protected override long LastInsertedId(DbCommand cmd)
         {
-            DataSet ds = new DataSet();
-            try
-            {
-                using (MySqlConnection connection = Connect(ip, port))
-                using (MySqlDataAdapter adapter = new MySqlDataAdapter(sql, connection))
-                {
-                    adapter.Fill(ds);
-                }
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-            }
-            if (ds.Tables.Count == 0)
-            {
-                ds.Tables.Add(new DataTable());
-            }
-            return ds;
-        }
-
-        private int Add(string sql, string ip, string port)
-        {
-            try
-            {
-                using (MySqlConnection connection = Connect(ip, port))
-                using (MySqlCommand cmd = new MySqlCommand(sql, connection))
-                {
-                    cmd.ExecuteNonQuery();
-                    return (int)cmd.LastInsertedId;
-                }
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-                return -1;
-            }
-        }
-
-        private bool Update(List<string> sqls, string ip, string port)
-        {
-            try
-            {
-                using (MySqlConnection connection = Connect(ip, port))
-                using (MySqlTransaction transaction = connection.BeginTransaction())
-                {
-                    foreach (string sql in sqls)
-                    {
-                        using (MySqlCommand cmd = new MySqlCommand(sql, connection, transaction))
-                        {
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                    transaction.Commit();
-                }
-                return true;
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-                return false;
-            }
-        }
-
-        private void Fail(Exception err)
-        {
-            Error = err;
-            Trace.WriteLine(err.Message);
+            return ((MySqlCommand)cmd).LastInsertedId;
         }
         #endregion
     }

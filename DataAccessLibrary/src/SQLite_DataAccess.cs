@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Data.SQLite;
-using System.Diagnostics;
 
 namespace DataAccessLibrary
 {
@@ -10,13 +10,10 @@ namespace DataAccessLibrary
     /// The same Get/Add/Update calls as MySQL_DataAccess over one SQLite file (created on first
     /// use). The ip and port of the Remote forms are ignored: the file is the database.
     /// </summary>
-    public class SQLite_DataAccess
+    public class SQLite_DataAccess : DataAccess
     {
         #region property
         private string m_File;
-
-        /// <summary>The last failure, or null.</summary>
-        public Exception Error { get; set; }
         #endregion
 
         #region construct
@@ -30,43 +27,13 @@ namespace DataAccessLibrary
         /// <summary>Runs a query; one empty table on failure.</summary>
         public DataSet GetInfoData(string sql)
         {
-            DataSet ds = new DataSet();
-            try
-            {
-                using (SQLiteConnection connection = Connect())
-                using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, connection))
-                {
-                    adapter.Fill(ds);
-                }
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-            }
-            if (ds.Tables.Count == 0)
-            {
-                ds.Tables.Add(new DataTable());
-            }
-            return ds;
+            return Get(sql, null, null);
         }
 
         /// <summary>Runs an insert and returns the new rowid, -1 on failure.</summary>
         public int AddInfoData(string sql)
         {
-            try
-            {
-                using (SQLiteConnection connection = Connect())
-                using (SQLiteCommand cmd = new SQLiteCommand(sql, connection))
-                {
-                    cmd.ExecuteNonQuery();
-                    return (int)connection.LastInsertRowId;
-                }
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-                return -1;
-            }
+            return Add(sql, null, null);
         }
 
         public bool UpdateInfoData(string sql)
@@ -77,27 +44,7 @@ namespace DataAccessLibrary
         /// <summary>Runs the statements in one transaction: all or none.</summary>
         public bool UpdateBatchInfoData(List<string> sqls)
         {
-            try
-            {
-                using (SQLiteConnection connection = Connect())
-                using (SQLiteTransaction transaction = connection.BeginTransaction())
-                {
-                    foreach (string sql in sqls)
-                    {
-                        using (SQLiteCommand cmd = new SQLiteCommand(sql, connection, transaction))
-                        {
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                    transaction.Commit();
-                }
-                return true;
-            }
-            catch (Exception err)
-            {
-                Fail(err);
-                return false;
-            }
+            return Update(sqls, null, null);
         }
 
         public DataSet GetRemoteInfoData(string sql, string ip)
@@ -127,17 +74,16 @@ namespace DataAccessLibrary
         #endregion
 
         #region private function
-        private SQLiteConnection Connect()
+        protected override DbConnection Connect(string ip, string port)
         {
             SQLiteConnection connection = new SQLiteConnection("Data Source=" + m_File + ";Version=3;");
             connection.Open();
             return connection;
         }
 
-        private void Fail(Exception err)
+        protected override long LastInsertedId(DbCommand cmd)
         {
-            Error = err;
-            Trace.WriteLine(err.Message);
+            return ((SQLiteConnection)cmd.Connection).LastInsertRowId;
         }
         #endregion
     }
