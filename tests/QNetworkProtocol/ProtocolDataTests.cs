@@ -61,7 +61,7 @@ namespace Tests.QNetworkProtocol
             DateTime modify = new DateTime(2024, 3, 5, 14, 7, 9);
             CQFtpMLSDCommandData file = new CQFtpMLSDCommandData { Type = "file", Modify = modify, Size = 512, FileName = "a.txt" };
             CQFtpMLSDCommandData dir = new CQFtpMLSDCommandData { Type = "dir", Modify = modify, Size = 512, FileName = "rec" };
-            Assert.Equal("type=file;modify=20240305140709;size=512 a.txt\r\n", file.ToString());
+            Assert.Equal("type=file;modify=20240305140709;size=512; a.txt\r\n", file.ToString());
             Assert.Equal("type=dir;modify=20240305140709; rec\r\n", dir.ToString());
         }
     }

@@ -51,8 +51,8 @@ namespace QNetwork.Protocol.FTP
             else
             {
                 // Example: type=file, 2024-03-05 14:07:09, 512 bytes, "a.txt" gives
-                // "type=file;modify=20240305140709;size=512 a.txt".
-                ret = string.Format("type={0};modify={1};size={2} {3}\r\n", Type, Modify.ToString("yyyyMMddHHmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo), Size, FileName);
+                // "type=file;modify=20240305140709;size=512; a.txt".
+                ret = string.Format("type={0};modify={1};size={2}; {3}\r\n", Type, Modify.ToString("yyyyMMddHHmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo), Size, FileName);
             }
 
             return ret;
