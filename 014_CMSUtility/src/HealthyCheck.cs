@@ -149,7 +149,8 @@ namespace CMS.Utility
 
         /// <summary>
         /// With bNeedCheckifExist, the insert is skipped when the device's latest row has the same
-        /// status and user_name "none", so periodic reports add a row only on change. The time uses
+        /// status and user_name "none", so periodic reports add a row only on change; the list takes
+        /// the status either way. The time uses
         /// the invariant "yyyy/MM/dd HH:mm:ss" form, so regional settings cannot change its
         /// separators.
         /// </summary>
@@ -176,12 +177,12 @@ namespace CMS.Utility
                 strSql = string.Format(@"INSERT INTO privilege_push_device_status (device_id, status, status_time, user_name)
                                             VALUES ('{0}', '{1}', '{2}', '{3}')", EscapeSql(strDeviceId), EscapeSql(strStatus.Replace('_', ' ')), dtEventTime.ToString("yyyy/MM/dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo), EscapeSql(strUserName));
                 da.AddInfoData(strSql);
+            }
 
-                //Update Device Status
-                if (lstCurrentPushDevice.Where(t => t.strDeviceId == strDeviceId).Count() > 0)
-                {
-                    this.UpdateSupportDeviceInList(strDeviceId, dtEventTime, strStatus);
-                }
+            //Update Device Status
+            if (lstCurrentPushDevice.Where(t => t.strDeviceId == strDeviceId).Count() > 0)
+            {
+                this.UpdateSupportDeviceInList(strDeviceId, dtEventTime, strStatus);
             }
         }
 

@@ -704,7 +704,7 @@ namespace CMS.Utility
                     if ((DateTime.Now.Subtract(lstCurrentIOPushDevice[i].dtSocketTime)).TotalSeconds > 60)
                     {
                         // Update control UI
-                        UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Disconnected.ToString(), DateTime.Now);
+                        UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Disconnected.ToString(), DateTime.Now);
 
                         bIsOnline = false;
                         iMaxDevice--;
@@ -722,7 +722,7 @@ namespace CMS.Utility
                             {
                                 // Case2 -- Local Window (DORSAZA - Remote)
                                 bIsOnline = false;
-                                UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Error.ToString(), DateTime.Now);
+                                UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Error.ToString(), DateTime.Now);
                                 Debug.WriteLine(string.Format("90X Offline Status ===== Device Id -> {0}, Socket Close Error", dr["DeviceId"].ToString()));
                                 iError++;
                                 iOffline--;
@@ -747,7 +747,7 @@ namespace CMS.Utility
                     else
                     {
                         // Update control UI
-                        UpdateMappingCamera(dr["device_id"].ToString(), "1", eCurrentIOStatus.Idle.ToString(), DateTime.Now);
+                        UpdateMappingCamera(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), eCurrentIOStatus.Idle.ToString(), DateTime.Now);
                     }
 
                     if (!bIsOnline)

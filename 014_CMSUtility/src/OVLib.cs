@@ -23,9 +23,10 @@ namespace CMS.Utility
         /// </summary>
         private Hashtable htCameraDeviceTable = new Hashtable();
         /// <summary>
-        /// Receives the live-info string of each rule event, which logs the alarm.
+        /// Receives the live-info string of each rule event, which logs the alarm. Its snapshot
+        /// paths are under the program folder, where SnapshotLib writes the pictures.
         /// </summary>
-        public OCXLiveInfo ocxLiveInfo = new OCXLiveInfo();
+        public OCXLiveInfo ocxLiveInfo = new OCXLiveInfo { strRootPath_ = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') };
 
         /// <summary>
         /// A message must contain this declaration exactly, with double quotes and lowercase utf-8.
@@ -131,6 +132,8 @@ namespace CMS.Utility
             string strFormat = String.Format(@"Status=normal; IP Address={0}; Alarm Trigger={1}; Motion Trigger={2}; Server Time={3}; CH=0",
                                             htCameraChannelsTable[strChannelId].ToString(), "1", "0", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"));
             ocxLiveInfo.DoProcessLiveInfo(strFormat, htCameraDeviceTable[strChannelId].ToString());
+            // A rule event has no end of its own: the alarm ends with it, so the next event logs its own row.
+            ocxLiveInfo.DoProcessLiveInfo(strFormat.Replace("Alarm Trigger=1", "Alarm Trigger=0"), htCameraDeviceTable[strChannelId].ToString());
 
         }
 

@@ -8,6 +8,8 @@ using CMS.Utility;
 using DataAccessLibrary;
 using QCommon.Log;
 
+[assembly: InternalsVisibleTo("Tests")]
+
 namespace MainControlPanel
 {
     /// <summary>
@@ -32,11 +34,12 @@ namespace MainControlPanel
 
             HealthyCheckGUI gui = new HealthyCheckGUI();
             gui.DoStartMonitor();
-            m_OVLib.PrepareOVServiceListener();
+            DataTable dtDevices = GetDevices();
+            StartOVListener(dtDevices);
             // These probe the devices over HTTP, so they start off the window's thread.
             Start("IOPushReceiver", () => m_IOPushReceiver.StartReceiveIOTrigger());
             Start("IO951BPushReceiver", () => m_IO951BPushReceiver.StartIO951BPushService());
-            Start("BackupDeviceConfig", () => m_BackupDeviceConfig.InitializeBackup(GetBackupDevices()));
+            Start("BackupDeviceConfig", () => m_BackupDeviceConfig.InitializeBackup(dtDevices));
             Start("nMiddleLive555", PreparenLive555);
 
             Application.Run(gui);
@@ -71,10 +74,21 @@ namespace MainControlPanel
             m_nMiddleLive555 = live555;
         }
 
-        /// <summary>The enabled devices with the columns InitializeBackup reads.</summary>
-        private static DataTable GetBackupDevices()
+        /// <summary>Hands each enabled camera to the OV event listener and starts it on port 8181.</summary>
+        internal static void StartOVListener(DataTable dtDevices)
         {
-            return new MySQL_DataAccess().GetInfoData("SELECT B.device_id, A.SourceIp, A.SourcePort, A.SourceUserId, A.SourceUserPw, A.SourceCh, D.is_NVR " +
+            foreach (DataRow drDevice in dtDevices.Rows)
+            {
+                m_OVLib.AddCameraToOVReceiver(drDevice);
+            }
+            m_OVLib.PrepareOVServiceListener();
+        }
+
+        /// <summary>The enabled devices with the columns InitializeBackup, OVLib and OCXLiveInfo read.</summary>
+        internal static DataTable GetDevices()
+        {
+            return new MySQL_DataAccess().GetInfoData("SELECT B.device_id, A.DeviceId, A.SourceIp, A.SourcePort, A.SourceUserId, A.SourceUserPw, A.SourceCh, " +
+                                                      "A.mapping_ch_id, B.device_name, D.device_group_info, D.is_NVR " +
                                                       "FROM avmediaserver AS A " +
                                                       "LEFT JOIN privilege_device AS B ON A.DeviceId = B.device_id " +
                                                       "LEFT JOIN privilege_device_group AS D ON B.device_group_id = D.device_group_id " +

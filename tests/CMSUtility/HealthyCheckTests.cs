@@ -74,6 +74,26 @@ namespace Tests.CMSUtility
         }
 
         [Fact]
+        public void HealthCheck_AfterARestart_TakesARecordersStatusThatIsAlreadyStored()
+        {
+            // The last run left the NVR Online.
+            CQTestDevices.DA.UpdateInfoData("INSERT INTO privilege_push_device_status (device_id, status, status_time, user_name) VALUES (91401, 'Online', NOW(), 'none')");
+            HealthyCheck hc = new HealthyCheck();
+            hc.StartHealthyCheck();
+            try
+            {
+                // One tick of the 20-second monitor.
+                typeof(HealthyCheck).GetMethod("tSocketMonitor_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hc, new object[] { null, null });
+                Assert.Equal("Online", hc.GetCurrentStatus().Single(p => p.strDeviceId == "91401").strStatus);
+                Assert.Single(CQTestDevices.Query("SELECT rowid FROM privilege_push_device_status WHERE device_id = 91401 AND status = 'Online'").Rows);
+            }
+            finally
+            {
+                hc.StopHealthyCheck();
+            }
+        }
+
+        [Fact]
         public void HealthWindow_ListsDevicesAndLog_AndCountsAnHddFullAsWarning()
         {
             using (HealthyCheckGUI gui = new HealthyCheckGUI())

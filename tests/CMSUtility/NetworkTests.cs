@@ -95,39 +95,40 @@ namespace Tests.CMSUtility
         }
 
         [Fact]
-        public void OVListener_RuleEventOfAMappedChannelLogsTheCamerasAlarm()
+        public void OVListener_OfTheStart_LogsEachRuleEventOfACameraWithItsSnapshot()
         {
             CQTestDevices.DA.UpdateInfoData("INSERT INTO privilege_device_group (device_group_id, device_group_name, device_group_info) VALUES (91450, 'IPCAM', 'IPCAM')");
             CQTestDevices.AddDevice(91451, "Yard", 91450, m_Device.Port, "/ch0");
-            DataTable dt = CQTestDevices.Query("SELECT A.DeviceId, A.SourceIp, A.SourcePort, A.mapping_ch_id, B.device_name, D.device_group_info, D.is_NVR AS is_nvr " +
-                                               "FROM avmediaserver AS A LEFT JOIN privilege_device AS B ON A.DeviceId = B.device_id " +
-                                               "LEFT JOIN privilege_device_group AS D ON B.device_group_id = D.device_group_id WHERE A.DeviceId = 91451");
-            OVLib ov = new OVLib();
-            ov.AddCameraToOVReceiver(dt.Rows[0]);
-            ov.PrepareOVServiceListener();
+            // The main program hands the database's cameras to the listener it starts.
+            MainControlPanel.Program.StartOVListener(MainControlPanel.Program.GetDevices());
             string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><RuleEvent xmlns:xlink=\"http://www.w3.org/1999/xlink\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">" +
                          "<RuleInfo xlink:href=\"/api/channels/91451/rules/1\"><Name>Intrusion</Name></RuleInfo><EventSynopsis xsi:type=\"TripwireEvent\" />" +
                          "<Actions><Action xsi:type=\"AlertAction\" /></Actions></RuleEvent>----ovready--";
-            Assert.True(CQTestDevices.WaitFor(() =>
-            {
-                try
-                {
-                    using (TcpClient client = new TcpClient("127.0.0.1", 8181))
-                    {
-                        client.GetStream().Write(Encoding.UTF8.GetBytes(xml), 0, Encoding.UTF8.GetByteCount(xml));
-                    }
-                    return true;
-                }
-                catch (SocketException)
-                {
-                    return false;
-                }
-            }, 5000));
             DataTable rows = null;
-            Assert.True(CQTestDevices.WaitFor(() => (rows = CQTestDevices.Query("SELECT user_name, memo, media_path FROM av_status_log WHERE device_id = 91451")).Rows.Count == 1, 5000));
-            Assert.Equal("Alarm", rows.Rows[0]["user_name"]);
-            // Not a recorder: the camera's snapshot goes with the alarm.
-            Assert.Contains("tempSnap", rows.Rows[0]["media_path"].ToString());
+            for (int i = 1; i <= 2; i++)
+            {
+                Assert.True(CQTestDevices.WaitFor(() =>
+                {
+                    try
+                    {
+                        using (TcpClient client = new TcpClient("127.0.0.1", 8181))
+                        {
+                            client.GetStream().Write(Encoding.UTF8.GetBytes(xml), 0, Encoding.UTF8.GetByteCount(xml));
+                        }
+                        return true;
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                }, 5000));
+                Assert.True(CQTestDevices.WaitFor(() => (rows = CQTestDevices.Query("SELECT user_name, media_path FROM av_status_log WHERE device_id = 91451")).Rows.Count == i, 10000));
+            }
+            Assert.Equal("Alarm", rows.Rows[1]["user_name"]);
+            // Not a recorder: the camera's snapshot is written under the program folder and logged with the alarm.
+            string path = rows.Rows[1]["media_path"].ToString();
+            Assert.StartsWith(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), path);
+            Assert.True(System.IO.File.Exists(path.Replace('\\', '/')));
         }
 
         [Fact]
