@@ -417,7 +417,6 @@ namespace RemoteBackupCommon.UI
             #endregion
             #region Attributre - ShowDate
             m_ShowDate = GetTemplateChild("PART_ShowDate") as FrameworkElement;
-            // The date display is bound once to the date current at template time.
             m_ShowDate.DataContext = CurrentDate;
             m_ShowDate.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(m_ShowDate_PreviewMouseLeftButtonUp);
             #endregion
