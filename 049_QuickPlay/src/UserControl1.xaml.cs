@@ -852,6 +852,7 @@ namespace QuickPlay
 
         private void button_clientsnap_Click(object sender, RoutedEventArgs e)
         {
+            QuickPlaycontent.SnapPath = Path.Combine(QuickPlaycontent.DBSavePath, QuickPlaycontent.DeviceName + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss", DateTimeFormatInfo.InvariantInfo) + ".jpg");
             switch (Quickplayui.Mode)
             {
                 case QuickPlayUI.EnumMode.None:
