@@ -215,7 +215,7 @@ namespace EventMonitor
 
                                 if (m_EventPlaybackEndTime != DateTime.MinValue)
                                 {
-                                    // If the newest fetched event is older than the end of
+                                    // If the first fetched event is older than the end of
                                     // playback, it was raised while playback was on screen; its
                                     // live view is not opened and the list does not flash.
                                     if (newevents.Count > 0 && m_EventPlaybackEndTime > newevents.First().DBTime)

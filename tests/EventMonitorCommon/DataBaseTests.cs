@@ -42,7 +42,7 @@ namespace Tests.EventMonitorCommon
         }
 
         [Fact]
-        public void NewEventsAfterARowComeNewestFirstAndSettingsComeBack()
+        public void NewEventsAfterARowComeOldestFirstAndSettingsComeBack()
         {
             int first = AddEvent(9111, "2026-01-02 03:04:05");
             int second = AddEvent(9112, "2026-01-02 03:05:00");
@@ -51,12 +51,12 @@ namespace Tests.EventMonitorCommon
 
             List<EventData> events = new List<EventData>();
             m_DB.GetNewEvent(ref events, first, 2);
-            Assert.Equal(new long[] { third, second }, events.Select(e => e.Rowid));
-            Assert.Equal(9113, events[0].DeviceID);
-            Assert.Equal("Gate 9113", events[0].DeviceName);
-            Assert.Equal(2, events[0].EventTypeID);
-            Assert.Equal(new DateTime(2026, 1, 2, 3, 6, 0), events[0].DBTime);
-            Assert.Equal("/snap/9113.jpg", events[0].SnapshotPath);
+            Assert.Equal(new long[] { second, third }, events.Select(e => e.Rowid));
+            Assert.Equal(9113, events[1].DeviceID);
+            Assert.Equal("Gate 9113", events[1].DeviceName);
+            Assert.Equal(2, events[1].EventTypeID);
+            Assert.Equal(new DateTime(2026, 1, 2, 3, 6, 0), events[1].DBTime);
+            Assert.Equal("/snap/9113.jpg", events[1].SnapshotPath);
 
             List<EventData> newest = new List<EventData>();
             m_DB.GetNewEvent(ref newest, 1);
@@ -73,6 +73,22 @@ namespace Tests.EventMonitorCommon
             Assert.Equal(TimeSpan.FromMinutes(90), duration);
             Assert.Equal(2, limit);
             Assert.Equal("/tmp/em", folder);
+        }
+
+        [Fact]
+        public void TwoEventsWithinOneRefreshAreNotFetchedAgain()
+        {
+            int seen = AddEvent(9111, "2026-01-02 03:04:05");
+            AddEvent(9112, "2026-01-02 03:05:00");
+            AddEvent(9113, "2026-01-02 03:06:00");
+            List<EventData> shown = new List<EventData>();
+            List<EventData> events = new List<EventData>();
+            m_DB.GetNewEvent(ref events, seen, 20);
+            // The screen's rule: each new event goes to the top of the list, the top one is the last row seen.
+            events.ForEach(e => shown.Insert(0, e));
+            events.Clear();
+            m_DB.GetNewEvent(ref events, shown[0].Rowid, 20);
+            Assert.Empty(events);
         }
 
         [Fact]

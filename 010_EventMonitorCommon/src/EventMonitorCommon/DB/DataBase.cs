@@ -44,11 +44,11 @@ namespace EventMonitorCommon.DB
         }
 
         /// <summary>
-        /// Adds the events logged after the row rowid to events, newest first, at most count.
+        /// Adds the events logged after the row rowid to events, oldest first, at most count.
         /// </summary>
         public bool GetNewEvent(ref List<EventData> events, long rowid, int count)
         {
-            return ReadEvents(events, EventQuery + " AND rowid > @rowid ORDER BY rowid DESC LIMIT @count",
+            return ReadEvents(events, EventQuery + " AND rowid > @rowid ORDER BY rowid LIMIT @count",
                 new MySqlParameter("@rowid", rowid), new MySqlParameter("@count", count));
         }
 
