@@ -230,7 +230,8 @@ CREATE TABLE selections (
 DROP TABLE IF EXISTS trigger_type;
 CREATE TABLE trigger_type (
     rowid INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-    trigger_name VARCHAR(128) NOT NULL DEFAULT ''
+    trigger_name VARCHAR(128) NOT NULL DEFAULT '',
+    trigger_icon_path VARCHAR(255) NOT NULL DEFAULT ''
 );
 
 DROP TABLE IF EXISTS trigger_data;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.IO;
+using System.Windows.Media.Imaging;
 using EventMonitorCommon.Define;
 using MySql.Data.MySqlClient;
 
@@ -100,13 +102,13 @@ namespace EventMonitorCommon.DB
         }
 
         /// <summary>
-        /// The event types by row, with their names. The schema holds no icons, so Image stays
-        /// empty.
+        /// The event types by row, with their names and their icons (the file trigger_icon_path,
+        /// loaded and frozen); a type whose icon file is missing or unreadable keeps Image empty.
         /// </summary>
         public bool GetTriggerImage(out Dictionary<int, DB_Trigger_Type> types)
         {
             types = new Dictionary<int, DB_Trigger_Type>();
-            DataTable dt = Query("SELECT rowid, trigger_name FROM trigger_type");
+            DataTable dt = Query("SELECT rowid, trigger_name, trigger_icon_path FROM trigger_type");
             if (dt == null)
             {
                 return false;
@@ -116,6 +118,20 @@ namespace EventMonitorCommon.DB
                 DB_Trigger_Type type = new DB_Trigger_Type();
                 type.Rowid = System.Convert.ToInt32(dr["rowid"]);
                 type.Name = dr["trigger_name"].ToString();
+                try
+                {
+                    BitmapImage image = new BitmapImage();
+                    image.BeginInit();
+                    image.CacheOption = BitmapCacheOption.OnLoad;
+                    image.UriSource = new Uri(Path.GetFullPath(dr["trigger_icon_path"].ToString()));
+                    image.EndInit();
+                    image.Freeze();
+                    type.Image = image;
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine("EventMonitor DataBase " + ex.Message);
+                }
                 types[type.Rowid] = type;
             }
             return true;
