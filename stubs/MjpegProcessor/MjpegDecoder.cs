@@ -1,7 +1,9 @@
 // Stand-in for the third-party MjpegProcessor library (MjpegProcessor.dll, class MjpegDecoder), which
 // no package source serves. It has the members the event monitor (009 EventLiveMJPEG) uses: it reads
 // a multipart MJPEG stream over HTTP (Basic or Digest login through NetworkCredential) on its own
-// thread and raises MyFrameReady with the bytes of each JPEG (SOI FF D8 to EOI FF D9) it finds.
+// thread and raises MyFrameReady with the bytes of each JPEG (SOI FF D8 to EOI FF D9) it finds. Like the
+// library, it raises its events on the thread that created it, through that thread's SynchronizationContext
+// (on the reader thread where that thread has none).
 namespace MjpegProcessor
 {
     using System;
@@ -34,11 +36,17 @@ namespace MjpegProcessor
         private readonly object m_Lock = new object();
         private HttpWebRequest m_Request;
         private int m_Session;
+        private readonly SynchronizationContext m_Context;
 
         #endregion
 
         public event EventHandler<MyFrameReadyEventArgs> MyFrameReady;
         public event EventHandler<ErrorEventArgs> Error;
+
+        public MjpegDecoder()
+        {
+            m_Context = SynchronizationContext.Current;
+        }
 
         /// <summary>
         /// Starts reading the stream at uri with the account and password.
@@ -102,7 +110,8 @@ namespace MjpegProcessor
                             frame.Add((byte)b);
                             if (previous == 0xFF && b == 0xD9 && frame.Count > 2)
                             {
-                                MyFrameReady?.Invoke(this, new MyFrameReadyEventArgs { URL = url, FrameBuffer = frame.ToArray() });
+                                MyFrameReadyEventArgs args = new MyFrameReadyEventArgs { URL = url, FrameBuffer = frame.ToArray() };
+                                Raise(session, () => MyFrameReady?.Invoke(this, args));
                                 frame = null;
                                 b = -1;
                             }
@@ -116,8 +125,25 @@ namespace MjpegProcessor
                 if (IsCurrent(session))
                 {
                     HttpWebResponse failed = ex is WebException ? ((WebException)ex).Response as HttpWebResponse : null;
-                    Error?.Invoke(this, new ErrorEventArgs { Message = ex.Message, ErrorCode = failed != null ? (int)failed.StatusCode : -1 });
+                    ErrorEventArgs args = new ErrorEventArgs { Message = ex.Message, ErrorCode = failed != null ? (int)failed.StatusCode : -1 };
+                    Raise(session, () => Error?.Invoke(this, args));
                 }
+            }
+        }
+
+        /// <summary>
+        /// Posts raise to the creating thread's context, where it runs only if the stream is still
+        /// current; without a context it runs here.
+        /// </summary>
+        private void Raise(int session, Action raise)
+        {
+            if (m_Context == null)
+            {
+                raise();
+            }
+            else
+            {
+                m_Context.Post(state => { if (IsCurrent(session)) raise(); }, null);
             }
         }
     }
