@@ -573,25 +573,30 @@ namespace CMS.Utility
             if (!bIsChecking)
             {
                 bIsChecking = true;
-                DataTable dtNow = GetSupportPushDevice();
-                List<string> lstAdd;
-                List<string> lstRemove;
-                if (this.GetDiffRecords(dtNow, out lstAdd, out lstRemove))
+                try
                 {
-                    // The table is swapped before adding, because AddNewDeviceToList finds the new
-                    // rows in dtCurrentDevice.
-                    this.ReplaceCurrentDBInIOList(dtNow);
-                    for (int i = 0; i < lstAdd.Count; i++)
+                    DataTable dtNow = GetSupportPushDevice();
+                    List<string> lstAdd;
+                    List<string> lstRemove;
+                    if (this.GetDiffRecords(dtNow, out lstAdd, out lstRemove))
                     {
-                        this.AddNewDeviceToList(lstAdd[i]);
-                    }
-                    for (int i = 0; i < lstRemove.Count; i++)
-                    {
-                        this.RemoveDeviceFromList(lstRemove[i]);
+                        // The table is swapped before adding, because AddNewDeviceToList finds the new
+                        // rows in dtCurrentDevice.
+                        this.ReplaceCurrentDBInIOList(dtNow);
+                        for (int i = 0; i < lstAdd.Count; i++)
+                        {
+                            this.AddNewDeviceToList(lstAdd[i]);
+                        }
+                        for (int i = 0; i < lstRemove.Count; i++)
+                        {
+                            this.RemoveDeviceFromList(lstRemove[i]);
+                        }
                     }
                 }
-
-                bIsChecking = false;
+                finally
+                {
+                    bIsChecking = false;
+                }
             }
         }
 
@@ -645,6 +650,7 @@ namespace CMS.Utility
                 {
                     bool bIsSuccess = true;
                     DataRow dr = dtCurrentDevice.Rows.Find(lstCurrentPushDevice[i].strDeviceId);
+                    if (dr == null) continue;
                     // With the 20-second timer, a silent recorder is marked offline between 60 and
                     // 80 seconds after its last line.
                     if (DateTime.Now.Subtract(lstCurrentPushDevice[i].dtSocketTime).TotalSeconds > 60)
@@ -663,6 +669,9 @@ namespace CMS.Utility
                         {
                             lstCurrentPushDevice[i].scPush.Disconnect(false);
                             lstCurrentPushDevice[i].scPush.Close();
+                        }
+                        catch (ObjectDisposedException)
+                        {
                         }
                         catch (Exception)
                         {
@@ -1025,11 +1034,12 @@ namespace CMS.Utility
                 {
                     string strCh = "";
                     if (sp.htStatusContent.ContainsKey("data.channel")) strCh = sp.htStatusContent["data.channel"].ToString();
-                    if (Convert.ToInt32(strCh) > 12) strCh = "1";   //if DVR/NVR, set to first channel
+                    if (strCh != "" && Convert.ToInt32(strCh) > 12) strCh = "1";   //if DVR/NVR, set to first channel
                     Debug.WriteLine(string.Format("===== Get Event Trigger IP -> {0}, Port -> {1}, Channel -> {2} =====", dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), strCh));
                     // For an NVR, the event is stored against the matching "/chN" row of the
-                    // current table, not against the recorder.
+                    // current table, or against the recorder when no such row exists.
                     if (drNew["is_NVR"].ToString() == "1") drNew = this.DoGetNVRChannel(dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), strCh);
+                    if (drNew == null) drNew = dr;
                     sp.bStart = false;
                         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, 0);
                         DateTime dtNow = dt.AddSeconds(Convert.ToDouble(sp.htStatusContent["data.fire_time"].ToString()));
