@@ -106,14 +106,15 @@ namespace CMS.Utility
                                               "FROM privilege_device AS A " +
                                               "LEFT JOIN avmediaserver AS B ON A.device_id = B.DeviceId " +
                                               "LEFT JOIN privilege_device_additional AS C ON A.device_id = C.device_id " +
-                                              "LEFT JOIN privilege_device_group AS E ON A.device_group_id = E.device_group_id ");
+                                              "LEFT JOIN privilege_device_group AS E ON A.device_group_id = E.device_group_id " +
+                                              "WHERE B.DeviceId IS NOT NULL ");
 
             dtPTZDevice = da.GetInfoData(strSQLCmd).Tables[0];
 
             DataColumn[] keys = new DataColumn[1];
             keys[0] = dtPTZDevice.Columns["DeviceId"];
-            // B.DeviceId comes from a left join, so every privilege_device row needs a matching
-            // avmediaserver row. Otherwise the key column holds a null and setting the key throws.
+            // B.DeviceId comes from a left join, so rows without a matching avmediaserver row are
+            // left out above. Otherwise the key column would hold a null and setting the key throws.
             dtPTZDevice.PrimaryKey = keys; 
         
         }
@@ -190,8 +191,8 @@ namespace CMS.Utility
                                                                          "status_icon_path, status_time, duration, is_event, event_type_id, "+
                                                                          "is_remote, group_name, rfid_status_id, rfid_path, tlog_id, media_name, media_path, temp_used, memo) " +                                                                          
                                              "VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}', '{7}', '{8}', '{9}', '{10}', '{11}', '{12}', '{13}', '{14}', '{15}', '{16}', '{17}', '{18}', '{19}', '{20}', '{21}', '{22}', '{23}', '{24}', '{25}')",
-                                             "1", dr["DeviceId"], EscapeSqlValue(strDeviceName), "", EscapeSqlValue(strStatus), "", dr["area_id"], dr["area_name"], dr["floor_id"], dr["floor_name"], dr["building_id"], dr["building_name"],
-                                             "", dtEventTime.ToString("yyyy/MM/dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo), "0", "1", "2", "0", dr["device_group_info"], "0", "", "0", "", strSnap.Replace(@"\", @"\\"), "0", EscapeSqlValue(strMemo));
+                                             "1", dr["DeviceId"], EscapeSqlValue(strDeviceName), "", EscapeSqlValue(strStatus), "", dr["area_id"], EscapeSqlValue(dr["area_name"].ToString()), dr["floor_id"], EscapeSqlValue(dr["floor_name"].ToString()), dr["building_id"], EscapeSqlValue(dr["building_name"].ToString()),
+                                             "", dtEventTime.ToString("yyyy/MM/dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo), "0", "1", "2", "0", EscapeSqlValue(dr["device_group_info"].ToString()), "0", "", "0", "", strSnap.Replace(@"\", @"\\"), "0", EscapeSqlValue(strMemo));
 
 
             int iDbResult = da.AddInfoData(strSQLCmd);
@@ -766,7 +767,7 @@ namespace CMS.Utility
             // Handling Special Character
             string strTokenId = string.Format("{0}-{1}", dr["device_name"].ToString(), dr["DeviceId"].ToString());
 
-            string strRequest = string.Format("/cgi-bin/user/HttpPushVideo.cgi?action=PushVideoOn&TokenID={0}", strTokenId);                 
+            string strRequest = string.Format("/cgi-bin/user/HttpPushVideo.cgi?action=PushVideoOn&TokenID={0}", Uri.EscapeDataString(strTokenId));                 
             
             bool bIsResolveAddress = true;
             IPAddress[] ips = Dns.GetHostAddresses(dr["SourceIp"].ToString());
