@@ -35,10 +35,10 @@ namespace RecordSnapshot_Interop
 
             try
             {
-                // The "/" in this format is the current culture's date separator, so the text
-                // passed to the library can vary by machine culture. "HH" gives 24-hour time.
+                // With the invariant culture, the "/" in this format stays a slash, so the text
+                // passed to the library does not vary by machine culture. "HH" gives 24-hour time.
                 errCode = RecordSnapshot(IP, Port, Account, Password, Channel,
-                    datetime.ToString("yyyy/MM/dd HH:mm:ss"), fullname);
+                    datetime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), fullname);
                 // The library returns 1 on success; any other value is stored in Error and the
                 // call reports false.
                 if (errCode != 1)
