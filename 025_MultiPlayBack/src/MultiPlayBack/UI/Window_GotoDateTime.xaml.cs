@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -31,6 +32,14 @@ namespace MultiPlayBack.UI
 		public bool IsChange { get; set; }
 
 		public DateTime CurrentDateTime { get; set; }
+
+		private bool isClosing;
+
+		protected override void OnClosing(CancelEventArgs e)
+		{
+			this.isClosing = true;
+			base.OnClosing(e);
+		}
 	
 
 		#region EVENT
@@ -41,6 +50,8 @@ namespace MultiPlayBack.UI
 		private void Window_Deactivated(object sender, EventArgs e)
 		{
            // 關閉視窗
+			if (this.isClosing)
+				return;
 			this.Close();
 		}
 
