@@ -24,7 +24,7 @@ namespace Tests.MultiPlayBackCommon
             Assert.Equal(Day.AddHours(5), manager.Max());
             Assert.Throws<ArgumentException>(() => manager.Add(1));
             manager.Add(9);
-            Assert.Throws<InvalidOperationException>(() => manager.Max());
+            Assert.Equal(Day.AddHours(5), manager.Max());
 
             manager.Clear();
             Assert.Equal(0, manager.Count);

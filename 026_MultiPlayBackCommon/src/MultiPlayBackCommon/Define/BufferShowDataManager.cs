@@ -98,10 +98,9 @@ namespace MultiPlayBackCommon.Define
             DateTime result = DateTime.MinValue;
             for ( int i = 0; i < this.m_Map.Count; i++)
             {
-                // Max throws InvalidOperationException on an empty list, so every key must hold at
-                // least one block before this is called.
+                // A key whose list has no blocks yet adds nothing to the result.
                 DateTime tmp = (from x in (m_Map.ElementAt(i).Value)
-                             select x.End).Max();
+                             select x.End).DefaultIfEmpty(DateTime.MinValue).Max();
                 if (tmp > result)
                 {
                     result = tmp;
