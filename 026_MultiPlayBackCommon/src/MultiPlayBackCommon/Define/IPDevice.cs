@@ -188,7 +188,7 @@ namespace MultiPlayBackCommon.Define
             str.Append("IP:" + m_IP);
             str.Append(" Port:" + m_Port);
             str.Append(" Account:" + Account);
-            str.Append(" Password:" + Password);
+            str.Append(" Password:" + (String.IsNullOrEmpty(Password) ? "" : "******"));
             str.Append(" Channel:" + Channel);
             return str.ToString();
         }
