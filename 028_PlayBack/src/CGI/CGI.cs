@@ -260,7 +260,7 @@ namespace PlayBack.CGI
             {
                 string str = src.Remove(0, src.IndexOf(item) + item.Length + 1);
                 int NewlineSymbolPos = str.IndexOf("\n");
-                if (NewlineSymbolPos > 0)
+                if (NewlineSymbolPos >= 0)
                 {
                     str = str.Remove(NewlineSymbolPos);
                 }
