@@ -744,6 +744,8 @@ namespace PlayBack.CGI
             {
 
                 m_PrintException.Print(ex, "");
+                result = Enum_QueryResult.Error;
+                CGIError = ex;
             }
 
             return result;
