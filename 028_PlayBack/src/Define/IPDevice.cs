@@ -147,7 +147,7 @@ namespace PlayBack.Define
             sb.Append("IP:" + IP);
             sb.Append(" Port:" + Port.ToString());
             sb.Append(" Account:" + UserName);
-            sb.Append(" Password:" + Password);
+            sb.Append(" Password:" + (string.IsNullOrEmpty(Password) ? "" : "******"));
             sb.Append(" Channel:" + Channel.ToString());
             sb.Append(" StartTime:" + StartTime.ToString("yyyy/MM/dd HH:mm:ss"));
             sb.Append(" EndTime:" + EndTime.ToString("yyyy/MM/dd HH:mm:ss"));
@@ -216,7 +216,7 @@ namespace PlayBack.Define
             sb.Append(" IP:" + m_IP);
             sb.Append(" Port:" + m_Port);
             sb.Append(" Account:" + m_Account);
-            sb.Append(" Password:" + m_Password);
+            sb.Append(" Password:" + (string.IsNullOrEmpty(m_Password) ? "" : "******"));
             sb.Append(" Channel:" + m_Channel);
             sb.Append(" Mac:" + m_Mac);
             return sb.ToString();
@@ -265,8 +265,12 @@ namespace PlayBack.Define
         public int CompareTo(object obj)
         {
             NVRBackupLogData data = obj as NVRBackupLogData;
+            if (data == null)
+                return 1;
             if (data.Begin > this.Begin)
                 return 1;
+            else if (data.Begin < this.Begin)
+                return -1;
             else
                 return 0;
         }
