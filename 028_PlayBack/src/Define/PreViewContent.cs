@@ -50,7 +50,7 @@ namespace PlayBack.Define
             s.Append("IP:" + IP);
             s.Append(" Port:" + Port.ToString());
             s.Append(" Account:" + Username);
-            s.Append(" Password:" + Password);
+            s.Append(" Password:" + (string.IsNullOrEmpty(Password) ? "" : "******"));
             s.Append(" Channel:" + Channel.ToString());
             s.Append(" StartTime:" + StartTime.ToString("yyyy/MM/dd HH:mm:ss"));
             s.Append(" EndTime:" + EndTime.ToString("yyyy/MM/dd HH:mm:ss"));
