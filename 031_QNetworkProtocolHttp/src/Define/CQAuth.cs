@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
@@ -87,6 +88,33 @@ namespace QNetwork.Protocol.Http.Define
                 }
             }
             return returnValue;
+        }
+        /// <summary>
+        /// Splits at the commas and spaces outside double quotes, so a quoted value keeps its spaces.
+        /// </summary>
+        protected static string[] SplitOutsideQuotes(string data)
+        {
+            List<string> parts = new List<string>();
+            StringBuilder sb = new StringBuilder();
+            bool inQuote = false;
+            foreach (char c in data)
+            {
+                if (c == '"')
+                {
+                    inQuote = !inQuote;
+                }
+                if (!inQuote && (c == ',' || c == ' '))
+                {
+                    parts.Add(sb.ToString());
+                    sb.Clear();
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            parts.Add(sb.ToString());
+            return parts.ToArray();
         }
         #endregion
     }

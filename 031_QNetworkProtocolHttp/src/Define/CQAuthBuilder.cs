@@ -73,7 +73,7 @@ namespace QNetwork.Protocol.Http.Define
                         m_Auth = hr = Convert.ToBase64String(btyes);
                         break;
                     case "Digest":
-                        string[] sBuf = data.Split(new string[] { ", ", ",", " " }, StringSplitOptions.None);
+                        string[] sBuf = SplitOutsideQuotes(data);
                         for(int i=0;i<sBuf.Length;i++)
                         {
                             string temp = sBuf[i];
@@ -82,7 +82,7 @@ namespace QNetwork.Protocol.Http.Define
                                 this.UserName = temp.Substring("username=".Length);
                                 this.UserName = this.UserName.Replace("\"", "");
                             }
-                            else if (temp.Contains("nonce"))
+                            else if (temp.StartsWith("nonce="))
                             {
                                 this.Nonce = temp.Substring("nonce=".Length);
                                 this.Nonce = this.Nonce.Replace("\"", "");
