@@ -127,7 +127,7 @@ namespace QMFUse_Interop.MyMFPlay
             // into the file is 300,000,000.
             System.TimeSpan bt = begin_seek - begin;
             System.TimeSpan st = stoptime - begin;
-            CQMyMFPlay_Open(m_Obj, fullname, bt.Ticks, st.Ticks);
+            ret = CQMyMFPlay_Open(m_Obj, fullname, bt.Ticks, st.Ticks);
             
            
             // m_Begin must be set before SetPos and the refresh loop rely on it to convert between
