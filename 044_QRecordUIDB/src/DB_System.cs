@@ -29,7 +29,7 @@ namespace QRecordUIDB
 
                 string url_list_tbl_name = "Config";
 
-                // Inner failures are only traced, so this method still returns true when creating
+                // Inner failures are traced and recorded, so this method returns false when creating
                 // or opening the file fails.
                 Monitor.Enter(m_Lock);
                 DBName = dir + name;
@@ -81,6 +81,8 @@ namespace QRecordUIDB
                 }
                 catch (Exception err)
                 {
+                    Error = err;
+                    hr = false;
                     Trace.WriteLine(err.Message);
                 }
                 finally
@@ -421,7 +423,7 @@ namespace QRecordUIDB
             return hr;
         }
         /// <summary>
-        /// Errors are traced but the method still returns true, and an open transaction may be left
+        /// Errors are traced and make the method return false, and an open transaction may be left
         /// uncommitted.
         /// </summary>
         public bool SaveRecordHDDSetting(RecordHDDSetting data)
@@ -447,6 +449,7 @@ namespace QRecordUIDB
             catch (Exception err)
             {
                 Trace.WriteLine(err.Message);
+                hr = false;
             }
             finally
             {
