@@ -63,8 +63,7 @@ namespace QRecordUIDB
                     string sql = "select * from privilege_device where device_id  =?device_id";
                     cmd = new MySqlCommand(sql, m_DB);
                     MySqlParameter[] param = new MySqlParameter[1];
-                    // The parameter size is 4, which may truncate longer ids.
-                    param[0] = new MySqlParameter("?device_id", MySqlDbType.String, 4);
+                    param[0] = new MySqlParameter("?device_id", MySqlDbType.String);
                     param[0].Value = data[i].Deviceid;
                     cmd.Parameters.AddRange(param);
 
@@ -84,7 +83,7 @@ namespace QRecordUIDB
                     string sql = "select * from privilege_device_additional where device_id  =?device_id";
                     cmd = new MySqlCommand(sql, m_DB);
                     MySqlParameter[] param = new MySqlParameter[1];
-                    param[0] = new MySqlParameter("?device_id", MySqlDbType.String, 4);
+                    param[0] = new MySqlParameter("?device_id", MySqlDbType.String);
                     param[0].Value = data[i].Deviceid;
                     cmd.Parameters.AddRange(param);
 
@@ -103,7 +102,7 @@ namespace QRecordUIDB
                     string sql = "select * from privilege_device_group  where device_group_id =?device_group_id";
                     cmd = new MySqlCommand(sql, m_DB);
                     MySqlParameter[] param = new MySqlParameter[1];
-                    param[0] = new MySqlParameter("?device_group_id", MySqlDbType.String, 4);
+                    param[0] = new MySqlParameter("?device_group_id", MySqlDbType.String);
                     param[0].Value = data[i].Groupid;
                     cmd.Parameters.AddRange(param);
 
