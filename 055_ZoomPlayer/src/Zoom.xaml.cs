@@ -23,12 +23,12 @@ namespace ZoomPlayer
 
         private void thumb_lefttop_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            if (e.HorizontalChange >= e.VerticalChange)
+            if (Math.Abs(e.HorizontalChange) >= Math.Abs(e.VerticalChange))
             {   //更改差异
                 double left = Canvas.GetLeft(grid_rect);
                 // The left edge may not pass the map's left side. The width shrinks by the same
                 // amount so the right edge stays put.
-                if (left + e.HorizontalChange >= 0)
+                if (left + e.HorizontalChange >= 0 && grid_rect.Width - e.HorizontalChange > 0)
                 {
                     Canvas.SetLeft(grid_rect, left + e.HorizontalChange);
                     grid_rect.Width -= e.HorizontalChange;
@@ -78,7 +78,7 @@ namespace ZoomPlayer
         }
         private void thumb_rightbottom_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            if (e.HorizontalChange >= e.VerticalChange)
+            if (Math.Abs(e.HorizontalChange) >= Math.Abs(e.VerticalChange))
             {   
                 double left = Canvas.GetLeft(grid_rect);
                 if (grid_rect.Width + e.HorizontalChange + left <= canvas_map.ActualWidth)
@@ -87,7 +87,7 @@ namespace ZoomPlayer
                     grid_rect.Width += e.HorizontalChange;
                 }
                 //更改差异
-                double dd = e.HorizontalChange/(canvas_map.ActualHeight/canvas_map.ActualWidth);
+                double dd = e.HorizontalChange/(canvas_map.ActualWidth/canvas_map.ActualHeight);
                 double top = Canvas.GetTop(grid_rect);
                 if (grid_rect.Height+ dd + top <= canvas_map.ActualHeight)
                 {
@@ -103,7 +103,7 @@ namespace ZoomPlayer
                     grid_rect.Height += e.VerticalChange;
                 }
                 //更改差异
-                double dd = e.VerticalChange / (canvas_map.ActualWidth / canvas_map.ActualHeight);
+                double dd = e.VerticalChange / (canvas_map.ActualHeight / canvas_map.ActualWidth);
                 double left = Canvas.GetLeft(grid_rect);
                 if (grid_rect.Width + dd + left <= canvas_map.ActualWidth)
                 {
