@@ -39,7 +39,7 @@ namespace PlayBack.DB
             sb.Append("IP:" + IP);
             sb.Append(" Port:" + Port.ToString());
             sb.Append(" Account:" + UserName);
-            sb.Append(" Password:" + Password);
+            sb.Append(" Password:" + (string.IsNullOrEmpty(Password) ? "" : "******"));
             sb.Append(" Channel:" + Channel.ToString());
             sb.Append(" MappingCH:" + MappingCH.ToString());
             sb.Append(" DeviceName:" + DeviceName);
