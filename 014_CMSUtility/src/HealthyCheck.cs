@@ -718,7 +718,7 @@ namespace CMS.Utility
         {
             string strSourceIP = dr["SourceIp"].ToString();
             string strTokenId = string.Format("{0}-{1}", dr["device_name"].ToString(), dr["DeviceId"].ToString());
-            string strSourceCGIPath = string.Format("/cgi-bin/user/HttpPushVideo.cgi?action=PushMessageOn&TokenID={0}", strTokenId);
+            string strSourceCGIPath = string.Format("/cgi-bin/user/HttpPushVideo.cgi?action=PushMessageOn&TokenID={0}", Uri.EscapeDataString(strTokenId));
             bool bIsValidIp = true;
             IPAddress[] comstaticIP = Dns.GetHostAddresses(dr["SourceIp"].ToString());
             IPAddress ipAddress = comstaticIP[0];
