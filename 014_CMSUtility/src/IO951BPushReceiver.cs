@@ -676,19 +676,25 @@ namespace CMS.Utility
             if (!bIsChecking)
             {
                 bIsChecking = true;
-                DataTable dt = GetIODeviceData();
-                List<string> lstNewDeviceId = new List<string>();
-                List<string> lstRemoveDeviceId = new List<string>();
-                if (GetDiffRecords(dt, out lstNewDeviceId, out lstRemoveDeviceId))
+                try
                 {
-                    ReplaceCurrentDBInIOList(dt);
+                    DataTable dt = GetIODeviceData();
+                    List<string> lstNewDeviceId = new List<string>();
+                    List<string> lstRemoveDeviceId = new List<string>();
+                    if (GetDiffRecords(dt, out lstNewDeviceId, out lstRemoveDeviceId))
+                    {
+                        ReplaceCurrentDBInIOList(dt);
 
-                    for (int i = 0; i < lstNewDeviceId.Count; i++)
-                        AddNewDeviceToIOList(lstNewDeviceId[i]);
-                    for (int i = 0; i < lstRemoveDeviceId.Count; i++)
-                        RemoveDeviceFromIOList(lstRemoveDeviceId[i]);
+                        for (int i = 0; i < lstNewDeviceId.Count; i++)
+                            AddNewDeviceToIOList(lstNewDeviceId[i]);
+                        for (int i = 0; i < lstRemoveDeviceId.Count; i++)
+                            RemoveDeviceFromIOList(lstRemoveDeviceId[i]);
+                    }
                 }
-                bIsChecking = false;
+                finally
+                {
+                    bIsChecking = false;
+                }
             }
 
         }
