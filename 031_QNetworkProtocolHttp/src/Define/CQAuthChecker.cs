@@ -37,7 +37,7 @@ namespace QNetwork.Protocol.Http.Define
                         }
                         break;
                     case "Digest":
-                        string[] sBuf = data.Split(new string[] { ",", " " }, StringSplitOptions.None);
+                        string[] sBuf = SplitOutsideQuotes(data);
                         for (int i = 0; i < sBuf.Length; i++)
                         {
                             string temp = sBuf[i];
