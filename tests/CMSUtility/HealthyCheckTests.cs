@@ -58,6 +58,10 @@ namespace Tests.CMSUtility
                 Assert.True(CQTestDevices.WaitFor(() => (dt = CQTestDevices.Query("SELECT status_time FROM privilege_push_device_status WHERE device_id = 91402 AND status = 'HDD Full'")).Rows.Count == 1, 10000));
                 Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(FireTime), Convert.ToDateTime(dt.Rows[0]["status_time"]));
                 Assert.Equal("HDD Full", hc.GetCurrentStatus().Single(p => p.strDeviceId == "91402").strStatus);
+                // An event of a channel that has no row is stored against the recorder.
+                Assert.True(CQTestDevices.WaitFor(() => m_Trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
+                    "YOUR MACHINE OCCUR HDD FULL", "3", FireTime.ToString(), "DI", "NVR-91401").Contains("Sent=1"), 10000));
+                Assert.True(CQTestDevices.WaitFor(() => CQTestDevices.Query("SELECT rowid FROM privilege_push_device_status WHERE device_id = 91401 AND status = 'HDD Full'").Rows.Count == 1, 10000));
 
                 // The NVR goes away (its stream ends within the half second); its last line is made
                 // a minute old, so the next 20-second check finds it silent.
@@ -66,6 +70,10 @@ namespace Tests.CMSUtility
                 hc.GetCurrentStatus().Single(p => p.strDeviceId == "91401").dtSocketTime = DateTime.Now.AddMinutes(-2);
                 // The recorder and its channel both go offline.
                 Assert.True(CQTestDevices.WaitFor(() => CQTestDevices.Query("SELECT rowid FROM privilege_push_device_status WHERE device_id IN (91401, 91402) AND status = 'Offline'").Rows.Count == 2, 30000));
+                // The reconnect fails, and the next check finds its socket already closed: no error is stored.
+                Thread.Sleep(1000);
+                typeof(HealthyCheck).GetMethod("tSocketMonitor_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hc, new object[] { null, null });
+                Assert.Empty(CQTestDevices.Query("SELECT rowid FROM privilege_push_device_status WHERE device_id = 91401 AND status = 'Error'").Rows);
             }
             finally
             {

@@ -37,6 +37,8 @@ namespace Tests.CMSUtility
             CQTestDevices.AddDevice(91421, "IO90X", 91420, m_Device.Port, "/ch0");
             CQTestDevices.AddDevice(91422, "PTZCam", 91421, m_Device.Port, "/ch0");
             CQTestDevices.DA.UpdateInfoData("INSERT INTO iomapping (source_device_id, mapping_channel, io_name, preset_id, target_device_id) VALUES (91421, 1, 'Door', 3, 91422)");
+            // A device without a media server row, such as a direct camera.
+            CQTestDevices.DA.UpdateInfoData("INSERT INTO privilege_device (device_id, device_name, device_group_id) VALUES (91423, 'Direct', 91421)");
             IOPushReceiver receiver = new IOPushReceiver();
             receiver.StartReceiveIOTrigger();
             try

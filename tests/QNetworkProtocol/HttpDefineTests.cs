@@ -10,6 +10,7 @@ namespace Tests.QNetworkProtocol
         [Theory]
         [InlineData("Basic realm=\"Server\"")]
         [InlineData("Digest realm=\"Server\", nonce=\"5e1f0c2a\"")]
+        [InlineData("Digest realm=\"IP Camera\", nonce=\"5e1f0c2a\"")]
         public void AuthBuilder_AnswersChallenge_CheckerAcceptsItAndRefusesWrongPassword(string challenge)
         {
             CQAuthBuilder builder = new CQAuthBuilder { UserName = "admin", Password = "pa:ss", Method = "GET", Uri = "/live" };
@@ -27,6 +28,7 @@ namespace Tests.QNetworkProtocol
             }
             else
             {
+                Assert.Contains(challenge.Substring("Digest ".Length), line);
                 Assert.Equal("5e1f0c2a", checker.Nonce);
                 checker.Method = "GET";
                 checker.Password = "pa:ss";

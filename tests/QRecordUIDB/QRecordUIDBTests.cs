@@ -20,6 +20,7 @@ namespace Tests.QRecordUIDB
             try
             {
                 Assert.True(db.Open(dir));
+                Assert.False(new DB_System().Open(dir + "missing" + Path.DirectorySeparatorChar));
 
                 Assert.True(db.SaveURL(new List<URLData> { new URLData("P-100", "Model 100", "rec100", "live100") }));
                 List<URLData> urls = new List<URLData>();
