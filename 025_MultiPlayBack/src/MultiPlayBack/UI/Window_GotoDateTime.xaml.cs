@@ -33,11 +33,11 @@ namespace MultiPlayBack.UI
 
 		public DateTime CurrentDateTime { get; set; }
 
-		private bool isClosing;
+		private bool m_IsClosing;
 
 		protected override void OnClosing(CancelEventArgs e)
 		{
-			this.isClosing = true;
+			this.m_IsClosing = true;
 			base.OnClosing(e);
 		}
 	
@@ -50,7 +50,7 @@ namespace MultiPlayBack.UI
 		private void Window_Deactivated(object sender, EventArgs e)
 		{
            // 關閉視窗
-			if (this.isClosing)
+			if (this.m_IsClosing)
 				return;
 			this.Close();
 		}
