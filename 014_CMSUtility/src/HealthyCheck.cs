@@ -23,8 +23,9 @@ namespace CMS.Utility
         public bool bIsReady = false;
         private MySQL_DataAccess da = new MySQL_DataAccess();
         /// <summary>
-        /// Positions match the eDeviceStatus values. CheckStatusMapping reads entries 3 to 15 by
-        /// index, so reordering either list changes which event a phrase maps to.
+        /// Positions match the eDeviceStatus values. CheckStatusMapping reads the entries from
+        /// Video_Loss on through those values, so reordering either list changes which event a
+        /// phrase maps to.
         /// </summary>
         string[] arrNVRStatus = {   "Initializing",
                                     "ONLINE",
@@ -908,12 +909,12 @@ namespace CMS.Utility
             strDeviceId = "0";
             string strResultStatus = strPushStatus;
             eDeviceStatus deviceStatue = eDeviceStatus.Initializing;
-            for (int i = 3; i < arrNVRStatus.Length; i++)
+            for (int i = (int)eDeviceStatus.Video_Loss; i < arrNVRStatus.Length; i++)
             {
                 // Example: "CHANNEL 3 LOST !!" gives Video_Loss with strDeviceId "3", and "admin
-                // LOGIN FROM NETWORK" gives NET_Login with user "admin". Entries 3, 4 and 9 are
-                // matched as suffixes, the rest as prefixes.
-                if (strPushStatus.EndsWith(arrNVRStatus[3]))
+                // LOGIN FROM NETWORK" gives NET_Login with user "admin". Video_Loss, Video_Recover
+                // and NET_Login are matched as suffixes, the rest as prefixes.
+                if (strPushStatus.EndsWith(arrNVRStatus[(int)eDeviceStatus.Video_Loss]))
                 {
                     deviceStatue = eDeviceStatus.Video_Loss;
                     strPushStatus = strPushStatus.Replace("CHANNEL ", "");
@@ -921,7 +922,7 @@ namespace CMS.Utility
                     strDeviceId = strPushStatus;
                     break;
                 }
-                else if (strPushStatus.EndsWith(arrNVRStatus[4]))
+                else if (strPushStatus.EndsWith(arrNVRStatus[(int)eDeviceStatus.Video_Recover]))
                 {
                     deviceStatue = eDeviceStatus.Video_Recover;
                     strPushStatus = strPushStatus.Replace("CHANNEL ", "");
@@ -929,61 +930,61 @@ namespace CMS.Utility
                     strDeviceId = strPushStatus;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[5]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.Key_Uulock]))
                 {
                     deviceStatue = eDeviceStatus.Key_Uulock;
                     strPushStatus = strPushStatus.Replace("YOUR MACHINE OCCUR KEY UNLOCK BY ", "");
                     strUserName = strPushStatus;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[6]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.Key_Lock]))
                 {
                     deviceStatue = eDeviceStatus.Key_Lock;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[7]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.HDD_Full]))
                 {
                     deviceStatue = eDeviceStatus.HDD_Full;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[8]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.HDD_Issue]))
                 {
                     deviceStatue = eDeviceStatus.HDD_Issue;
                     break;
                 }
-                else if (strPushStatus.EndsWith(arrNVRStatus[9]))
+                else if (strPushStatus.EndsWith(arrNVRStatus[(int)eDeviceStatus.NET_Login]))
                 {
                     deviceStatue = eDeviceStatus.NET_Login;
                     strPushStatus = strPushStatus.Replace(" LOGIN FROM NETWORK", "");
                     strUserName = strPushStatus;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[10]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.LAN_Port_Loss]))
                 {
                     deviceStatue = eDeviceStatus.LAN_Port_Loss;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[11]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.LAN_Port_Plugin]))
                 {
                     deviceStatue = eDeviceStatus.LAN_Port_Plugin;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[12]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.WAN_Port_Loss]))
                 {
                     deviceStatue = eDeviceStatus.WAN_Port_Loss;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[13]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.WAN_Port_Plugin]))
                 {
                     deviceStatue = eDeviceStatus.WAN_Port_Plugin;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[14]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.Power_Loss]))
                 {
                     deviceStatue = eDeviceStatus.Power_Loss;
                     break;
                 }
-                else if (strPushStatus.StartsWith(arrNVRStatus[15]))
+                else if (strPushStatus.StartsWith(arrNVRStatus[(int)eDeviceStatus.Error]))
                 {
                     deviceStatue = eDeviceStatus.Error;
                     break;
