@@ -16,7 +16,7 @@ namespace CMS.Utility
     {
         Object m_RecvArgsLock = new Object();
         Socket m_Socket;
-        CQUri CQm_Uri;
+        CQUri m_Uri;
         SocketAsyncEventArgs m_RecvArgs;
         SocketAsyncEventArgs m_SendArgs;
         SocketAsyncEventArgs m_ConnectArgs;
@@ -54,7 +54,7 @@ namespace CMS.Utility
             // Close runs first so that a reused instance releases its previous socket and event
             // args before the new URI is parsed.
             Close();
-            CQm_Uri = new CQUri(url);
+            m_Uri = new CQUri(url);
             Open( );
 
             return result;
@@ -81,9 +81,9 @@ namespace CMS.Utility
                 IPAddress ipAddress;
                 // A host name is resolved through DNS and only the first address is used. The
                 // socket is created for InterNetwork (IPv4).
-                if(!IPAddress.TryParse(CQm_Uri.Host, out ipAddress))
-                    ipAddress = Dns.GetHostEntry(CQm_Uri.Host).AddressList[0];
-                m_ConnectArgs.RemoteEndPoint = new IPEndPoint(ipAddress, CQm_Uri.Port);
+                if(!IPAddress.TryParse(m_Uri.Host, out ipAddress))
+                    ipAddress = Dns.GetHostEntry(m_Uri.Host).AddressList[0];
+                m_ConnectArgs.RemoteEndPoint = new IPEndPoint(ipAddress, m_Uri.Port);
 
                 Debug.WriteLine(ipAddress);
 
@@ -209,8 +209,8 @@ namespace CMS.Utility
                 StringBuilder httpSB = new StringBuilder();
                 // HTTP/1.0 without a Host header. AppendLine writes Environment.NewLine, which is
                 // CRLF on Windows. The empty AppendLine ends the header block.
-                httpSB.AppendLine(String.Format("GET {0} HTTP/1.0", CQm_Uri.LocalPath));
-                String authBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(CQm_Uri.UserInfo));
+                httpSB.AppendLine(String.Format("GET {0} HTTP/1.0", m_Uri.LocalPath));
+                String authBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(m_Uri.UserInfo));
                 httpSB.AppendLine("Authorization: Basic " + authBase64);
                 httpSB.AppendLine();
                 byte[] sendBytes = Encoding.UTF8.GetBytes(httpSB.ToString());

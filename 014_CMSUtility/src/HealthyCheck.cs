@@ -208,8 +208,8 @@ namespace CMS.Utility
         }
 
         private void DeleteSupportDeviceFromList(string strDeviceId) {
-            var schoolToRemove = lstCurrentPushDevice.Find(p => p.strDeviceId == strDeviceId);
-            lstCurrentPushDevice.Remove(schoolToRemove);
+            var deviceToRemove = lstCurrentPushDevice.Find(p => p.strDeviceId == strDeviceId);
+            lstCurrentPushDevice.Remove(deviceToRemove);
         }
 
         /// <summary>
@@ -721,8 +721,8 @@ namespace CMS.Utility
             string strTokenId = string.Format("{0}-{1}", dr["device_name"].ToString(), dr["DeviceId"].ToString());
             string strSourceCGIPath = string.Format("/cgi-bin/user/HttpPushVideo.cgi?action=PushMessageOn&TokenID={0}", Uri.EscapeDataString(strTokenId));
             bool bIsValidIp = true;
-            IPAddress[] comstaticIP = Dns.GetHostAddresses(dr["SourceIp"].ToString());
-            IPAddress ipAddress = comstaticIP[0];
+            IPAddress[] hostAddresses = Dns.GetHostAddresses(dr["SourceIp"].ToString());
+            IPAddress ipAddress = hostAddresses[0];
             if (bIsValidIp)
             {
                 IPEndPoint ipe = new IPEndPoint(ipAddress, Convert.ToInt32(dr["SourcePort"].ToString()));

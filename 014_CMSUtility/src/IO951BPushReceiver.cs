@@ -351,8 +351,8 @@ namespace CMS.Utility
                             {
                                 object[] parms = (object[])state;
                                 SuppportPushDevice p = (SuppportPushDevice)parms[0];
-                                int strPortNum = (int)parms[1];
-                                SaveRegularStatusDataToDB(p, strPortNum, "IO");
+                                int iPort = (int)parms[1];
+                                SaveRegularStatusDataToDB(p, iPort, "IO");
                             }), new object[] { sp, iPortNum });
                         }
                         statusInPort[iPortNum - 1] = iValue;                         
@@ -439,8 +439,8 @@ namespace CMS.Utility
                             {
                                 object[] parms = (object[])state;
                                 SuppportPushDevice p = (SuppportPushDevice)parms[0];
-                                int strPortNum = (int)parms[1];
-                                SaveRegularStatusDataToDB(p, strPortNum, "IO");
+                                int iPort = (int)parms[1];
+                                SaveRegularStatusDataToDB(p, iPort, "IO");
                             }), new object[] { sp, iPortNum });
                         }
                         statusInPort[iPortNum - 1] = iValue;
