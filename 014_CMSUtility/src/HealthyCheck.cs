@@ -219,8 +219,6 @@ namespace CMS.Utility
         private void UpdateSupportDeviceInList(string strDeviceId, DateTime dtStatus, string strStatus)
         {
             SuppportPushDevice spd = this.lstCurrentPushDevice.Find(p => p.strDeviceId == strDeviceId);
-            bool bNeedUpdate = true;
-
                 spd.dtEventTime = dtStatus;
                 if (strStatus != "") spd.strStatus = strStatus;
         }
@@ -228,8 +226,6 @@ namespace CMS.Utility
         private void UpdateSupportDeviceInList(string strDeviceId, DateTime dtSocket)
         {
             SuppportPushDevice spd = this.lstCurrentPushDevice.Find(p => p.strDeviceId == strDeviceId);
-            bool bNeedUpdate = true;
-
                 spd.dtSocketTime = dtSocket;
         }
 
@@ -237,8 +233,6 @@ namespace CMS.Utility
         {
             SuppportPushDevice spd = this.lstCurrentPushDevice.Find(p => p.strDeviceId == strDeviceId);
             if (scPush != null) spd.scPush = scPush;
-
-            bool bNeedUpdate = true;
 
                 spd.dtSocketTime = dtStatus;
                 if (strStatus != "") spd.strStatus = strStatus;
@@ -411,7 +405,6 @@ namespace CMS.Utility
             string strResult = "";
             try
             {
-                ASCIIEncoding asc = new ASCIIEncoding();
                 string strCGIAll = "";
                 if (strCGIAction != "")
                     strCGIAll = String.Format("?action={0}&{1}", strCGIAction, strCGIArgs);

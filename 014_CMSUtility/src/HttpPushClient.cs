@@ -111,7 +111,7 @@ namespace CMS.Utility
                     MemoryStream ms = new MemoryStream();
                     // Each read is taken to start with a part header. Headers are recorded only if
                     // the blank line ending the block arrived in the same read.
-                    int ContentLength = ParseHeader(Encoding.UTF8.GetString(buf, 0, size), headers);
+                    ParseHeader(Encoding.UTF8.GetString(buf, 0, size), headers);
                     if (headers.ContainsKey("Content-Length"))
                     {
                         int iBodyLength = int.Parse(headers["Content-Length"]);

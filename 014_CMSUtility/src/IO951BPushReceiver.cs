@@ -137,7 +137,7 @@ namespace CMS.Utility
                 , pDrControllerData["building_name"], "", dtEventTime.ToString("yyyy-MM-dd HH:mm:ss"), "0", "1", "2", "0"
                 , pDrControllerData["device_group_info"], "0", "", "0", "", strSnap.Replace(@"\", @"\\"), "0", strMemo);
 
-            int i = this.mDA.AddInfoData(strSQL);
+            this.mDA.AddInfoData(strSQL);
             #endregion
             
             if (lstCurrentIOPushDevice.Where(t => t.strDeviceId == strIOID).Count() > 0)
@@ -772,7 +772,7 @@ namespace CMS.Utility
                 string strSQL = string.Format(@"INSERT INTO io_push_log (io_device_id, io_name, io_ip, io_port, io_model, io_status, status_time) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}')"
                  ,new object[] { dr["device_id"], dr["device_name"], dr["ip_address"], dr["port"], dr["model"], EscapeSqlString(strIOStatus)
                      , DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo) });
-                int i = this.mDA.AddInfoData(strSQL);
+                this.mDA.AddInfoData(strSQL);
                 #endregion
             }
             catch (Exception e)

@@ -195,7 +195,7 @@ namespace CMS.Utility
                                              "", dtEventTime.ToString("yyyy/MM/dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo), "0", "1", "2", "0", EscapeSqlValue(dr["device_group_info"].ToString()), "0", "", "0", "", strSnap.Replace(@"\", @"\\"), "0", EscapeSqlValue(strMemo));
 
 
-            int iDbResult = da.AddInfoData(strSQLCmd);
+            da.AddInfoData(strSQLCmd);
 
             // Update event time
             if (lstCurrentIOPushDevice.Where(t => t.strDeviceId == strDeviceId).Count() > 0)
@@ -1062,7 +1062,6 @@ namespace CMS.Utility
                             }
                         }
 
-                        string strDeviceID = dr["DeviceId"].ToString();
 
                         if (strMsg != "")
                         {

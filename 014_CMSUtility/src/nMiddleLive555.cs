@@ -169,7 +169,7 @@ namespace CMS.Utility
             {
                 try
                 {
-                    Process pNLive555 = Process.GetProcessById(inLive555Id);
+                    Process.GetProcessById(inLive555Id);
                 }
                 catch (Exception exp_1)
                 {
