@@ -473,7 +473,7 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
             string str;
             switch (src.DeviceID)
             {
-                case 1:
+                case AVC_WEB_ID_733:
                     if (!src.SearchDevice.Equals("MELBETRA-v1000"))
                     {
                         str = "Video Server";
@@ -484,44 +484,44 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
                     }
                     break;
 
-                case 50:
-                case 0x3a:
+                case AVC_WEB_ID_732E:
+                case AVC_WEB_ID_732S:
                     str = "JPEG Video Server";
                     break;
 
-                case 0x44:
-                case 0x45:
-                case 70:
+                case AVC_WEB_ID_944:
+                case AVC_WEB_ID_945:
+                case AVC_WEB_ID_946:
                     str = "IP CAMERA";
                     break;
 
-                case 0x53:
+                case AVC_WEB_ID_783:
                     str = "4CH DVR";
                     break;
 
-                case 0x55:
+                case AVC_WEB_ID_785:
                     str = "8CH DVR";
                     break;
 
-                case 0x59:
+                case AVC_WEB_ID_789:
                     str = "9CH MPEG4 Video Server";
                     break;
 
-                case 0x71:
-                case 0x72:
-                case 0x73:
+                case AVC_WEB_ID_771W:
+                case AVC_WEB_ID_772W:
+                case AVC_WEB_ID_773W:
                     str = "4CH NETWORK DVR";
                     break;
 
-                case 0x77:
+                case AVC_WEB_ID_777W:
                     str = "16CH NETWORK DVR";
                     break;
 
-                case 0x40:
+                case AVC_WEB_ID_940:
                     str = "CMOS JPEG Video Server";
                     break;
 
-                case 0x4a:
+                case AVC_WEB_ID_940W:
                     str = "Wireless JPEG Video Server";
                     break;
 
@@ -529,25 +529,25 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
                     str = "16CH DVR";
                     break;
 
-                case 0x12:
-                case 0x20:
-                case 0x21:
+                case AVC_WEB_ID_222:
+                case AVC_WEB_ID_201P:
+                case AVC_WEB_ID_211:
                     str = "IP CAMERA (FIX)";
                     break;
 
-                case 0x11:
+                case AVC_WEB_ID_311:
                     str = "IP CAMERA (DOME)";
                     break;
 
-                case 0x23:
+                case AVC_WEB_ID_812:
                     str = "WIFI fixed";
                     break;
 
-                case 0xa0:
+                case AVC_WEB_ID_701:
                     str = "NVR";
                     break;
 
-                case 0xa1:
+                case AVC_WEB_ID_AVX91X:
                     str = "SWITCH";
                     break;
 
