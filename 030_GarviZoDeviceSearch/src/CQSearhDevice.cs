@@ -85,7 +85,7 @@ namespace GarviZoDeviceSearch
             CQBroadcastProperties properties = new CQBroadcastProperties();
             byte[] bytes = Encoding.UTF8.GetBytes("AV_SEARCH");
             Array.Copy(bytes, properties.chSearchName, bytes.Length);
-            properties.bID = 1;
+            properties.bID = (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH;
             using (MemoryStream stream = new MemoryStream())
             {
                 using (BinaryWriter writer = new BinaryWriter(stream))
@@ -234,7 +234,7 @@ namespace GarviZoDeviceSearch
             try
             {
                 CQBroadcastProperties properties = new CQBroadcastProperties();
-                properties.bID = 2;
+                properties.bID = (byte)AVC_SRH_IDs.AVC_SRH_ID_SET_IP;
                 byte[] bytes = Encoding.ASCII.GetBytes(account);
                 Array.Copy(bytes, properties.chUsername, bytes.Length);
                 bytes = Encoding.ASCII.GetBytes(password);
@@ -288,7 +288,7 @@ namespace GarviZoDeviceSearch
             try
             {
                 CQBroadcastProperties properties = new CQBroadcastProperties();
-                properties.bID = 3;
+                properties.bID = (byte)AVC_SRH_IDs.AVC_SRH_ID_RESET;
                 byte[] bytes = Encoding.ASCII.GetBytes(account);
                 Array.Copy(bytes, properties.chUsername, bytes.Length);
                 bytes = Encoding.ASCII.GetBytes(password);
@@ -333,7 +333,7 @@ namespace GarviZoDeviceSearch
             try
             {
                 CQBroadcastProperties properties = new CQBroadcastProperties();
-                properties.bID = 0x21;
+                properties.bID = (byte)AVC_SRH_IDs.AVC_SRH_ID_REBOOT;
                 byte[] bytes = Encoding.ASCII.GetBytes(account);
                 Array.Copy(bytes, properties.chUsername, bytes.Length);
                 bytes = Encoding.ASCII.GetBytes(password);
@@ -379,7 +379,7 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
     string searchDevice = oo.SearchDevice;
     if (searchDevice.Equals("MELBETRA-v1000"))
     {
-        if (properties.bID == 1) oo.DeviceID = properties.bID;
+        if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) oo.DeviceID = properties.bID;
         string str3 = Encoding.UTF8.GetString(oo.Data, 0x20, oo.Size - 0x20);
         sh.Type = oo.SearchDevice;
         string[] strArray = str3.Split(new string[] { " & ", "& ", " &", "&" }, StringSplitOptions.RemoveEmptyEntries);
@@ -417,7 +417,7 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
     }
     else
     {
-                if (properties.bID == 1) oo.DeviceID = properties.bResult;
+                if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) oo.DeviceID = properties.bResult;
 
                 sh.IP = $"{properties.bIP[0]}.{properties.bIP[1]}.{properties.bIP[2]}.{properties.bIP[3]}";
                 sh.Port = properties.wPort;
