@@ -81,7 +81,6 @@ namespace GarviZoDeviceSearch
 
         private byte[] BuildSendData()
         {
-            byte[] buffer = null;
             CQBroadcastProperties properties = new CQBroadcastProperties();
             byte[] bytes = Encoding.UTF8.GetBytes("AV_SEARCH");
             Array.Copy(bytes, properties.chSearchName, bytes.Length);
@@ -371,17 +370,17 @@ namespace GarviZoDeviceSearch
             return flag;
         }
 
-private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
+private void Parse(CQTempRecvData received, CQIPScanResultData result)
 {
-    CQBroadcastProperties properties = this.ReadRecvData(oo.Data);
-    oo.SearchDevice = Encoding.UTF8.GetString(properties.chSearchName);
-    oo.SearchDevice = oo.SearchDevice.Replace("\0", "");
-    string searchDevice = oo.SearchDevice;
+    CQBroadcastProperties properties = this.ReadRecvData(received.Data);
+    received.SearchDevice = Encoding.UTF8.GetString(properties.chSearchName);
+    received.SearchDevice = received.SearchDevice.Replace("\0", "");
+    string searchDevice = received.SearchDevice;
     if (searchDevice.Equals("MELBETRA-v1000"))
     {
-        if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) oo.DeviceID = properties.bID;
-        string str3 = Encoding.UTF8.GetString(oo.Data, 0x20, oo.Size - 0x20);
-        sh.Type = oo.SearchDevice;
+        if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) received.DeviceID = properties.bID;
+        string str3 = Encoding.UTF8.GetString(received.Data, 0x20, received.Size - 0x20);
+        result.Type = received.SearchDevice;
         string[] strArray = str3.Split(new string[] { " & ", "& ", " &", "&" }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string str4 in strArray)
         {
@@ -391,42 +390,42 @@ private void Parse(CQTempRecvData oo, CQIPScanResultData sh)
                 switch (strArray2[0].ToUpper())
                 {
                     case "IPADDRESS":
-                        sh.IP = strArray2[1];
+                        result.IP = strArray2[1];
                         break;
 
                     case "PORT":
-                        sh.Port = Convert.ToInt32(strArray2[1]);
+                        result.Port = Convert.ToInt32(strArray2[1]);
                         break;
 
                     case "MAC":
-                        sh.MAC = strArray2[1];
+                        result.MAC = strArray2[1];
                         break;
 
                     case "DNS":
-                        sh.DNS = strArray2[1];
+                        result.DNS = strArray2[1];
                         break;
 
                     case "DEVICE_TYPE":
-                        sh.Type = strArray2[1];
+                        result.Type = strArray2[1];
                         break;
                 }
             }
         }
-        sh.Gateway = $"{properties.bGateway[0]}.{properties.bGateway[1]}.{properties.bGateway[2]}.{properties.bGateway[3]}";
-        sh.Netmask = $"{properties.bNetmask[0]}.{properties.bNetmask[1]}.{properties.bNetmask[2]}.{properties.bNetmask[3]}";
+        result.Gateway = $"{properties.bGateway[0]}.{properties.bGateway[1]}.{properties.bGateway[2]}.{properties.bGateway[3]}";
+        result.Netmask = $"{properties.bNetmask[0]}.{properties.bNetmask[1]}.{properties.bNetmask[2]}.{properties.bNetmask[3]}";
     }
     else
     {
-                if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) oo.DeviceID = properties.bResult;
+                if (properties.bID == (byte)AVC_SRH_IDs.AVC_SRH_ID_SEARCH) received.DeviceID = properties.bResult;
 
-                sh.IP = $"{properties.bIP[0]}.{properties.bIP[1]}.{properties.bIP[2]}.{properties.bIP[3]}";
-                sh.Port = properties.wPort;
-                sh.MAC = $"{properties.bMAC[0]:X2}:{properties.bMAC[1]:X2}:{properties.bMAC[2]:X2}:{properties.bMAC[3]:X2}:{properties.bMAC[4]:X2}:{properties.bMAC[5]:X2}";
-                sh.DNS = $"{properties.bDns[0]}.{properties.bDns[1]}.{properties.bDns[2]}.{properties.bDns[3]}";
-        sh.Gateway = $"{properties.bGateway[0]}.{properties.bGateway[1]}.{properties.bGateway[2]}.{properties.bGateway[3]}";
-        sh.Netmask = $"{properties.bNetmask[0]}.{properties.bNetmask[1]}.{properties.bNetmask[2]}.{properties.bNetmask[3]}";
+                result.IP = $"{properties.bIP[0]}.{properties.bIP[1]}.{properties.bIP[2]}.{properties.bIP[3]}";
+                result.Port = properties.wPort;
+                result.MAC = $"{properties.bMAC[0]:X2}:{properties.bMAC[1]:X2}:{properties.bMAC[2]:X2}:{properties.bMAC[3]:X2}:{properties.bMAC[4]:X2}:{properties.bMAC[5]:X2}";
+                result.DNS = $"{properties.bDns[0]}.{properties.bDns[1]}.{properties.bDns[2]}.{properties.bDns[3]}";
+        result.Gateway = $"{properties.bGateway[0]}.{properties.bGateway[1]}.{properties.bGateway[2]}.{properties.bGateway[3]}";
+        result.Netmask = $"{properties.bNetmask[0]}.{properties.bNetmask[1]}.{properties.bNetmask[2]}.{properties.bNetmask[3]}";
             }
-    this.GetDeivceType(oo, sh);
+    this.GetDeivceType(received, result);
 }
 
         private void Close()
