@@ -777,7 +777,7 @@ namespace PlayBack.CGI
                 httpWebRequest = (HttpWebRequest)WebRequest.Create(new Uri(url));
                 httpWebRequest.Credentials = new NetworkCredential(username, password);
                 // Only the connect timeout is set here, so reads use the default ReadWriteTimeout.
-                httpWebRequest.Timeout = 20000;
+                httpWebRequest.Timeout = m_TimeOut;
 
                 httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 
