@@ -65,8 +65,8 @@ namespace PlayBack
 
         void m_ThreadDownload_DoWork(object sender, DoWorkEventArgs e)
         {
-            var x = e.Argument as SolmelioRecordData1;
-            if (x != null)
+            var record = e.Argument as SolmelioRecordData1;
+            if (record != null)
             {
                 Record_Solmelio rec = new Record_Solmelio();
                 rec.Account = Device.UserName;
@@ -79,16 +79,16 @@ namespace PlayBack
                 {
                     rec.Port = Device.Port + ch;
                     rec.OnDownloadProcess += new Record_Solmelio.DownloadProcessDelegate(rec_OnDownloadProcess);
-                    FileInfo fileinfo = new System.IO.FileInfo(x.DownloadFile);
+                    FileInfo fileinfo = new System.IO.FileInfo(record.DownloadFile);
                     if (!Directory.Exists(fileinfo.DirectoryName))
                     {
                         Directory.CreateDirectory(fileinfo.DirectoryName);
                     }
-                    rec.DownloadDelegate(x.FileName, x.DownloadFile);
-                    var f = x.DownloadFile;
-                    x.DownloadFile = "";
-                    x.DownloadFile = f;
-                    e.Result = x;
+                    rec.DownloadDelegate(record.FileName, record.DownloadFile);
+                    var f = record.DownloadFile;
+                    record.DownloadFile = "";
+                    record.DownloadFile = f;
+                    e.Result = record;
                 }
             }
         }

@@ -14,23 +14,23 @@ namespace PlayBack.DB
         /// ModelName, IsOtherCheck and Channel_int are not copied. PreviewImage is the same
         /// ImageSource reference in both objects.
         /// </summary>
-        public CameraData(CameraData oo)
+        public CameraData(CameraData source)
         {
-            MappingCH = oo.MappingCH;
-            Channel = oo.Channel;
-            Device_id = oo.Device_id;
-            DeviceName = oo.DeviceName;
-            IP = oo.IP;
-            IsDVR = oo.IsDVR;
-            IsNVR = oo.IsNVR;
-            Mac = oo.Mac;
-            Password = oo.Password;
-            Port = oo.Port;
-            PreviewImage = oo.PreviewImage;
-            UserName = oo.UserName;
+            MappingCH = source.MappingCH;
+            Channel = source.Channel;
+            Device_id = source.Device_id;
+            DeviceName = source.DeviceName;
+            IP = source.IP;
+            IsDVR = source.IsDVR;
+            IsNVR = source.IsNVR;
+            Mac = source.Mac;
+            Password = source.Password;
+            Port = source.Port;
+            PreviewImage = source.PreviewImage;
+            UserName = source.UserName;
 
-            CanBackup = oo.CanBackup;
-            CanPlayBack = oo.CanPlayBack;
+            CanBackup = source.CanBackup;
+            CanPlayBack = source.CanPlayBack;
         }
 
         public override string ToString()
