@@ -206,10 +206,9 @@ namespace QTimeControl
         {
             if (sender is TextBox)
             {
-                DateTime o = CurrentTime;
                 // Adding to the whole DateTime carries into the next field, so stepping past 23:00
                 // also changes the date, and past 59 minutes changes the hour.
-                CurrentTime = o.AddHours((int)(e.Delta > 0 ? 1 : -1));
+                CurrentTime = CurrentTime.AddHours(e.Delta > 0 ? 1 : -1);
             }
         }
 
@@ -217,8 +216,7 @@ namespace QTimeControl
         {
             if (sender is TextBox)
             {
-                DateTime o = CurrentTime;
-                CurrentTime = o.AddMinutes((int)(e.Delta > 0 ? 1 : -1));
+                CurrentTime = CurrentTime.AddMinutes(e.Delta > 0 ? 1 : -1);
             }
         }
 
@@ -226,8 +224,7 @@ namespace QTimeControl
         {
             if (sender is TextBox)
             {
-                DateTime o = CurrentTime;
-                CurrentTime = o.AddSeconds((int)(e.Delta > 0 ? 1 : -1));
+                CurrentTime = CurrentTime.AddSeconds(e.Delta > 0 ? 1 : -1);
             }
         }
         /// <summary>
