@@ -35,23 +35,14 @@ namespace QNetwork.Protocol.Http.Define
         #region Method
         public string BuildResponse()
         {
-            MD5 md5Hash = MD5.Create();
             string S = UserName+ ":" + Realm + ":" + Password;
-            string buf0 = Convert.ToBase64String(md5Hash.ComputeHash(Encoding.ASCII.GetBytes(S)));
             string t0 = CreateMD5Hash(S);
 
-            MD5 md5Hash2 = MD5.Create();
             S = Method + ":" + Uri;
-            string buf1 = Convert.ToBase64String(md5Hash2.ComputeHash(Encoding.ASCII.GetBytes(S)));
             string t1 = CreateMD5Hash(S);
 
-            MD5 md5Hash3 = MD5.Create();
-            S = buf0 + ":" + Nonce + ":" + buf1;
-            md5Hash3.ComputeHash(Encoding.ASCII.GetBytes(S));
-
             S = t0 + ":" + Nonce + ":" + t1;
-            string returnValue = CreateMD5Hash(S);
-            return returnValue;
+            return CreateMD5Hash(S);
         }
         public string CreateMD5Hash(string input)
         {
