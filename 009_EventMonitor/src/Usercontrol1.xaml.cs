@@ -25,7 +25,7 @@ namespace EventMonitor
             MJPEG,VideoDecoder
         }
         public EventLiveTypes EventLiveType { get; set; }
-        BackgroundWorker m_ThreadPool = null;
+        BackgroundWorker m_Worker = null;
         DataBase m_DB;
         public UIData.EventMonitorUI EventMonitorui { get; set; }
         long m_LastWebSelectID = -1;
@@ -75,8 +75,8 @@ namespace EventMonitor
             m_DB = new DataBase();
             MySQLIP = "127.0.0.1";
             this.EventLiveCol = this.EventLiveRow = 2;
-            m_ThreadPool = new BackgroundWorker();
-            m_ThreadPool.DoWork += new DoWorkEventHandler(m_ThreadPool_DoWork);
+            m_Worker = new BackgroundWorker();
+            m_Worker.DoWork += new DoWorkEventHandler(m_Worker_DoWork);
             m_LastWebSelectID = -1;
             m_PTZ = new PTZControl();
             m_MaxShowEventDuration = TimeSpan.FromMinutes(10);
@@ -92,12 +92,10 @@ namespace EventMonitor
         /// pass handles one state, then sleeps, so at most one of refresh, live open or playback
         /// runs at a time.
         /// </summary>
-        void m_ThreadPool_DoWork(object sender, DoWorkEventArgs e)
+        void m_Worker_DoWork(object sender, DoWorkEventArgs e)
         {
             DateTime refevent_time = DateTime.Now;
-            DateTime refalarm_time = DateTime.Now;
             DateTime traceevent_time = DateTime.Now;
-            DateTime traceevent_last_refreshevent_nolive = DateTime.Now.AddSeconds(-10);
             // Reset to 200 ms on every pass, so the loop runs about five times a second.
             int workingtime = 500;
             EventMonitorCommon.Define.EventData openlive = null;
@@ -176,8 +174,6 @@ namespace EventMonitor
                                 refevent_time = DateTime.Now;
                                 Action insertone = null;
                                 newevents = new List<EventMonitorCommon.Define.EventData>();
-                                DateTime am_database_time;
-                                am_database_time = DateTime.Now;
                                 int limitcount;
                                 limitcount = 0;
                                 m_DB.GetMaxShowEventDuration(out m_MaxShowEventDuration, out limitcount);
@@ -405,7 +401,6 @@ namespace EventMonitor
             {
                 if (islimit)
                 {
-                    Action tt = null;
                     List<EventMonitorCommon.Define.EventData> tempall = new List<EventMonitorCommon.Define.EventData>(
                         from oo in EventMonitorui.EventList
                         where oo.DBTime < DateTime.Now.AddMinutes(-time.TotalMinutes)
@@ -415,7 +410,7 @@ namespace EventMonitor
                     {
                         
                         this.Dispatcher.Invoke(
-                            (tt = () =>
+                            new Action(() =>
                         {
                             RemoveEvent(tempall.First());
 
@@ -640,9 +635,9 @@ namespace EventMonitor
             }
             // Loaded can fire again when the control is re-added to the visual tree; the check
             // keeps a second worker loop from starting.
-            if (m_ThreadPool.IsBusy == false)
+            if (m_Worker.IsBusy == false)
             {
-                m_ThreadPool.RunWorkerAsync();
+                m_Worker.RunWorkerAsync();
             }
             ui_playback.Visibility = Visibility.Hidden;
             // The DataContext is set last, after the lists are filled and the worker has started.
