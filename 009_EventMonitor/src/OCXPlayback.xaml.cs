@@ -149,9 +149,8 @@ namespace EventMonitor
 
         private bool CheckNVRaLive(string ip,int port,string account,string password)
         {
-            var ok = true;
             System.Threading.Thread.Sleep(30);
-            return ok;
+            return true;
         }
         /// <summary>
         /// Returns false only when an exception is thrown. Other failures are shown through
@@ -362,10 +361,10 @@ namespace EventMonitor
         }
         private void radiobutton_speed1_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if(null!=http)
+            var radioButton = sender as RadioButton;
+            if(null!=radioButton)
             {
-                if(true== http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if(true== radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     OCXPlaybackui.Speed = 0;
                     // Speeds 0 to 4 map to speed1 to speed5. The IsPlaying test keeps the current
@@ -376,10 +375,10 @@ namespace EventMonitor
         }
         private void radiobutton_speed2_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     OCXPlaybackui.Speed = 1;
                     ax.get_DownloadPBControl(OCXPlaybackui.IsPlaying ? 0 : 1, OCXPlaybackui.Direction, OCXPlaybackui.Speed);
@@ -389,10 +388,10 @@ namespace EventMonitor
 
         private void radiobutton_speed3_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     OCXPlaybackui.Speed = 2;
                     ax.get_DownloadPBControl(OCXPlaybackui.IsPlaying ? 0 : 1, OCXPlaybackui.Direction, OCXPlaybackui.Speed);
@@ -402,10 +401,10 @@ namespace EventMonitor
 
         private void radiobutton_speed4_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     OCXPlaybackui.Speed = 3;
                     ax.get_DownloadPBControl(OCXPlaybackui.IsPlaying ? 0 : 1, OCXPlaybackui.Direction, OCXPlaybackui.Speed);
@@ -415,10 +414,10 @@ namespace EventMonitor
 
         private void radiobutton_speed5_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     OCXPlaybackui.Speed = 4;
                     ax.get_DownloadPBControl(OCXPlaybackui.IsPlaying ? 0 : 1, OCXPlaybackui.Direction, OCXPlaybackui.Speed);
@@ -428,10 +427,10 @@ namespace EventMonitor
 
         private void radiobutton_forward_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     // Changing direction restarts the watchdog, so a full pass in the new
                     // direction has time to finish.
@@ -444,10 +443,10 @@ namespace EventMonitor
 
         private void radiobutton_rewind_Click(object sender, RoutedEventArgs e)
         {
-            var http = sender as RadioButton;
-            if (null != http)
+            var radioButton = sender as RadioButton;
+            if (null != radioButton)
             {
-                if (true == http.IsChecked.GetValueOrDefault() && http.IsChecked.HasValue)
+                if (true == radioButton.IsChecked.GetValueOrDefault() && radioButton.IsChecked.HasValue)
                 {
                     TimerOCXStopStart(m_Previous, m_Next);
                     OCXPlaybackui.Direction = 1;
