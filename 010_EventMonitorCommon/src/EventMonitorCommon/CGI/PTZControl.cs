@@ -169,9 +169,8 @@ namespace EventMonitorCommon.CGI
             try
             {
                 string url = "http://" + IP + ":" + Port.ToString() + "/cgi-bin/user/Serial.cgi";
-                string content = cmd;
                 string ret_string = "";
-                if (!HTTP_Post(url, content,ref ret_string))
+                if (!HTTP_Post(url, cmd,ref ret_string))
                 {
                     ret = false; ;
                 }
@@ -195,17 +194,17 @@ namespace EventMonitorCommon.CGI
             {
                 if (m_PTZTable.ContainsKey(control))
                 {
-                    string channel = "";
+                    string instruct = "";
                     if (control == PTZControls.ZoomOutMax || control == PTZControls.ZoomInMax)
                     {
-                        channel = "instruct=limit&";
+                        instruct = "instruct=limit&";
                     }
                     else if (control == PTZControls.Up_Continuous ||
                         control == PTZControls.Down_Continuous ||
                         control == PTZControls.Right_Continuous ||
                         control == PTZControls.Left_Continuous)
                     {
-                        channel = "instruct=move&";
+                        instruct = "instruct=move&";
                     }
 
                     // The switch repeats the if chain above, so a new limit or move command has to
@@ -214,22 +213,22 @@ namespace EventMonitorCommon.CGI
                     {
                         case PTZControls.ZoomInMax:
                         case PTZControls.ZoomOutMax:
-                            channel = "instruct=limit&";
+                            instruct = "instruct=limit&";
                             break;
                         case PTZControls.Up_Continuous:
                         case PTZControls.Down_Continuous:
                         case PTZControls.Right_Continuous:
                         case PTZControls.Left_Continuous:
-                            channel = "instruct=move&";
+                            instruct = "instruct=move&";
                             break;
                         case PTZControls.GotoPreset1:
-                            channel = "";
+                            instruct = "";
                             break;
                     }
                     string url = "http://" + IP + ":" + Port.ToString() + "/cgi-bin/user/Serial.cgi";
-                    // channel is either empty or carries its own trailing '&', so the data field
+                    // instruct is either empty or carries its own trailing '&', so the data field
                     // always follows straight after it.
-                    string content = "action=write&device=MASTER&channel=1&" + channel + "data=" + m_PTZTable[control];
+                    string content = "action=write&device=MASTER&channel=1&" + instruct + "data=" + m_PTZTable[control];
                     string ret_string = "";
                     if (!HTTP_Post(url, content, ref ret_string))
                     {
