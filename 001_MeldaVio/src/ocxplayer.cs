@@ -90,10 +90,7 @@ namespace MeldaVio
             // instead of hot point.
             if (bIsDPTZ) btnPTZ.Enabled = false;
             Language lan = new Language();
-            string Filepaths = Application.StartupPath;
-            System.Collections.Hashtable htlanguage = new System.Collections.Hashtable();
-
-            htlanguage = lan.LoadXML(Filepaths, Language.Page._DevicesController);
+            System.Collections.Hashtable htlanguage = lan.LoadXML(Application.StartupPath, Language.Page._DevicesController);
 
             // This key must exist in the loaded table, otherwise ToString on null throws. It
             // replaces the designer title.
