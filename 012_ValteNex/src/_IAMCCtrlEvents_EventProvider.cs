@@ -39,11 +39,11 @@ namespace ValteNex
             // Identifies the outgoing event interface. It must match one the container exposes, or
             // FindConnectionPoint fails and the failure surfaces as an exception. The provider
             // then stays unconnected and the next add tries again.
-            System.Guid g = new System.Guid(new byte[]{(byte)182, (byte)0, (byte)111, (byte)145, (byte)106, (byte)251, (byte)113, (byte)67,
-                                                            (byte)175, (byte)132, (byte)246, (byte)10, (byte)253, (byte)64, (byte)140, (byte)11});
+            System.Guid g = new System.Guid(new byte[]{182, 0, 111, 145, 106, 251, 113, 67,
+                                                            175, 132, 246, 10, 253, 64, 140, 11});
 
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pConnectionPoint);
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pConnectionPoint;
+            m_ConnectionPoint = pConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -96,7 +96,7 @@ namespace ValteNex
                         // OnLiveInfo helpers can match. Delegate Equals compares target and
                         // method, so a new delegate built from the same method and object removes
                         // the earlier one.
-                        if (null != p.m_OnLiveInfoDelegate && true == ((_IAMCCtrlEvents_OnLiveInfoEventHandler)p.m_OnLiveInfoDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnLiveInfoDelegate && true == p.m_OnLiveInfoDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             // After Unadvise the source no longer calls this helper; its cookie is
@@ -152,7 +152,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnDownloadInfoDelegate && true == ((_IAMCCtrlEvents_OnDownloadInfoEventHandler)p.m_OnDownloadInfoDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnDownloadInfoDelegate && true == p.m_OnDownloadInfoDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -199,7 +199,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnPlaybackInfoDelegate && true == ((_IAMCCtrlEvents_OnPlaybackInfoEventHandler)p.m_OnPlaybackInfoDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnPlaybackInfoDelegate && true == p.m_OnPlaybackInfoDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -246,7 +246,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnMouseMoveDelegate && true == ((_IAMCCtrlEvents_OnMouseMoveEventHandler)p.m_OnMouseMoveDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnMouseMoveDelegate && true == p.m_OnMouseMoveDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -293,7 +293,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnLButtonDownDelegate && true == ((_IAMCCtrlEvents_OnLButtonDownEventHandler)p.m_OnLButtonDownDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnLButtonDownDelegate && true == p.m_OnLButtonDownDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -340,7 +340,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnLButtonDblClkDelegate && true == ((_IAMCCtrlEvents_OnLButtonDblClkEventHandler)p.m_OnLButtonDblClkDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnLButtonDblClkDelegate && true == p.m_OnLButtonDblClkDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -387,7 +387,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnLButtonUpDelegate && true == ((_IAMCCtrlEvents_OnLButtonUpEventHandler)p.m_OnLButtonUpDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnLButtonUpDelegate && true == p.m_OnLButtonUpDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -434,7 +434,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnOcxReadyDelegate && true == ((_IAMCCtrlEvents_OnOcxReadyEventHandler)p.m_OnOcxReadyDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnOcxReadyDelegate && true == p.m_OnOcxReadyDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -481,7 +481,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnEventInfoDelegate && true == ((_IAMCCtrlEvents_OnEventInfoEventHandler)p.m_OnEventInfoDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnEventInfoDelegate && true == p.m_OnEventInfoDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -528,7 +528,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnDevEventInfoDelegate && true == ((_IAMCCtrlEvents_OnDevEventInfoEventHandler)p.m_OnDevEventInfoDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnDevEventInfoDelegate && true == p.m_OnDevEventInfoDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -575,7 +575,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnRButtonDownDelegate && true == ((_IAMCCtrlEvents_OnRButtonDownEventHandler)p.m_OnRButtonDownDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnRButtonDownDelegate && true == p.m_OnRButtonDownDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -622,7 +622,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnRButtonDblClkDelegate && true == ((_IAMCCtrlEvents_OnRButtonDblClkEventHandler)p.m_OnRButtonDblClkDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnRButtonDblClkDelegate && true == p.m_OnRButtonDblClkDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -669,7 +669,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnRButtonUpDelegate && true == ((_IAMCCtrlEvents_OnRButtonUpEventHandler)p.m_OnRButtonUpDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnRButtonUpDelegate && true == p.m_OnRButtonUpDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
@@ -716,7 +716,7 @@ namespace ValteNex
                     for (int n = 0; n < nCount; n++)
                     {
                         _IAMCCtrlEvents_SinkHelper p = (_IAMCCtrlEvents_SinkHelper)m_aEventSinkHelpers[n];
-                        if (null != p.m_OnMouseHoverDelegate && true == ((_IAMCCtrlEvents_OnMouseHoverEventHandler)p.m_OnMouseHoverDelegate).Equals(eventDelegate))
+                        if (null != p.m_OnMouseHoverDelegate && true == p.m_OnMouseHoverDelegate.Equals(eventDelegate))
                         {
                             m_aEventSinkHelpers.RemoveAt(n);
                             m_ConnectionPoint.Unadvise(p.m_dwCookie);
