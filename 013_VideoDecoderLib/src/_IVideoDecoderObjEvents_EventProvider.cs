@@ -36,11 +36,11 @@ namespace VideoDecoderLib {
 		/// </summary>
 		public int m_dwCookie;
 		
-		public void OnLiveInfo(int a, string b)
+		public void OnLiveInfo(int theUid, string theInfo)
 		{
 			if ((m_OnLiveInfoDelegate != null))
 			{
-				m_OnLiveInfoDelegate(a, b);
+				m_OnLiveInfoDelegate(theUid, theInfo);
 			}
 			else
 			{
@@ -48,11 +48,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnLButtonDown(int a, int b, int c)
+		public void OnLButtonDown(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnLButtonDownDelegate != null))
 			{
-				m_OnLButtonDownDelegate(a, b, c);
+				m_OnLButtonDownDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -60,11 +60,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnLButtonDblClk(int a, int b, int c)
+		public void OnLButtonDblClk(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnLButtonDblClkDelegate != null))
 			{
-				m_OnLButtonDblClkDelegate(a, b, c);
+				m_OnLButtonDblClkDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -72,11 +72,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnLButtonUp(int a, int b, int c)
+		public void OnLButtonUp(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnLButtonUpDelegate != null))
 			{
-				m_OnLButtonUpDelegate(a, b, c);
+				m_OnLButtonUpDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -84,11 +84,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnMouseMove(int a, int b, int c)
+		public void OnMouseMove(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnMouseMoveDelegate != null))
 			{
-				m_OnMouseMoveDelegate(a, b, c);
+				m_OnMouseMoveDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -96,11 +96,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnRButtonDown(int a, int b, int c)
+		public void OnRButtonDown(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnRButtonDownDelegate != null))
 			{
-				m_OnRButtonDownDelegate(a, b, c);
+				m_OnRButtonDownDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -108,11 +108,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnRButtonDblClk(int a, int b, int c)
+		public void OnRButtonDblClk(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnRButtonDblClkDelegate != null))
 			{
-				m_OnRButtonDblClkDelegate(a, b, c);
+				m_OnRButtonDblClkDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -120,11 +120,11 @@ namespace VideoDecoderLib {
 			}
 		}
 		
-		public void OnRButtonUp(int a, int b, int c)
+		public void OnRButtonUp(int theButton, int theXPos, int theYPos)
 		{
 			if ((m_OnRButtonUpDelegate != null))
 			{
-				m_OnRButtonUpDelegate(a, b, c);
+				m_OnRButtonUpDelegate(theButton, theXPos, theYPos);
 			}
 			else
 			{
@@ -162,7 +162,7 @@ namespace VideoDecoderLib {
 		private void Init()
 		{
 			System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-			System.Guid tmp = new System.Guid(new byte[] {
+			System.Guid piid = new System.Guid(new byte[] {
 						148,
 						46,
 						191,
@@ -179,11 +179,10 @@ namespace VideoDecoderLib {
 						40,
 						113,
 						159});
-			System.Guid piid = tmp;
 			// FindConnectionPoint fails if the component has no connection point for this
 			// interface.
 			m_ConnectionPointContainer.FindConnectionPoint(ref piid, out pCP);
-			m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
+			m_ConnectionPoint = pCP;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 		
