@@ -13,7 +13,7 @@ namespace JoystickProcess.Control
         /// <summary>
         /// Subscribes to the joystick's button-down event for the lifetime of this object.
         /// </summary>
-        public QJoystick_Control_General(QJoystick jj) : base(jj)
+        public QJoystick_Control_General(QJoystick joystick) : base(joystick)
         {
             Joystick.OnButtonDown += new QJoystick.ButtonDownDelegate(m_Joystick_OnButtonDown);
         }
@@ -25,11 +25,9 @@ namespace JoystickProcess.Control
 
         protected override void ButtonDown(JoystickOffset data)
         {
-            // SharpDX's JoystickOffset puts Buttons0 at 48, so subtracting 48 gives a zero-based
+            // SharpDX's JoystickOffset puts Buttons0 at 48, so subtracting it gives a zero-based
             // button index: Buttons5 (53) becomes 5.
-            int btnOfffset = 48;
-            int btnNum = (int)data;
-            btnNum -= btnOfffset;
+            int btnNum = (int)data - (int)JoystickOffset.Buttons0;
 
             // A button with no entry in FunctionMap is only traced and ignored, and raises no
             // command.
