@@ -25,9 +25,9 @@ namespace QRecordUIDB
             try
             {
 
-                string old_url_list_tbl_name = "UrlList";
+                string url_list_tbl_name = "UrlList";
 
-                string url_list_tbl_name = "Config";
+                string config_tbl_name = "Config";
 
                 // Inner failures are traced and recorded, so this method returns false when creating
                 // or opening the file fails.
@@ -42,16 +42,16 @@ namespace QRecordUIDB
 
                         // Tables are checked even on a brand-new file, so the CREATE statements
                         // run only when the table is absent.
-                        if (m_DB.GetSchema("Tables").Select("Table_Name = '" + old_url_list_tbl_name + "'").Length <= 0)
+                        if (m_DB.GetSchema("Tables").Select("Table_Name = '" + url_list_tbl_name + "'").Length <= 0)
                         {
                             using (SQLiteCommand cmd = new SQLiteCommand(m_DB))
                             {
-                                cmd.CommandText = "CREATE TABLE [" + old_url_list_tbl_name + "] ([ProductID] text(100),[Model] text(100), [format] text(100), [record] text(100), [live] text(100));";
+                                cmd.CommandText = "CREATE TABLE [" + url_list_tbl_name + "] ([ProductID] text(100),[Model] text(100), [format] text(100), [record] text(100), [live] text(100));";
                                 cmd.ExecuteNonQuery();
                             }
                         }
 
-                        if (m_DB.GetSchema("Tables").Select("Table_Name = '" + url_list_tbl_name + "'").Length <= 0)
+                        if (m_DB.GetSchema("Tables").Select("Table_Name = '" + config_tbl_name + "'").Length <= 0)
                         {
                             using (SQLiteCommand cmd = new SQLiteCommand(m_DB))
                             {
@@ -339,12 +339,12 @@ namespace QRecordUIDB
         }
 
         /// <summary>
-        /// The match result goes to hr, which is left unchanged on error; the return value only
-        /// tells whether the query ran.
+        /// The match result goes to isSupported, which is left unchanged on error; the return value
+        /// only tells whether the query ran.
         /// </summary>
-        public bool IsSupportModel(string model,ref bool hr)
+        public bool IsSupportModel(string model,ref bool isSupported)
         {
-            bool hr2 = true;
+            bool hr = true;
             try
             {
                 Monitor.Enter(m_Lock);
@@ -358,14 +358,14 @@ namespace QRecordUIDB
                     SQLiteDataReader reader = cmd.ExecuteReader();
                     if (reader.Read())
                     {
-                        hr = reader.GetInt32(0) > 0;
+                        isSupported = reader.GetInt32(0) > 0;
                     }
                 }
             }
             catch (Exception err)
             {
                 Trace.WriteLine(err.Message);
-                hr2 = false;
+                hr = false;
             }
             finally
             {
@@ -373,7 +373,7 @@ namespace QRecordUIDB
                 Monitor.Exit(m_Lock);
             }
 
-            return hr2;
+            return hr;
         }
         /// <summary>
         /// Errors are traced but the method still returns true.
