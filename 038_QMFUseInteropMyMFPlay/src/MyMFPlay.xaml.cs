@@ -144,8 +144,7 @@ namespace QMFUse_Interop.MyMFPlay
 
         public bool Play()
         {
-            bool ret = CQMyMFPlay_Play(m_Obj);
-            return ret;
+            return CQMyMFPlay_Play(m_Obj);
         }
 
         public bool Pause()

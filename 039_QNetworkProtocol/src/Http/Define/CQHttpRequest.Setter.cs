@@ -30,8 +30,7 @@ namespace QNetwork.Protocol.Http.Define
         {
             // Builds the HTTP request line, ending in CRLF, with method, query and protocol
             // separated by single spaces.
-            string str = string.Format("{0} {1} {2}\r\n", Method, Query, Protocol); 
-            return str;
+            return string.Format("{0} {1} {2}\r\n", Method, Query, Protocol);
         }
     }
 }
