@@ -55,8 +55,8 @@ namespace QRecordUI_CMS {
                         string strTmpIP = vArr[0] as string;
                         string strTmpNvrLog = vArr[1] as string;
 
-                        AsynchronousClient.Request r1 = new AsynchronousClient.Request("pushCmsNvrLog", "admin", "admin", strTmpNvrLog);
-                        AsynchronousClient.StartClient(strTmpIP, 6174, JsonConvert.SerializeObject(r1));
+                        AsynchronousClient.Request request = new AsynchronousClient.Request("pushCmsNvrLog", "admin", "admin", strTmpNvrLog);
+                        AsynchronousClient.StartClient(strTmpIP, 6174, JsonConvert.SerializeObject(request));
                         Debug.WriteLine(string.Format("[SendToNvrPushLog] Ip: {0} (Log) {1}",
                                                       strTmpIP, strTmpNvrLog));
                     }, new object[] {strIP, strOsLogWithTime} );
