@@ -13,7 +13,7 @@ namespace QMediaFile.Riff
         public static CQRIFF_Chunk FromByte(byte[] data)
         {
             CQRIFF_Chunk chunk = null;
-            if (data.Length >= 8)
+            if (data.Length >= RIFF_Size)
             {
                 chunk = new CQRIFF_Chunk();
                 chunk.Name = Encoding.UTF8.GetString(data, 0, 4);
