@@ -48,8 +48,7 @@ namespace QuickPlay
         public  bool CanDrag { get; set; }
 
         /// <summary>
-        /// Every call to the media control uses this single slot. Close passes the literal 0, which
-        /// is the same slot.
+        /// Every call to the media control uses this single slot.
         /// </summary>
         const int DownloadPlackID = 0;
 
@@ -176,7 +175,7 @@ namespace QuickPlay
                 {
                     // Worked example: range 10:00:00 to 10:10:00 and recorder time 10:02:30 give
                     // 150000 / 600000 * 100 = 25.
-                    QuickPlaycontent.PlayPercent = (int)(((double)now.TotalMilliseconds / (double)total.TotalMilliseconds) * 100);
+                    QuickPlaycontent.PlayPercent = (int)((now.TotalMilliseconds / total.TotalMilliseconds) * 100);
                 }
 
 
@@ -601,7 +600,7 @@ namespace QuickPlay
                             int playprocess;
                             if (Int32.TryParse(array[1], out playprocess))
                             {
-                                QuickPlaycontent.PlayPercent = (int)playprocess;
+                                QuickPlaycontent.PlayPercent = playprocess;
                                 Double processTime = (QuickPlaycontent.EndTime.Ticks - QuickPlaycontent.StartTime.Ticks);
                                 processTime = processTime / 100 * (playprocess);
                                 DateTime process = QuickPlaycontent.StartTime.AddTicks((Int64)processTime);
@@ -619,7 +618,7 @@ namespace QuickPlay
                                 int progrees;
                                 if (Int32.TryParse(array2[1], out progrees))
                                 {
-                                    QuickPlaycontent.PlayPercent = (int)progrees;
+                                    QuickPlaycontent.PlayPercent = progrees;
                                     Double processTime = (QuickPlaycontent.EndTime.Ticks - QuickPlaycontent.StartTime.Ticks);
                                     processTime = processTime / 100 * (progrees);
                                     QuickPlaycontent.PlayTime = QuickPlaycontent.StartTime.AddTicks((Int64)processTime);
@@ -694,7 +693,7 @@ namespace QuickPlay
                         // The playback share is the download share of OnlyDownload. Download 50
                         // with OnlyDownload 80 gives 40.
                         Double progress1 = (downloadpercent / (Double)100);
-                        progress1 = (Double)QuickPlaycontent.OnlyDownload * progress1;
+                        progress1 = QuickPlaycontent.OnlyDownload * progress1;
                         // OnlyDownloadProgress only grows, so an out-of-order smaller report does
                         // not move PlayTime backwards.
                         if (progress1 > QuickPlaycontent.OnlyDownloadProgress)
@@ -997,8 +996,8 @@ namespace QuickPlay
                 QuickPlaycontent.IsClientPlay = QuickPlaycontent.IsDownload = false;
                 this.grid_selectchannel.Visibility = Visibility.Collapsed;
                 this.winformhost.Visibility = Visibility.Visible;
-                ax.get_DownloadPBClose(0);
-                ax.get_CGIDownloadPBClose(0);
+                ax.get_DownloadPBClose(DownloadPlackID);
+                ax.get_CGIDownloadPBClose(DownloadPlackID);
 
 
             }
