@@ -73,8 +73,6 @@ namespace ZoomPlayer
         }
         private void thumb_leftbottom_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            double h = e.HorizontalChange;
-            double v = e.VerticalChange;
         }
         private void thumb_rightbottom_DragDelta(object sender, DragDeltaEventArgs e)
         {
@@ -186,10 +184,10 @@ namespace ZoomPlayer
                     }
                     else
                     {
-                        double hh = e.NewSize.Width / e.PreviousSize.Width;
+                        double hScale = e.NewSize.Width / e.PreviousSize.Width;
                         double left = Canvas.GetLeft(grid_rect);
-                        Canvas.SetLeft(grid_rect, left * hh);
-                        grid_rect.Width *= hh;
+                        Canvas.SetLeft(grid_rect, left * hScale);
+                        grid_rect.Width *= hScale;
                     }
                     if (Double.IsNaN(grid_rect.Height))
                     {
@@ -197,10 +195,10 @@ namespace ZoomPlayer
                     }
                     else
                     {
-                        double hh = e.NewSize.Height / e.PreviousSize.Height;
-                        double topp = Canvas.GetTop(grid_rect);
-                        Canvas.SetTop(grid_rect, topp * hh);
-                        grid_rect.Height *= hh;
+                        double vScale = e.NewSize.Height / e.PreviousSize.Height;
+                        double top = Canvas.GetTop(grid_rect);
+                        Canvas.SetTop(grid_rect, top * vScale);
+                        grid_rect.Height *= vScale;
                     }
                 }
             }
