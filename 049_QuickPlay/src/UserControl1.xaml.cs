@@ -1360,18 +1360,18 @@ namespace QuickPlay
             ax.get_DownloadPBClose(DownloadPlackID);
             this.ui_zoomplayer.Stop();
             DeleteFile();
-            Window_ChangePrePostTime v = new Window_ChangePrePostTime();
+            Window_ChangePrePostTime dialog = new Window_ChangePrePostTime();
             // The dialog is seeded with the current play position.
-            ChangePrePostAlramUI vv = new ChangePrePostAlramUI(QuickPlaycontent.PlayTime);
-            v.ui_chnageprepost.DataContext = vv;
+            ChangePrePostAlramUI times = new ChangePrePostAlramUI(QuickPlaycontent.PlayTime);
+            dialog.ui_chnageprepost.DataContext = times;
 
-            var ret=v.ShowDialog();
+            var ret=dialog.ShowDialog();
             if(ret==true)
             {
                 // The new window's PreTime becomes both the start and the play position before
                 // Start() runs a new download.
-                QuickPlaycontent.PlayTime = QuickPlaycontent.StartTime = vv.PreTime;
-                QuickPlaycontent.EndTime = vv.PostTime;
+                QuickPlaycontent.PlayTime = QuickPlaycontent.StartTime = times.PreTime;
+                QuickPlaycontent.EndTime = times.PostTime;
                 Quickplayui.Mode = QuickPlayUI.EnumMode.Downlaod;
                 this.Start();
             }

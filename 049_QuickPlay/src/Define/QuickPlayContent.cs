@@ -64,8 +64,7 @@ namespace QuickPlay.Define
             TimeSpan utcoffset = localzone.GetUtcOffset(datetime);
 
             //3, use the posted time(the current time) add the Coordinated Universal Time (UTC) offerset for the specified time
-            DateTime correctlocal = utc + utcoffset;
-            return correctlocal;
+            return utc + utcoffset;
         }
 
         public bool ShowZoom
