@@ -18,13 +18,13 @@ namespace QSystemLog.DB
 
             // Checked before base.Open, because opening the file creates it and the check would
             // then always see an existing file.
-            bool t_isNflFile = !File.Exists(@filename);
+            bool t_isNewFile = !File.Exists(@filename);
 
             base.Open(filename);
 
             // The table is created only for a new file; an existing file is assumed to already
             // hold SystemLog.
-            if (t_isNflFile)
+            if (t_isNewFile)
             {
                 using (SQLiteCommand t_cmd = new SQLiteCommand(m_DB))
                 {
