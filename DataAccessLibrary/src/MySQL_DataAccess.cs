@@ -89,8 +89,7 @@ namespace DataAccessLibrary
         #region private function
         private static string Setting(string key, string value)
         {
-            string setting = ConfigurationManager.AppSettings[key];
-            return setting ?? value;
+            return ConfigurationManager.AppSettings[key] ?? value;
         }
 
         protected override DbConnection Connect(string ip, string port)

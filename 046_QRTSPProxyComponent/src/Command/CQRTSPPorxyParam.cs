@@ -187,10 +187,8 @@ namespace QRTSPProxyComponent.Command
         {
             // Lists every field in one line, with Channel as a single number rather than the
             // space-separated list CQRTSPPorxyParam_NVRData prints.
-            string txt = string.Format("Source:{0} OverType:{1} Suffix:{2}, AuthType:{3} Account:{4} Password:{5} UDPBufferSize:{6} IsSnapshotRaw:{7} DeviceID:{8} SnapshotFolder:{9} UserAgent:{10} Channel:{11}",
+            return string.Format("Source:{0} OverType:{1} Suffix:{2}, AuthType:{3} Account:{4} Password:{5} UDPBufferSize:{6} IsSnapshotRaw:{7} DeviceID:{8} SnapshotFolder:{9} UserAgent:{10} Channel:{11}",
                 this.ProxySourceURL, this.OverType, this.Suffix, this.AuthType, this.Account, string.IsNullOrEmpty(this.Password) ? "" : "******", this.UDPBufferSize, this.IsSnapshotRaw,this.DeviceID,this.SnapshotFolder,this.UserAgent,this.Channel);
-       
-            return txt;
         }
     }
 

@@ -297,10 +297,8 @@ namespace QRTSPProxyComponent.Command
                 SB.Append(this.Channels[x]);
                 SB.Append(" ");
             }
-            string txt = string.Format("Source_L:{0} OverType:{1} UDPBufferSize:{2} IsSnapshotRaw:{3} DeviceID:{4} SnapshotFolder:{5} UserAgent:{6} Channel:{7} Source_H:{8}",
+            return string.Format("Source_L:{0} OverType:{1} UDPBufferSize:{2} IsSnapshotRaw:{3} DeviceID:{4} SnapshotFolder:{5} UserAgent:{6} Channel:{7} Source_H:{8}",
                 this.ProxySourceURL_L, this.OverType, this.UDPBufferSize, this.IsSnapshotRaw, this.DeviceID, this.SnapshotFolder, this.UserAgent, SB,this.ProxySourceURL_H);
-
-            return txt;
         }
     }
 

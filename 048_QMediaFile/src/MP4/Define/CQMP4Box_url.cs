@@ -19,8 +19,7 @@ namespace QMediaFile.MP4.Define
 
         protected override void CalculateSizeCore(ulong data)
         {
-            ulong newData = data;
-            base.CalculateSizeCore(newData);
+            base.CalculateSizeCore(data);
         }
     }
 }
