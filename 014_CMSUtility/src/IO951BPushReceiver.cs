@@ -534,7 +534,9 @@ namespace CMS.Utility
                 DateTime iDtTime = DateTime.Now;
                 DataRow drTarget = dtAllDevices.Rows.Find(strTargetId);
                 string strSnap = "";
-                AddIOTargetDeviceIntoDB(drTarget, strStatus, iDtTime, strSnap, strIOName, strSourceDeviceId, pIPortNum);
+                // A target that is no media-server device, such as "0" for none, has no row to log.
+                if (drTarget != null)
+                    AddIOTargetDeviceIntoDB(drTarget, strStatus, iDtTime, strSnap, strIOName, strSourceDeviceId, pIPortNum);
             }
         }
 

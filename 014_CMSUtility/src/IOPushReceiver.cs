@@ -173,9 +173,11 @@ namespace CMS.Utility
         // Region - IO Trigger
         private void AddIOPushIntoDB(string strDeviceId, string strStatus, DateTime dtEventTime, string strSnap, string strCh, string strIOName)
         {
-            // The id must be a row of dtCurrentDevice. Find returns null otherwise, and the name
-            // read below throws.
+            // Only rows of dtCurrentDevice, the enabled devices, carry the name and place to log.
+            // A target outside it, such as a disabled camera, logs nothing.
             DataRow dr = dtCurrentDevice.Rows.Find(strDeviceId);
+            if (dr == null)
+                return;
 
             string strMemo = "IO Trigger";
             if (strCh != "")
@@ -1126,7 +1128,7 @@ namespace CMS.Utility
                                 
                                 // The event is logged under the target camera's id.
                                 // AddIOPushIntoDB reads name and location from dtCurrentDevice, so
-                                // the target must also be a row there.
+                                // a target that is not a row there is not logged.
                                 AddIOPushIntoDB(strTargetDeviceId, strMsg, dtSystime, strSnap, strCh, strIOName);
 
                                 Debug.WriteLine(string.Format("===== End 90X push Msg Save to DB : IP -> {0}, Port -> {1}, Channel -> {2} Time -> {3} =====", dr["SourceIp"].ToString(), dr["SourcePort"].ToString(), strCh, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff")));

@@ -39,13 +39,19 @@ namespace Tests.CMSUtility
             CQTestDevices.DA.UpdateInfoData("INSERT INTO iomapping (source_device_id, mapping_channel, io_name, preset_id, target_device_id) VALUES (91421, 1, 'Door', 3, 91422)");
             // A device without a media server row, such as a direct camera.
             CQTestDevices.DA.UpdateInfoData("INSERT INTO privilege_device (device_id, device_name, device_group_id) VALUES (91423, 'Direct', 91421)");
+            // Input 2 maps to a disabled camera, which is not logged.
+            CQTestDevices.AddDevice(91424, "Disabled", 91421, m_Device.Port, "/ch0");
+            CQTestDevices.DA.UpdateBatchInfoData(new System.Collections.Generic.List<string> { "UPDATE avmediaserver SET FlagEnabled = 0 WHERE DeviceId = 91424",
+                "INSERT INTO iomapping (source_device_id, mapping_channel, io_name, target_device_id) VALUES (91421, 2, 'Window', 91424)" });
             IOPushReceiver receiver = new IOPushReceiver();
             receiver.StartReceiveIOTrigger();
             try
             {
                 TriggerAlarmDigitalOutLib trigger = new TriggerAlarmDigitalOutLib();
                 Assert.True(CQTestDevices.WaitFor(() => trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
-                    "Door open", "1", FireTime.ToString(), "DI", "IO90X-91421").Contains("Sent=1"), 10000));
+                    "Window open", "2", FireTime.ToString(), "DI", "IO90X-91421").Contains("Sent=1"), 10000));
+                Assert.Contains("Sent=1", trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
+                    "Door open", "1", FireTime.ToString(), "DI", "IO90X-91421"));
 
                 DataTable dt = null;
                 Assert.True(CQTestDevices.WaitFor(() => (dt = CQTestDevices.Query("SELECT * FROM av_status_log WHERE device_id = 91422")).Rows.Count == 1, 10000));
@@ -57,6 +63,7 @@ namespace Tests.CMSUtility
                 Assert.True(new FileInfo(row["media_path"].ToString()).Length > 0);
                 Assert.Equal("34", m_Device.State["PTZ.Stop"]);
                 Assert.Equal("2", m_Device.State["PTZ.Preset"]);
+                Assert.Empty(CQTestDevices.Query("SELECT rowid FROM av_status_log WHERE device_id = 91424").Rows);
             }
             finally
             {
@@ -72,7 +79,8 @@ namespace Tests.CMSUtility
                 "INSERT INTO privilege_device_group (device_group_id, device_group_name, device_group_info) VALUES (91430, 'IPCAM', 'IPCAM')",
                 string.Format("INSERT INTO io_controllers (device_id, device_name, ip_address, port, model, username, password) VALUES (91431, 'IOBox', '127.0.0.1', {0}, 'AVX951B', 'admin', 'admin')", m_Device.Port),
                 "INSERT INTO io_controllers_ports (device_id, port_num, is_input, color, out_port_mapping) VALUES (91431, 2, 1, '', 3), (91431, 3, 0, 'red', 0), (91431, 1, 0, 'green', 0)",
-                "INSERT INTO iomapping (source_device_id, mapping_channel, is_source_io, io_name, target_device_id) VALUES (91431, 2, 1, 'Door', 91432)"
+                // The first mapping of input 2 has no camera (target 0) and logs nothing.
+                "INSERT INTO iomapping (source_device_id, mapping_channel, is_source_io, io_name, target_device_id) VALUES (91431, 2, 1, 'Door', 0), (91431, 2, 1, 'Door', 91432)"
             });
             CQTestDevices.AddDevice(91432, "Lobby", 91430, m_Device.Port, "/ch0");
             IO951BPushReceiver receiver = new IO951BPushReceiver();
