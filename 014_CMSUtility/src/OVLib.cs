@@ -155,8 +155,20 @@ namespace CMS.Utility
                 byte[] Data = new byte[32767];
 
                 Socket accepted = Server.Accept();
-                int Len = accepted.Receive(Data);
-                accepted.Close();
+                int Len = 0;
+                try
+                {
+                    Len = accepted.Receive(Data);
+                }
+                catch (SocketException ex)
+                {
+                    // A client that resets the connection sends nothing, and the next one is taken.
+                    Debug.WriteLine(ex.Message);
+                }
+                finally
+                {
+                    accepted.Close();
+                }
                 // Decoded with the system ANSI code page, whatever encoding the declaration names.
                 String strMsg = Encoding.Default.GetString(Data, 0, Len);
                 int iStart = strMsg.IndexOf(strStartTag);

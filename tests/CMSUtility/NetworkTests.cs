@@ -107,6 +107,14 @@ namespace Tests.CMSUtility
             DataTable rows = null;
             for (int i = 1; i <= 2; i++)
             {
+                if (i == 2)
+                {
+                    // A client that resets its connection leaves the listener to take the next one.
+                    Socket reset = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    reset.Connect("127.0.0.1", 8181);
+                    reset.LingerState = new LingerOption(true, 0);
+                    reset.Close();
+                }
                 Assert.True(CQTestDevices.WaitFor(() =>
                 {
                     try
