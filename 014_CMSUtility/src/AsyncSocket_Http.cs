@@ -55,7 +55,7 @@ namespace CMS.Utility
             // args before the new URI is parsed.
             Close();
             m_Uri = new CQUri(url);
-            Open( );
+            result = Open( );
 
             return result;
         }
@@ -101,6 +101,8 @@ namespace CMS.Utility
             {
                 Trace.WriteLine(x.Message);
                 Trace.WriteLine(x.StackTrace);
+                result = false;
+                UpdateState(States.Error);
             }
             finally
             {

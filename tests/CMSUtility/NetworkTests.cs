@@ -57,6 +57,9 @@ namespace Tests.CMSUtility
             Thread.Sleep(100);
             Assert.False(http.IsHealthy(TimeSpan.FromMilliseconds(50)));
             http.Close();
+            // A setup that fails, here on a port out of range, is reported.
+            Assert.False(http.Open("http://127.0.0.1:70000/"));
+            Assert.Equal(AsyncSocket_Http.States.Error, http.State);
         }
 
         [Fact]
