@@ -240,7 +240,8 @@ namespace CMS.Utility
                 // If current need to check ,we will add NVR CH.
 
                 sub4.Text = dr["device_name"].ToString();
-                if (dr["is_NVR"].ToString() == "1")
+                // A recorder without a media server row has no channel, and keeps the plain name.
+                if (dr["is_NVR"].ToString() == "1" && dr["SourceCh"] != DBNull.Value)
                 {
                     iCh = Convert.ToInt32(dr["SourceCh"].ToString().Replace("/ch", ""));
                     if (iCh != 0)

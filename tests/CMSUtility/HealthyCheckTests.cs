@@ -104,6 +104,9 @@ namespace Tests.CMSUtility
         [Fact]
         public void HealthWindow_ListsDevicesAndLog_AndCountsAnHddFullAsWarning()
         {
+            // A logged recorder whose media server row is gone has no channel.
+            CQTestDevices.DA.UpdateBatchInfoData(new System.Collections.Generic.List<string> { "INSERT INTO privilege_device (device_id, device_name, device_group_id) VALUES (91403, 'OldNVR', 91400)",
+                "INSERT INTO privilege_push_device_status (device_id, status, status_time, user_name) VALUES (91403, 'Offline', '2026-12-14 03:00:00', 'none')" });
             using (HealthyCheckGUI gui = new HealthyCheckGUI())
             try
             {
@@ -122,6 +125,7 @@ namespace Tests.CMSUtility
                 ((TabControl)gui.Controls.Find("tcStatus", true)[0]).SelectedIndex = 1;
                 ListView log = (ListView)gui.Controls.Find("lvLogStatus", true)[0];
                 Assert.Contains(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "NVR (CH1)" && i.SubItems[5].Text == "HDD Full");
+                Assert.Contains(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "OldNVR" && i.SubItems[5].Text == "Offline");
             }
             finally
             {
