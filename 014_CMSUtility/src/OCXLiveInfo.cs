@@ -102,16 +102,21 @@ namespace CMS.Utility
 
                     Debug.WriteLine(String.Format("--- {4} Trigger! Device ID -> {0} Address -> {1}:{2}, Pre Status -> {3}", strDeviceId, drDevice["SourceIp"].ToString(), drDevice["SourcePort"].ToString(), htDeviceStatus[strDeviceId].ToString(), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff")));
 
-                    // A single trigger coming on from None opens one row. The other trigger
-                    // joining opens the second row. Dropping back to one trigger closes the row of
-                    // the trigger that went off, and both off closes the one still open. Values
-                    // other than "0" or "1" leave the state unchanged.
+                    // A single trigger coming on from None opens one row, and both at once open
+                    // both. The other trigger joining opens the second row. Dropping back to one
+                    // trigger closes the row of the trigger that went off, and both off closes the
+                    // rows still open. Values other than "0" or "1" leave the state unchanged.
                     if (strMotion == "1" && strAlarm == "1")
                     {
                         if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion)
                             SaveMsgToDB(drDevice, "0", "1", strEventTime);
                         else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Alarm)
                             SaveMsgToDB(drDevice, "1", "0", strEventTime);
+                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.None)
+                        {
+                            SaveMsgToDB(drDevice, "1", "0", strEventTime);
+                            SaveMsgToDB(drDevice, "0", "1", strEventTime);
+                        }
 
                         htDeviceStatus[strDeviceId] = eEventStatus.Motion_Alarm;
                     }
@@ -139,6 +144,11 @@ namespace CMS.Utility
                             UpdateMsgToDB(drDevice, "0", "1", strEventTime);
                         else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion)
                             UpdateMsgToDB(drDevice, "1", "0", strEventTime);
+                        else if ((eEventStatus)htDeviceStatus[strDeviceId] == eEventStatus.Motion_Alarm)
+                        {
+                            UpdateMsgToDB(drDevice, "1", "0", strEventTime);
+                            UpdateMsgToDB(drDevice, "0", "1", strEventTime);
+                        }
 
                         htDeviceStatus[strDeviceId] = eEventStatus.None;
                     }

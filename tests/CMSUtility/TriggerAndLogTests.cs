@@ -65,11 +65,14 @@ namespace Tests.CMSUtility
             info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=1; Motion Trigger=1; Server Time=2026/12/14 03:00:30", "91441");
             info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=1; Motion Trigger=0; Server Time=2026/12/14 03:01:00", "91441");
             info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=0; Motion Trigger=0; Server Time=2026/12/14 03:01:30", "91441");
+            // Both coming on at once open both rows, and both going off at once close both.
+            info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=1; Motion Trigger=1; Server Time=2026/12/14 03:02:00", "91441");
+            info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=0; Motion Trigger=0; Server Time=2026/12/14 03:02:30", "91441");
             // A device that was never added is ignored.
             info.DoProcessLiveInfo("Status=normal; IP Address=127.0.0.1; Alarm Trigger=1; Motion Trigger=0", "91442");
 
             DataTable rows = CQTestDevices.Query("SELECT device_id, user_name, is_event, duration FROM av_status_log WHERE device_id IN (91441, 91442) ORDER BY rowid");
-            Assert.Equal(new[] { "Motion/0/60", "Alarm/1/60" }, rows.Rows.Cast<DataRow>().Select(r => r["user_name"] + "/" + r["is_event"] + "/" + r["duration"]));
+            Assert.Equal(new[] { "Motion/0/60", "Alarm/1/60", "Alarm/1/30", "Motion/0/30" }, rows.Rows.Cast<DataRow>().Select(r => r["user_name"] + "/" + r["is_event"] + "/" + r["duration"]));
         }
 
         [Fact]
