@@ -3,7 +3,7 @@
 namespace QMediaFile.MP4.Define
 {
     /// <summary>
-    /// trak box. Its size counts tkhd and mdia.
+    /// trak box. Its size counts tkhd and mdia, and edts when it is set.
     /// </summary>
     public class CQMP4Box_trak : CQMP4Box
     {
@@ -29,8 +29,12 @@ namespace QMediaFile.MP4.Define
             tkhd.CalculateSize();
             mdia.CalculateSize();
 
-            // edts is created in the constructor but is not added to the track size here.
             ulong ull_Data = data + tkhd.RealSize + mdia.RealSize;
+            if (edts != null)
+            {
+                edts.CalculateSize();
+                ull_Data += edts.RealSize;
+            }
 
             base.CalculateSizeCore(ull_Data);
         }

@@ -60,7 +60,7 @@ namespace Tests.QMediaFile
 
         private static byte[] TrackBytes(string handler, string name, byte[] mediaHeader, byte[] stss, int samples)
         {
-            return Box("trak", Full("tkhd", Z(80)), Box("mdia", Full("mdhd", Z(20)),
+            return Box("trak", Full("tkhd", Z(80)), Box("edts", Full("elst", BE(0))), Box("mdia", Full("mdhd", Z(20)),
                 Full("hdlr", Z(4), Encoding.ASCII.GetBytes(handler), Z(12), Encoding.ASCII.GetBytes(name + "\0")),
                 Box("minf", mediaHeader, Box("dinf", Full("dref", BE(1), Full("url "))),
                     Box("stbl", Full("stts", BE(1), Z(8)), stss, Full("stsc", BE(1), Z(12)),

@@ -773,7 +773,8 @@ namespace QMediaFile.MP4.Define
         }
 
         /// <summary>
-        /// tkhd and mdia must be set before sizing. The copying constructor leaves both null.
+        /// tkhd and mdia must be set before sizing. The copying constructor leaves both null. edts,
+        /// which a track may leave out, is counted when it is set.
         /// </summary>
         protected override void CalculateSizeCore(ulong data)
         {
@@ -783,6 +784,11 @@ namespace QMediaFile.MP4.Define
             ulong size = data;
             size += tkhd.RealSize;
             size += mdia.RealSize;
+            if (edts != null)
+            {
+                edts.CalculateSize();
+                size += edts.RealSize;
+            }
 
             base.CalculateSizeCore(size);
         }
