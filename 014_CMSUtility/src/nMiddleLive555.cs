@@ -436,6 +436,9 @@ namespace CMS.Utility
         {
             #region to put the trigger info event to the trigger eventParameter from melbetraClient
 
+            // Clients report on their own threads: one report at a time writes the log file and
+            // the last-report fields.
+            lock (syncRoot)
             using (StreamWriter sw = new StreamWriter(Environment.CurrentDirectory + string.Format(@"\logs\nLive555_Trigger_{0}.log", DateTime.Now.ToString("yyyy-MM-dd")), true))
             {
                 string strOnEventRecInfo = "Null", strOnEventPlayInfo = "Null";
