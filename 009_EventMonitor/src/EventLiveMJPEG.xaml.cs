@@ -72,8 +72,10 @@ namespace EventMonitor
 
         /// <summary>
         /// Runs for the control's lifetime and never returns, so after the first start IsBusy stays
-        /// true and Open never starts it again. Requests are sent one at a time, oldest first. It
-        /// sleeps 500 ms only when the queue is empty, and logs any exception and keeps looping.
+        /// true and Open never starts it again. Requests are sent one at a time, first in the list
+        /// first, and each is taken off the list, under its lock, before it is sent, so a failed
+        /// request is not sent again. It sleeps 500 ms only when the queue is empty, and logs any
+        /// exception and keeps looping.
         /// </summary>
         private void m_ThreadCGI_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -83,23 +85,28 @@ namespace EventMonitor
                 {
                     if (m_MJPEGCGList.Count > 0)
                     {
-                        if (m_MJPEGCGList[0].IsProfile)
+                        MJPEGCGI request;
+                        lock (m_MJPEGCGList)
+                        {
+                            request = m_MJPEGCGList[0];
+                            m_MJPEGCGList.RemoveAt(0);
+                        }
+                        if (request.IsProfile)
                         {
                             // A raise (Change true) asks for 1280x720 at MaxFPS; a lowering asks
                             // for 720x480 at MinFPS. The last argument is passed through
                             // unchanged.
-                            int w = m_MJPEGCGList[0].Change? 1280 : 720;
-                            int h = m_MJPEGCGList[0].Change ? 720: 480;
-                            int fps = m_MJPEGCGList[0].Change ? MaxFPS : MinFPS;
-                            m_MJPEGCGList[0].CGI.ChangeProfile(w, h, fps, 4);
+                            int w = request.Change? 1280 : 720;
+                            int h = request.Change ? 720: 480;
+                            int fps = request.Change ? MaxFPS : MinFPS;
+                            request.CGI.ChangeProfile(w, h, fps, 4);
                         }
                         else
                         {
                             // Cameras without profiles keep their own resolution string, and only
                             // the frame rate moves between MaxFPS and MinFPS.
-                            m_MJPEGCGList[0].CGI.Change(m_MJPEGCGList[0].Resolution,m_MJPEGCGList[0].Change ? MaxFPS :MinFPS);
+                            request.CGI.Change(request.Resolution,request.Change ? MaxFPS :MinFPS);
                         }
-                        m_MJPEGCGList.RemoveAt(0);
                     }
 
                     if (m_MJPEGCGList.Count == 0)
@@ -154,7 +161,8 @@ namespace EventMonitor
                      // another camera.
                      if (m_CurrentCGI != null && m_IsProfile)
                      {
-                         m_MJPEGCGList.Add(new EventMonitor.MJPEGCGI(m_CurrentCGI, false, m_IsProfile, data.Live.Resolution));
+                         lock (m_MJPEGCGList)
+                             m_MJPEGCGList.Add(new EventMonitor.MJPEGCGI(m_CurrentCGI, false, m_IsProfile, data.Live.Resolution));
                      }
                      m_CurrentCGI = new EventMonitorCommon.CGI.ResolutionControl();
 
@@ -171,7 +179,8 @@ namespace EventMonitor
                      Trace.WriteLine("Event Monitor URL=" + url);
                      // Inserted at the front so the new camera is raised before the previous
                      // camera's lowering, which was appended to the end.
-                     m_MJPEGCGList.Insert(0, new EventMonitor.MJPEGCGI(m_CurrentCGI, true, data.Live.IsProfileCamera, data.Live.Resolution));
+                     lock (m_MJPEGCGList)
+                         m_MJPEGCGList.Insert(0, new EventMonitor.MJPEGCGI(m_CurrentCGI, true, data.Live.IsProfileCamera, data.Live.Resolution));
                      _mjpeg.ParseStream(new Uri(url), data.Live.Account, data.Live.Password);
                      // Holds the URL including any resolution query, because that is the URL
                      // frames are compared against.
@@ -216,7 +225,8 @@ namespace EventMonitor
                 {
                     if (m_IsProfile)
                     {
-                        m_MJPEGCGList.Add(new EventMonitor.MJPEGCGI(m_CurrentCGI, false, m_IsProfile));
+                        lock (m_MJPEGCGList)
+                            m_MJPEGCGList.Add(new EventMonitor.MJPEGCGI(m_CurrentCGI, false, m_IsProfile));
                     }
                     // Cleared so that a later Open does not queue a second lowering for this
                     // camera.
