@@ -280,7 +280,12 @@ namespace QFolder.Dialog
             if (parent != null)
             {
                 // The folder is created on disk at once. Expanding the parent realizes the new
-                // item so its edit box can load and take focus.
+                // item so its edit box can load and take focus. A parent never expanded reads its
+                // subfolders first, so the expand does not read them again over the new item.
+                if (parent.IsQuery == false)
+                {
+                    parent.AllQuery();
+                }
                 parent.AddNewFolder();
                 parent.IsExpand = true;
             }
@@ -343,13 +348,21 @@ namespace QFolder.Dialog
                         // touches nothing on disk.
                         if (newpath != target.FullName)
                         {
-                            // An exception from Move, such as an existing target, leaves the
-                            // handler before IsEdit is cleared.
-                            System.IO.Directory.Move(target.FullName, newpath);
-                            target.FullName = newpath;
-                            if (target.IsSelected == true)
+                            try
                             {
-                                SelectFolder = newpath;
+                                System.IO.Directory.Move(target.FullName, newpath);
+                                target.FullName = newpath;
+                                if (target.IsSelected == true)
+                                {
+                                    SelectFolder = newpath;
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                // A name that exists, is empty or is not valid renames nothing,
+                                // and the folder shows its own name again.
+                                Trace.WriteLine(ex.Message);
+                                target.Name = temp.Name;
                             }
                         }
                     }
