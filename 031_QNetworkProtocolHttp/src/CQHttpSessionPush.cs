@@ -196,6 +196,9 @@ namespace QNetwork.Protocol.Http
         /// </summary>
         public void Set_200()
         {
+            Monitor.Enter(m_Lock);
+            m_IsSendPacket = true; // 标头发送中, AddPacket 排队 (先于写入发送缓冲)
+            Monitor.Exit(m_Lock);
             Response.Set_200();
             string buf;
             Response.BuildMultiHeader_Main(out buf);
@@ -204,7 +207,6 @@ namespace QNetwork.Protocol.Http
             int size = Encoding.UTF8.GetBytes(buf, 0, buf.Length, m_SendBuf, 0);
 
             m_SendArgs.SetBuffer(0, size);
-            m_IsSendPacket = true; // 标头发送中, AddPacket 排队
             if (!m_Socket.SendAsync(m_SendArgs))
             {
                 m_SendArgs_Completed(m_Socket, m_SendArgs); // 已同步完成
@@ -247,6 +249,9 @@ namespace QNetwork.Protocol.Http
         /// </summary>
         private void SendResponse()
         {
+            Monitor.Enter(m_Lock);
+            m_IsSendPacket = true; // 应答发送中
+            Monitor.Exit(m_Lock);
             string buf="";
             m_Packet.Position = 0;
             Response.BuildHeader(out buf,false);
@@ -254,7 +259,6 @@ namespace QNetwork.Protocol.Http
             int size = Encoding.UTF8.GetBytes(buf, 0, buf.Length, m_SendBuf, 0);
 
             m_SendArgs.SetBuffer(0, size);
-            m_IsSendPacket = true; // 应答发送中
             if (!m_Socket.SendAsync(m_SendArgs))
             {
                 m_SendArgs_Completed(m_Socket, m_SendArgs); // 已同步完成
