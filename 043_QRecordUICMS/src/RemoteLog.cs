@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.Globalization;
@@ -55,7 +56,9 @@ namespace QRecordUI_CMS {
                         string strTmpIP = vArr[0] as string;
                         string strTmpNvrLog = vArr[1] as string;
 
-                        AsynchronousClient.Request request = new AsynchronousClient.Request("pushCmsNvrLog", "admin", "admin", strTmpNvrLog);
+                        // The clients' account comes from the settings, admin/admin when unset.
+                        AsynchronousClient.Request request = new AsynchronousClient.Request("pushCmsNvrLog",
+                            ConfigurationManager.AppSettings["CMSClientUser"] ?? "admin", ConfigurationManager.AppSettings["CMSClientPassword"] ?? "admin", strTmpNvrLog);
                         AsynchronousClient.StartClient(strTmpIP, 6174, JsonConvert.SerializeObject(request));
                         Debug.WriteLine(string.Format("[SendToNvrPushLog] Ip: {0} (Log) {1}",
                                                       strTmpIP, strTmpNvrLog));
