@@ -1077,8 +1077,16 @@ namespace CMS.Utility
 
                             // Query Control Command
                             DataTable dt = DoFindMappingCamera(dr["device_id"].ToString(), strCh);
-                            // Only the first iomapping row for this device and channel is used,
-                            // and at least one row must exist.
+                            // Only the first iomapping row for this device and channel is used. A
+                            // channel without one logs nothing, and its message is cleared for the
+                            // next.
+                            if (dt.Rows.Count == 0)
+                            {
+                                device.bStart = false;
+                                device.strStatusSource = "";
+                                device.htStatusContent = new Hashtable();
+                                return;
+                            }
                             string strPresetId = dt.Rows[0]["preset_id"].ToString();
                             string strAlarmOut = dt.Rows[0]["alarm_out"].ToString();
                             string strDigitalOut = dt.Rows[0]["digital_out"].ToString();

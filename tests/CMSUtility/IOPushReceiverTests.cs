@@ -50,6 +50,9 @@ namespace Tests.CMSUtility
                 TriggerAlarmDigitalOutLib trigger = new TriggerAlarmDigitalOutLib();
                 Assert.True(CQTestDevices.WaitFor(() => trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
                     "Window open", "2", FireTime.ToString(), "DI", "IO90X-91421").Contains("Sent=1"), 10000));
+                // Input 3 has no mapping and logs nothing.
+                Assert.Contains("Sent=1", trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
+                    "Hall", "3", FireTime.ToString(), "DI", "IO90X-91421"));
                 Assert.Contains("Sent=1", trigger.DoTriggerPushVideo("admin", "admin", "127.0.0.1", m_Device.Port.ToString(),
                     "Door open", "1", FireTime.ToString(), "DI", "IO90X-91421"));
 
