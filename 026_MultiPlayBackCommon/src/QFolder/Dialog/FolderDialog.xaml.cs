@@ -280,12 +280,7 @@ namespace QFolder.Dialog
             if (parent != null)
             {
                 // The folder is created on disk at once. Expanding the parent realizes the new
-                // item so its edit box can load and take focus. A parent never expanded reads its
-                // subfolders first, so the expand does not read them again over the new item.
-                if (parent.IsQuery == false)
-                {
-                    parent.AllQuery();
-                }
+                // item so its edit box can load and take focus.
                 parent.AddNewFolder();
                 parent.IsExpand = true;
             }
@@ -527,6 +522,14 @@ namespace QFolder.Dialog
 
         public void AddNewFolder()
         {
+            // A folder never read holds at most the placeholder, so its subfolders are read first,
+            // before the new one exists. An expand then does not read them again over the new
+            // entry and its edit state.
+            if (IsQuery == false)
+            {
+                AllQuery();
+            }
+
             // Picks the first free name: New Folder, then New Folder1, New Folder2 and so on. If
             // the first two are taken, the result is New Folder2.
             string fullname = this.FullName + "\\New Folder";
