@@ -216,6 +216,8 @@ namespace EventMonitor
 
                 m_TimerClose.Stop();
                 _mjpeg.StopStream();
+                // Cleared so that a later Open of the same URL starts the stream again.
+                m_LastURL = "";
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
                     image.Visibility = Visibility.Hidden;
