@@ -53,7 +53,8 @@ namespace CMS.Utility
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("GET " + Url.PathAndQuery + " HTTP/1.1");
                 Debug.WriteLine(Url.PathAndQuery);
-                // The request carries no other headers; this empty line ends it.
+                // HTTP/1.1 needs the Host header; this empty line ends the request.
+                sb.AppendLine("Host: " + Url.Authority);
                 sb.AppendLine();
                 m_Socket.Send(Encoding.UTF8.GetBytes(sb.ToString()));
 
@@ -71,6 +72,7 @@ namespace CMS.Utility
                 {
                     sb = new StringBuilder();
                     sb.AppendLine("GET " + Url.PathAndQuery + " HTTP/1.1");
+                    sb.AppendLine("Host: " + Url.Authority);
                     sb.AppendLine("Authorization: Basic " + Convert.ToBase64String(Encoding.Default.GetBytes(Url.UserInfo)));
                     sb.AppendLine();
                     m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);

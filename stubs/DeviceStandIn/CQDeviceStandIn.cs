@@ -38,6 +38,7 @@ namespace DeviceStandIn
     public class CQStandInRequest
     {
         public string Method { get; set; }
+        public string Version { get; set; }
         public string Path { get; set; }
         public string Query { get; set; }
         public string Body { get; set; }
@@ -150,6 +151,12 @@ namespace DeviceStandIn
                     {
                         return;
                     }
+                    if (request.Version == "HTTP/1.1" && !request.Headers.ContainsKey("Host"))
+                    {
+                        // As an HTTP/1.1 server must, a request without Host is refused.
+                        WriteResponse(stream, "400 Bad Request", "text/plain", "Bad Request");
+                        return;
+                    }
                     if (request.Account != Account || request.Password != Password)
                     {
                         WriteResponse(stream, "401 Unauthorized", "text/plain", "Unauthorized", "WWW-Authenticate: Basic realm=\"device\"\r\n");
@@ -189,7 +196,7 @@ namespace DeviceStandIn
                 Requests.Add(line);
             }
             string[] parts = line.Split(' ');
-            CQStandInRequest request = new CQStandInRequest { Method = parts[0] };
+            CQStandInRequest request = new CQStandInRequest { Method = parts[0], Version = parts.Length > 2 ? parts[2] : "" };
             string target = parts.Length > 1 ? parts[1] : "/";
             int query = target.IndexOf('?');
             request.Path = (query < 0 ? target : target.Substring(0, query));
