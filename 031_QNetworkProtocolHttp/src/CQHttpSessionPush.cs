@@ -303,20 +303,26 @@ namespace QNetwork.Protocol.Http
                 else
                 {
                     // 结束
-                    Monitor.Enter(m_Lock);
-                    if (m_WaitPackets.Count > 0)
+                    try
                     {
-                        // 有封包,继续送出
-                        CQHttpPushPacket packet = m_WaitPackets[0];
-                        m_WaitPackets.RemoveAt(0);
-                        SendPacket(packet);
+                        Monitor.Enter(m_Lock);
+                        if (m_WaitPackets.Count > 0)
+                        {
+                            // 有封包,继续送出
+                            CQHttpPushPacket packet = m_WaitPackets[0];
+                            m_WaitPackets.RemoveAt(0);
+                            SendPacket(packet);
+                        }
+                        else
+                        {
+                            //没有额外的封包
+                            m_IsSendPacket = false;
+                        }
                     }
-                    else
+                    finally
                     {
-                        //没有额外的封包
-                        m_IsSendPacket = false;
+                        Monitor.Exit(m_Lock); // SendPacket 出错也释放
                     }
-                    Monitor.Exit(m_Lock);
                 }
             }
             else
