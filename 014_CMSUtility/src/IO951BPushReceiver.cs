@@ -74,9 +74,12 @@ namespace CMS.Utility
             #region SQL
             string strSQL = @"SELECT * FROM io_controllers";
             DataTable dt = this.mDA.GetInfoData(strSQL).Tables[0];
+            // Keyed even when no controller is left (a failed query has no columns), so the
+            // monitor can find the removed ones.
+            if (dt.Columns.Contains("device_id"))
+                dt.PrimaryKey = new DataColumn[] { dt.Columns["device_id"] };
             if (dt.Rows.Count > 0)
             {
-                dt.PrimaryKey = new DataColumn[] { dt.Columns["device_id"] };
                 GetAllDevice();
                 GetDirectPTZDevice();
                 GetPTZDevice();

@@ -103,6 +103,11 @@ namespace Tests.CMSUtility
 
                 m_Device.Dispose();
                 Assert.True(CQTestDevices.WaitFor(() => CQTestDevices.Query("SELECT rowid FROM io_push_log WHERE io_device_id = 91431 AND io_status = 'Offline'").Rows.Count == 1, 10000));
+
+                // With the last controller deleted, the next monitor tick (every 20 s) drops its status row.
+                Assert.NotEmpty(CQTestDevices.Query("SELECT io_device_id FROM io_push_status WHERE io_device_id = 91431").Rows);
+                CQTestDevices.DA.UpdateInfoData("DELETE FROM io_controllers WHERE device_id = 91431");
+                Assert.True(CQTestDevices.WaitFor(() => CQTestDevices.Query("SELECT io_device_id FROM io_push_status WHERE io_device_id = 91431").Rows.Count == 0, 30000));
             }
             finally
             {
