@@ -134,13 +134,14 @@ namespace CMS.Utility
             string strMediaName = pDrControllerData["device_name"].ToString();
             strMediaName = string.Format("{0} ({1})", pDrControllerData["device_name"].ToString(), strIOName);
             #region SQL
-            string strSQL = string.Format(@"INSERT INTO av_status_log (log_id, device_id, device_name, user_id, user_name, user_icon_path, area_id, area_name, floor_id, floor_name, building_id, building_name, status_icon_path, status_time, duration, is_event, event_type_id, is_remote, group_name, rfid_status_id, rfid_path, tlog_id, media_name, media_path, temp_used, memo) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}', '{7}', '{8}', '{9}', '{10}', '{11}', '{12}', '{13}', '{14}', '{15}', '{16}', '{17}', '{18}', '{19}', '{20}', '{21}', '{22}', '{23}', '{24}', '{25}')"
+            string strSQL = @"INSERT INTO av_status_log (log_id, device_id, device_name, user_id, user_name, user_icon_path, area_id, area_name, floor_id, floor_name, building_id, building_name, status_icon_path, status_time, duration, is_event, event_type_id, is_remote, group_name, rfid_status_id, rfid_path, tlog_id, media_name, media_path, temp_used, memo) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21, @p22, @p23, @p24, @p25)";
+
+            // The names go in as values, so an apostrophe in them is stored as it is.
+            this.mDA.AddInfoData(strSQL
                 , "1", pDrControllerData["DeviceId"], strMediaName, "", strStatus, "", pDrControllerData["area_id"]
                 , pDrControllerData["area_name"], pDrControllerData["floor_id"], pDrControllerData["floor_name"], pDrControllerData["building_id"]
                 , pDrControllerData["building_name"], "", dtEventTime.ToString("yyyy-MM-dd HH:mm:ss"), "0", "1", "2", "0"
-                , pDrControllerData["device_group_info"], "0", "", "0", "", strSnap.Replace(@"\", @"\\"), "0", strMemo);
-
-            this.mDA.AddInfoData(strSQL);
+                , pDrControllerData["device_group_info"], "0", "", "0", "", strSnap, "0", strMemo);
             #endregion
             
             if (lstCurrentIOPushDevice.Where(t => t.strDeviceId == strIOID).Count() > 0)
@@ -774,10 +775,10 @@ namespace CMS.Utility
             try
             {
                 #region SQL
-                string strSQL = string.Format(@"INSERT INTO io_push_log (io_device_id, io_name, io_ip, io_port, io_model, io_status, status_time) VALUES ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}')"
-                 ,new object[] { dr["device_id"], dr["device_name"], dr["ip_address"], dr["port"], dr["model"], EscapeSqlString(strIOStatus)
+                string strSQL = @"INSERT INTO io_push_log (io_device_id, io_name, io_ip, io_port, io_model, io_status, status_time) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)";
+                this.mDA.AddInfoData(strSQL
+                 ,new object[] { dr["device_id"], dr["device_name"], dr["ip_address"], dr["port"], dr["model"], strIOStatus
                      , DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo) });
-                this.mDA.AddInfoData(strSQL);
                 #endregion
             }
             catch (Exception e)
@@ -786,12 +787,6 @@ namespace CMS.Utility
                 System.Diagnostics.Debug.WriteLine(e.StackTrace);
                 System.Diagnostics.Debug.WriteLine(e.Source);
             }
-        }
-        private static string EscapeSqlString(string strValue)
-        {
-            if (strValue == null)
-                return "";
-            return strValue.Replace(@"\", @"\\").Replace("'", "''");
         }
         private void UpdateIOStatusInDB(string strIODeviceId, string strInputPortStatus, string strOutputPortStatus)
         {

@@ -49,13 +49,13 @@ namespace DataAccessLibrary
             return ds;
         }
 
-        /// <summary>Runs an insert and returns the new row's id, -1 on failure.</summary>
-        protected int Add(string sql, string ip, string port)
+        /// <summary>Runs an insert, with values as @p0, @p1 and so on, and returns the new row's id, -1 on failure.</summary>
+        protected int Add(string sql, string ip, string port, params object[] values)
         {
             try
             {
                 using (DbConnection connection = Connect(ip, port))
-                using (DbCommand cmd = Command(connection, sql, null))
+                using (DbCommand cmd = Command(connection, sql, null, values))
                 {
                     cmd.ExecuteNonQuery();
                     return (int)LastInsertedId(cmd);
@@ -96,11 +96,18 @@ namespace DataAccessLibrary
         #endregion
 
         #region private function
-        private static DbCommand Command(DbConnection connection, string sql, DbTransaction transaction)
+        private static DbCommand Command(DbConnection connection, string sql, DbTransaction transaction, params object[] values)
         {
             DbCommand cmd = connection.CreateCommand();
             cmd.CommandText = sql;
             cmd.Transaction = transaction;
+            for (int i = 0; i < values.Length; i++)
+            {
+                DbParameter parameter = cmd.CreateParameter();
+                parameter.ParameterName = "@p" + i;
+                parameter.Value = values[i];
+                cmd.Parameters.Add(parameter);
+            }
             return cmd;
         }
 

@@ -41,10 +41,10 @@ namespace DataAccessLibrary
             return Get(sql, m_Server, m_Port);
         }
 
-        /// <summary>Runs an insert on the local database and returns the new row's id, -1 on failure.</summary>
-        public int AddInfoData(string sql)
+        /// <summary>Runs an insert on the local database, with values as @p0, @p1 and so on, and returns the new row's id, -1 on failure.</summary>
+        public int AddInfoData(string sql, params object[] values)
         {
-            return Add(sql, m_Server, m_Port);
+            return Add(sql, m_Server, m_Port, values);
         }
 
         /// <summary>Runs one statement on the local database.</summary>

@@ -80,7 +80,7 @@ namespace Tests.CMSUtility
             CQTestDevices.DA.UpdateBatchInfoData(new System.Collections.Generic.List<string>
             {
                 "INSERT INTO privilege_device_group (device_group_id, device_group_name, device_group_info) VALUES (91430, 'IPCAM', 'IPCAM')",
-                string.Format("INSERT INTO io_controllers (device_id, device_name, ip_address, port, model, username, password) VALUES (91431, 'IOBox', '127.0.0.1', {0}, 'AVX951B', 'admin', 'admin')", m_Device.Port),
+                string.Format("INSERT INTO io_controllers (device_id, device_name, ip_address, port, model, username, password) VALUES (91431, 'Bob''s IOBox', '127.0.0.1', {0}, 'AVX951B', 'admin', 'admin')", m_Device.Port),
                 "INSERT INTO io_controllers_ports (device_id, port_num, is_input, color, out_port_mapping) VALUES (91431, 2, 1, '', 3), (91431, 3, 0, 'red', 0), (91431, 1, 0, 'green', 0)",
                 // The first mapping of input 2 has no camera (target 0) and logs nothing.
                 "INSERT INTO iomapping (source_device_id, mapping_channel, is_source_io, io_name, target_device_id) VALUES (91431, 2, 1, 'Door', 0), (91431, 2, 1, 'Door', 91432)"
@@ -98,7 +98,7 @@ namespace Tests.CMSUtility
 
                 DataTable dt = null;
                 Assert.True(CQTestDevices.WaitFor(() => (dt = CQTestDevices.Query("SELECT * FROM av_status_log WHERE device_id = 91432")).Rows.Count == 1, 10000));
-                Assert.Equal("Lobby (IOBox)", dt.Rows[0]["device_name"]);
+                Assert.Equal("Lobby (Bob's IOBox)", dt.Rows[0]["device_name"]);
                 Assert.EndsWith("Digital Input=2", dt.Rows[0]["memo"].ToString());
 
                 m_Device.Dispose();
